@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to Projectile.
+/// </summary>
+public class Bullet : Projectile
+{
+}

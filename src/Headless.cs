@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Headless : MonoBehaviour {
+	
+	public Transform m_bloodSplatterAttachmentPoint;
+}
