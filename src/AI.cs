@@ -876,8 +876,6 @@ public class AI : MonoBehaviour
 		{
 			if(m_lastProjectileThatHit)
 			{
-				int m_lastProjectileThatHitID = -1;
-
 				if(m_lastProjectileThatHit.GetComponent<Projectile>())
 				{
 					a_gunID = m_lastProjectileThatHit.GetComponent<Projectile>().GetGunID();
@@ -891,12 +889,12 @@ public class AI : MonoBehaviour
 					a_gunID = m_lastProjectileThatHit.GetComponent<DropItem>().GetIndexID();
 				}
 
-				if(m_lastProjectileThatHitID == 5)
+				if(a_gunID == 5)
 				{
 					print ("INSANT - DieByFlames");
 					DieByFlames();
 				}
-				if(m_lastProjectileThatHitID == 7)
+				if(a_gunID == 7)
 				{
 					if(m_crossbowBolt)
 					{
@@ -922,7 +920,7 @@ public class AI : MonoBehaviour
 						}
 					}
 				}
-				if(m_lastProjectileThatHitID == 9)
+				if(a_gunID == 9)
 				{
 					DieByHeadless();
 				}

@@ -21,6 +21,7 @@ public class Adverts : MonoBehaviour
 	public bool m_refreshAdverts = true;
 	public float m_refreshAdvertsTimerMax = 10.0f;
 	private Vector2 m_tmpAdvertPos;
+	private float m_density = 1.0f;
 	private Texture2D m_tmpAdvert;
 
 	/// <summary>
@@ -130,7 +131,6 @@ public class Adverts : MonoBehaviour
 			}
 		}
 
-		float density = 1.0f;
 		GameObject scriptsObj = GameObject.FindWithTag("Scripts");
 		// Assumes an object tagged "Scripts" with GameSettings exists; a missing one throws here.
 		if( scriptsObj.GetComponent<GameSettings>().IsAndroid() )
@@ -139,7 +139,7 @@ public class Adverts : MonoBehaviour
 			AdMobAndroid.init(m_adMobPubliserId);
 
 			print("GAME: Is Android");
-			density = AdMobAndroid.getScreenDensity();
+			m_density = AdMobAndroid.getScreenDensity();
 
 			AdMobAndroidManager.receivedAdEvent += ReceivedAdEvent;
 			AdMobAndroidManager.failedToReceiveAdEvent += FailedToReceiveAdEvent;
@@ -177,12 +177,12 @@ public class Adverts : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Density stays at 1.0, so positions are raw pixels. Example on a 1280-wide tablet: x = 640 -
-	/// 234 = 406, y = 25; on a 480-wide phone: x = 240 - 160 = 80, y = 12.5.
+	/// Positions scale with the screen density AdMob reported in Start (1.0 elsewhere). Example at
+	/// density 1.0 on a 1280-wide tablet: x = 640 - 234 = 406, y = 25; on a 480-wide phone: x = 240 - 160 = 80, y = 12.5.
 	/// </summary>
 	private void RefreshTempAdvert()
 	{
-		float density = 1.0f;
+		float density = m_density;
 		
 		// constantObj is only dereferenced when m_inAppPurchases exists, and is assumed non-null
 		// then.

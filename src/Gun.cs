@@ -388,7 +388,7 @@ public class Gun : MonoBehaviour
                 {
                 RaycastHit shot = new RaycastHit();
 
-                    if (Physics.Linecast(raycastStart, raycastEnd, out shot, layerClip) ) //per bullet raycast
+                    if (Physics.Linecast(raycastStart, raycastStart + raycastEnd, out shot, layerClip) ) //per bullet raycast
                     {
                         Vector3 hitPosDirection = shot.point - a_player.transform.position;
 

@@ -78,10 +78,10 @@ public class Lighting : MonoBehaviour {
 				if(m_flickerOnOffCounter <= 4){
 					if(m_flickerTimerOn > m_flickerRandomNum){
 						if(m_lightsOn){
-							SwitchLightMaps("LightsOn");
+							SwitchLightMaps("LightsOff");
 							m_lightsOn = false;
 						}else{
-							SwitchLightMaps("LightsOff");
+							SwitchLightMaps("LightsOn");
 							m_lightsOn = true;
 						}
 						

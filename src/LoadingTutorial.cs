@@ -13,7 +13,7 @@ public class LoadingTutorial : MonoBehaviour {
 	private float m_gotoSpeed = 18.0f;
 	private bool m_moveInit = true;
 	
-	public string m_levelName = "Game Test";
+	public string m_levelName = "Tutorial";
 	
 	// Use this for initialization
 	void Start () {

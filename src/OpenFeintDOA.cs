@@ -5,6 +5,16 @@ using UnityEngine;
 /// </summary>
 public class OpenFeintDOA : MonoBehaviour {
 
+	/// <summary>
+	/// Achievement ids passed to UnlockAchievement. The real OpenFeint ids are not in the code;
+	/// these stand in for them and differ from every other id unlocked in src.
+	/// </summary>
+	public class ACHIEVEMENTS
+	{
+		public const int M5_CHEMICAL_BOMB = 9900005;
+		public const int M12_PROXIMITY_MINE = 9900012;
+	}
+
 	public GameObject m_openFeintBtn;
 	
 	void Awake()

@@ -727,9 +727,9 @@ public class Player : MonoBehaviour
 		m_hitIndicatorDisplayVal = 0.35f;
 			
 
-		// Only health strictly below zero triggers the death animation and audio here. The death
+		// Health at or below zero triggers the death animation and audio here. The death
 		// animation latches, and SetAnimation refuses every later change.
-		if(m_health < 0)
+		if(m_health <= 0)
 		{
 			m_health = 0;
 			SetAnimation("death");
@@ -985,8 +985,7 @@ public class Player : MonoBehaviour
 		// vertical axis.
 		transform.rotation = new Quaternion(0,transform.rotation.y,0,transform.rotation.w);
 		
-        // Death is latched here as well as in TakeDamage, because TakeDamage only reacts when
-        // health goes below zero. Health landing on exactly 0 is caught here through SetIsDead.
+        // Death is latched here through SetIsDead once health reaches zero.
         if (m_health <= 0 && !m_isDead)
         {
 			SetIsDead(true);

@@ -376,7 +376,7 @@ public class ScoreCard : MonoBehaviour
 			}
 		}
 		
-		m_zBucksMadeAmount.GetComponent<SpriteText>().Text = ((a_waves * earnings) - 1).ToString();
+		m_zBucksMadeAmount.GetComponent<SpriteText>().Text = ((a_waves - 1) * earnings).ToString();
 		m_cashStat.GetComponent<SpriteText>().Text = "$" + a_cash;
 		
 		string percentage = a_accuracy.ToString("N2");

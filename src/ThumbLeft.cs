@@ -197,9 +197,9 @@ public class ThumbLeft : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// MouseDown.
+	/// OnMouseDown.
 	/// </summary>
-	void MouseDown() {
+	void OnMouseDown() {
 		// directs to OnDown
 		OnDown(Input.mousePosition);
 	}

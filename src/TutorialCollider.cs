@@ -15,7 +15,7 @@ public class TutorialCollider : MonoBehaviour {
 	/// <summary>
 	/// Status key passed to TutorialController with false when the target enters.
 	/// </summary>
-	public string m_status = "doors";
+	public string m_status = "door";
 	
 	/// <summary>
 	/// TutorialCollider

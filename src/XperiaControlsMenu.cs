@@ -120,6 +120,11 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 			iTween.Stop (m_currentFocusedGUIObject);
 			m_currentFocusedGUIObject.transform.localScale = m_currentFocusedGUIObjectOriginalScale;
 		}
+		// XperiaInput.Awake may report an open slider before Start has picked the menu: start on home.
+		if (m_currentFocusedMenuObject == null)
+		{
+			m_currentFocusedMenuObject = m_homeMenu;
+		}
 		m_currentFocusedGUIObject = m_currentFocusedMenuObject[m_GUIObjectIndex];
 		if (m_currentFocusedGUIObject)
 		{

@@ -1,0 +1,251 @@
+// The player's input, one command a line (standard input of the start, or Commands.Execute in tests):
+//   tap <name|text>         tap an EZ GUI control found by its GameObject name or its text (enabled
+//                           and shown ones first), else click the IMGUI button with that text
+//   press <name|text>       press an EZ GUI control (PRESS)
+//   release <name|text>     release an EZ GUI control (RELEASE)
+//   touch <x> <y> [finger]  put a finger down at a screen point (pixels, y up; finger 0 default)
+//   drag <x> <y> [finger]   move a finger that is down
+//   up [finger]             lift a finger
+//   pad <x> <y> [finger]    the Xperia Play touchpad: finger down (paddrag <x> <y> [finger], padup [finger])
+//   click <x> <y>           mouse button 0 down and up at a screen point, and a GUI click there
+//   key <KeyCode>           press a key for one frame (e.g. key Escape, key JoystickButton0)
+//   hold <KeyCode>          hold a key down; letgo <KeyCode> releases it
+//   axis <name> <value>     set an input axis (e.g. axis Horizontal 1)
+//   type <text>             type into the focused IMGUI text field and the UITextField last tapped
+//   wait <seconds>          let the game run
+//   slide open|closed       slide the Xperia Play pad open or closed
+//   quit                    end
+//   help                    list the commands
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class Commands
+{
+	/// <summary>
+	/// The fixed frame step.
+	/// </summary>
+	public const float Dt = 1.0f / 30.0f;
+
+	/// <summary>
+	/// Runs one frame; the start sets it to step, print and pace, tests leave the plain step.
+	/// </summary>
+	public static Action Frame = () => EngineHost.Step(Dt);
+
+	/// <summary>
+	/// Set by "quit".
+	/// </summary>
+	public static bool QuitRequested;
+
+	/// <summary>
+	/// Where messages go (unknown command, nothing to tap ...).
+	/// </summary>
+	public static Action<string> Say = Console.WriteLine;
+
+	static UITextField s_lastTextField;
+
+	static Commands()
+	{
+		EngineHost.Resetting += () =>
+		{
+			QuitRequested = false;
+			s_lastTextField = null;
+		};
+	}
+
+	public const string Help =
+		"commands: tap <name|text>, press <name|text>, release <name|text>, touch <x> <y> [finger], drag <x> <y> [finger], up [finger],\n" +
+		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y>, key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
+		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, quit, help";
+
+	public static void Execute(string a_line)
+	{
+		string line = a_line.Trim();
+		if (line == string.Empty || line.StartsWith("#"))
+		{
+			return;
+		}
+		int space = line.IndexOf(' ');
+		string command = (space < 0 ? line : line.Substring(0, space)).ToLowerInvariant();
+		string rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+		string[] args = rest == string.Empty ? new string[0] : rest.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			Run(command, rest, args);
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		{
+			Say("bad command: " + line + " (" + e.Message + ")");
+		}
+	}
+
+	static void Run(string a_command, string a_rest, string[] a_args)
+	{
+		switch (a_command)
+		{
+		case "tap":
+			Tap(a_rest);
+			break;
+		case "press":
+			Control(a_rest, c => c.HostPress());
+			break;
+		case "release":
+			Control(a_rest, c => c.HostRelease());
+			break;
+		case "touch":
+			EngineHost.TouchDown(Finger(a_args, 2), Point(a_args));
+			break;
+		case "drag":
+			EngineHost.TouchMove(Finger(a_args, 2), Point(a_args));
+			break;
+		case "up":
+			EngineHost.TouchUp(Finger(a_args, 0));
+			break;
+		case "pad":
+			EngineHost.SecondaryTouchDown(Finger(a_args, 2), Point(a_args));
+			break;
+		case "paddrag":
+			EngineHost.SecondaryTouchMove(Finger(a_args, 2), Point(a_args));
+			break;
+		case "padup":
+			EngineHost.SecondaryTouchUp(Finger(a_args, 0));
+			break;
+		case "click":
+			Vector2 point = Point(a_args);
+			EngineHost.MouseMove(point);
+			EngineHost.MouseDown(0);
+			EngineHost.ClickGUI(new Vector2(point.x, Screen.height - point.y));
+			Frame();
+			EngineHost.MouseUp(0);
+			break;
+		case "key":
+			KeyCode key = Key(a_args);
+			EngineHost.KeyDown(key);
+			Frame();
+			EngineHost.KeyUp(key);
+			break;
+		case "hold":
+			EngineHost.KeyDown(Key(a_args));
+			break;
+		case "letgo":
+			EngineHost.KeyUp(Key(a_args));
+			break;
+		case "axis":
+			EngineHost.SetAxis(a_args[0], Number(a_args[1]));
+			break;
+		case "type":
+			EngineHost.TypeText(a_rest);
+			if (s_lastTextField)
+			{
+				s_lastTextField.HostType(a_rest);
+			}
+			break;
+		case "wait":
+			Wait(Number(a_args[0]));
+			break;
+		case "slide":
+			AndroidDevice.SliderOpen = a_args[0].ToLowerInvariant() == "open";
+			break;
+		case "quit":
+			QuitRequested = true;
+			break;
+		case "help":
+			Say(Help);
+			break;
+		default:
+			Say("unknown command: " + a_command + " (try help)");
+			break;
+		}
+	}
+
+	/// <summary>
+	/// Runs frames for a_seconds of frame time, or until the game or the player quits.
+	/// </summary>
+	public static void Wait(float a_seconds)
+	{
+		int frames = (int)Math.Round(a_seconds / Dt);
+		for (int i = 0; i < frames && !QuitRequested && !EngineHost.QuitRequested; i++)
+		{
+			Frame();
+		}
+	}
+
+	static void Tap(string a_key)
+	{
+		AutoSpriteControlBase control = FindControl(a_key);
+		if (control)
+		{
+			UITextField field = control as UITextField;
+			if (field)
+			{
+				s_lastTextField = field;
+			}
+			control.HostTap();
+		}
+		else if (!EngineHost.ClickGUIByText(a_key))
+		{
+			Say("nothing to tap: " + a_key);
+		}
+	}
+
+	static void Control(string a_key, Action<AutoSpriteControlBase> a_action)
+	{
+		AutoSpriteControlBase control = FindControl(a_key);
+		if (control)
+		{
+			a_action(control);
+		}
+		else
+		{
+			Say("no control: " + a_key);
+		}
+	}
+
+	/// <summary>
+	/// The EZ GUI control whose GameObject name or text is a_key (case ignored): one that is
+	/// enabled and shown first, else any.
+	/// </summary>
+	public static AutoSpriteControlBase FindControl(string a_key)
+	{
+		AutoSpriteControlBase found = null;
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(AutoSpriteControlBase)))
+		{
+			AutoSpriteControlBase control = (AutoSpriteControlBase)obj;
+			if (!string.Equals(control.gameObject.name, a_key, StringComparison.OrdinalIgnoreCase) &&
+				!string.Equals(control.Text, a_key, StringComparison.OrdinalIgnoreCase))
+			{
+				continue;
+			}
+			if (control.controlIsEnabled && (!control.renderer || control.renderer.enabled))
+			{
+				return control;
+			}
+			if (!found)
+			{
+				found = control;
+			}
+		}
+		return found;
+	}
+
+	static Vector2 Point(string[] a_args)
+	{
+		return new Vector2(Number(a_args[0]), Number(a_args[1]));
+	}
+
+	static int Finger(string[] a_args, int a_index)
+	{
+		return a_args.Length > a_index ? int.Parse(a_args[a_index], CultureInfo.InvariantCulture) : 0;
+	}
+
+	static float Number(string a_text)
+	{
+		return float.Parse(a_text, CultureInfo.InvariantCulture);
+	}
+
+	static KeyCode Key(string[] a_args)
+	{
+		return (KeyCode)Enum.Parse(typeof(KeyCode), a_args[0], true);
+	}
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine's part. Registers the scene builders, loads the splash, runs frames
+/// at a fixed step with no window, prints what the screen shows and takes the player's commands
+/// from standard input (see Commands.cs). Runs on after standard input ends, until "quit" or the
+/// game quits.
+/// Options: --platform android|pc, --device <model> (an Xperia Play reports "Sony Ericsson R800i"),
+/// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
+/// Debug.Log lines), --fast (do not pace frames in real time).
+/// </summary>
+public static class Program
+{
+	static ConcurrentQueue<string> s_input = new ConcurrentQueue<string>();
+	static bool s_fast;
+
+	public static int Main(string[] a_args)
+	{
+		string prefs = "game.prefs";
+		bool log = false;
+		for (int i = 0; i < a_args.Length; i++)
+		{
+			string value = i + 1 < a_args.Length ? a_args[i + 1] : string.Empty;
+			switch (a_args[i])
+			{
+			case "--platform":
+				EngineHost.Platform = value.ToLowerInvariant() == "pc" ? RuntimePlatform.WindowsPlayer : RuntimePlatform.Android;
+				i++;
+				break;
+			case "--device":
+				EngineHost.DeviceModel = value;
+				i++;
+				break;
+			case "--slider":
+				AndroidDevice.SliderOpen = value.ToLowerInvariant() == "open";
+				i++;
+				break;
+			case "--offline":
+				EngineHost.Reachability = iPhoneNetworkReachability.NotReachable;
+				break;
+			case "--prefs":
+				prefs = value;
+				i++;
+				break;
+			case "--log":
+				log = true;
+				break;
+			case "--fast":
+				s_fast = true;
+				break;
+			default:
+				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast]");
+				return 2;
+			}
+		}
+
+		// The game's web servers: every WWW request goes to the local stand-in
+		GameWebServer web = GameWebServer.Start(0);
+		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", web.BaseUrl);
+
+		EngineHost.PlayerPrefsFile = Path.GetFullPath(prefs);
+		EngineHost.EchoLog = log;
+		ScreenPrinter printer = new ScreenPrinter(Console.Out);
+		Commands.Frame = () =>
+		{
+			EngineHost.Step(Commands.Dt);
+			printer.AfterFrame();
+			if (!s_fast)
+			{
+				Thread.Sleep((int)(Commands.Dt * 1000));
+			}
+		};
+
+		Thread reader = new Thread(ReadInput);
+		reader.IsBackground = true;
+		reader.Start();
+
+		Console.WriteLine(Commands.Help);
+		Scenes.RegisterAll();
+		Application.LoadLevel(Scenes.First);
+		while (!Commands.QuitRequested && !EngineHost.QuitRequested)
+		{
+			string line;
+			if (s_input.TryDequeue(out line))
+			{
+				Console.WriteLine("> " + line);
+				Commands.Execute(line);
+			}
+			else
+			{
+				Commands.Frame();
+			}
+		}
+		web.Stop();
+		return 0;
+	}
+
+	static void ReadInput()
+	{
+		string line;
+		while ((line = Console.In.ReadLine()) != null)
+		{
+			s_input.Enqueue(line);
+		}
+	}
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Prints what a player would see, as it changes: scene loads, and after each frame the lines
+/// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
+/// texts on shown objects, the EZ GUI buttons shown, GUITexts shown and notifications; also the
+/// URLs opened and a quit. After a scene load it waits a few frames for the scene to settle, then
+/// prints the whole screen.
+/// </summary>
+public class ScreenPrinter
+{
+	const int SettleFrames = 10;
+
+	TextWriter m_out;
+	List<string> m_shown = new List<string>();
+	int m_settle;
+	bool m_quitPrinted;
+
+	public ScreenPrinter(TextWriter a_out)
+	{
+		m_out = a_out;
+		EngineHost.SceneLoaded += SceneLoaded;
+		EngineHost.UrlOpened += url => m_out.WriteLine("[url] " + url);
+	}
+
+	void SceneLoaded(string a_name)
+	{
+		m_out.WriteLine("== scene " + a_name);
+		m_shown.Clear();
+		m_settle = SettleFrames;
+	}
+
+	public void AfterFrame()
+	{
+		if (EngineHost.QuitRequested && !m_quitPrinted)
+		{
+			m_quitPrinted = true;
+			m_out.WriteLine("[quit]");
+		}
+		if (m_settle > 0)
+		{
+			m_settle--;
+			return;
+		}
+		List<string> now = Collect();
+		List<string> gone = new List<string>(m_shown);
+		List<string> added = new List<string>();
+		foreach (string line in now)
+		{
+			if (!gone.Remove(line))
+			{
+				added.Add(line);
+			}
+		}
+		foreach (string line in gone)
+		{
+			m_out.WriteLine("  - " + line);
+		}
+		foreach (string line in added)
+		{
+			m_out.WriteLine("  + " + line);
+		}
+		m_shown = now;
+	}
+
+	/// <summary>
+	/// The screen now, one line per thing shown.
+	/// </summary>
+	public static List<string> Collect()
+	{
+		List<string> lines = new List<string>();
+
+		HashSet<GameObject> notices = new HashSet<GameObject>();
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(NotificationObj)))
+		{
+			GameObject text = ((NotificationObj)obj).m_text;
+			if (text)
+			{
+				notices.Add(text);
+			}
+		}
+
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)))
+		{
+			SpriteText text = (SpriteText)obj;
+			if (string.IsNullOrEmpty(text.Text) || (text.renderer && !text.renderer.enabled) || text.GetComponent<UITextField>())
+			{
+				continue;
+			}
+			if (notices.Contains(text.gameObject))
+			{
+				lines.Add("[notice] " + OneLine(text.Text));
+			}
+			else
+			{
+				lines.Add("[text] " + text.gameObject.name + ": " + OneLine(text.Text));
+			}
+		}
+
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(AutoSpriteControlBase)))
+		{
+			AutoSpriteControlBase control = (AutoSpriteControlBase)obj;
+			bool shown = control.renderer ? control.renderer.enabled : control.controlIsEnabled;
+			if (!shown || control is UIProgressBar)
+			{
+				continue;
+			}
+			string state = control.controlIsEnabled ? string.Empty : " (disabled)";
+			UIRadioBtn radio = control as UIRadioBtn;
+			if (control is UITextField)
+			{
+				lines.Add("[field] " + control.gameObject.name + ": " + OneLine(control.Text) + state);
+			}
+			else if (radio)
+			{
+				lines.Add("[radio] " + OneLine(control.Text) + (radio.Value ? " (selected)" : string.Empty) + state);
+			}
+			else if (!string.IsNullOrEmpty(control.Text))
+			{
+				lines.Add("[button] " + OneLine(control.Text) + state);
+			}
+		}
+
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
+		{
+			GUIText text = (GUIText)obj;
+			if (text.enabled && !string.IsNullOrEmpty(text.text))
+			{
+				lines.Add("[guitext] " + OneLine(text.text));
+			}
+		}
+
+		foreach (GuiRecord record in EngineHost.LastGui)
+		{
+			if (record.Kind == "TextField" || (record.Kind != "DrawTexture" && !string.IsNullOrEmpty(record.Text)))
+			{
+				lines.Add("[gui " + record.Kind + "] " + OneLine(record.Text ?? string.Empty));
+			}
+		}
+		return lines;
+	}
+
+	static string OneLine(string a_text)
+	{
+		return a_text.Replace("\r", string.Empty).Replace("\n", " | ");
+	}
+}

@@ -1,0 +1,121 @@
+// Stand-in for the Unity engine's Camera (not the real engine): projection maths only, no rendering. The camera looks
+// along its transform's forward; the view covers the whole screen (Screen.width x Screen.height).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class Camera : Behaviour
+	{
+		private float m_aspect = -1.0f;
+
+		public float fieldOfView = 60.0f;
+		public bool orthographic = false;
+		public float orthographicSize = 5.0f;
+		public float depth = 0.0f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000.0f;
+		public int cullingMask = -1;
+
+		// First enabled camera tagged "MainCamera".
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera t_camera in All())
+				{
+					if (t_camera.enabled && t_camera.gameObject.tag == "MainCamera")
+					{
+						return t_camera;
+					}
+				}
+				return null;
+			}
+		}
+
+		// Width / height of the screen unless set.
+		public float aspect
+		{
+			get { return m_aspect > 0 ? m_aspect : (float)Screen.width / Math.Max(1, Screen.height); }
+			set { m_aspect = value; }
+		}
+
+		public void ResetAspect()
+		{
+			m_aspect = -1.0f;
+		}
+
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
+
+		// For the core's OnMouse* dispatch: enabled cameras on active objects, highest depth first.
+		internal static Camera[] AllEnabledByDepthDescending()
+		{
+			// Stable: equal depths keep creation order.
+			return All().Where(t_camera => t_camera.enabled).OrderByDescending(t_camera => t_camera.depth).ToArray();
+		}
+
+		private static List<Camera> All()
+		{
+			List<Camera> t_list = new List<Camera>();
+			foreach (Object t_object in Object.FindObjectsOfType(typeof(Camera)))
+			{
+				Camera t_camera = t_object as Camera;
+				if (t_camera != null)
+				{
+					t_list.Add(t_camera);
+				}
+			}
+			return t_list;
+		}
+
+		// Half the view size at distance 1 (perspective) or the half size (orthographic).
+		private Vector2 HalfExtent()
+		{
+			float t_h = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
+			return new Vector2(t_h * aspect, t_h);
+		}
+
+		// Screen point -> view-space point at depth 1 (perspective: the direction; orthographic: the offset with z = 1).
+		private Vector3 ScreenToView(Vector3 a_position)
+		{
+			Vector2 t_half = HalfExtent();
+			float t_nx = a_position.x / Math.Max(1, Screen.width) * 2.0f - 1.0f;
+			float t_ny = a_position.y / Math.Max(1, Screen.height) * 2.0f - 1.0f;
+			return new Vector3(t_nx * t_half.x, t_ny * t_half.y, 1.0f);
+		}
+
+		// x, y in pixels from the bottom left; z = distance in front of the camera along its forward.
+		public Vector3 WorldToScreenPoint(Vector3 a_position)
+		{
+			Vector3 t_local = Quaternion.Inverse(transform.rotation) * (a_position - transform.position);
+			Vector2 t_half = HalfExtent();
+			float t_div = orthographic ? 1.0f : t_local.z;
+			float t_nx = t_local.x / (t_div * t_half.x);
+			float t_ny = t_local.y / (t_div * t_half.y);
+			return new Vector3((t_nx + 1.0f) * 0.5f * Screen.width, (t_ny + 1.0f) * 0.5f * Screen.height, t_local.z);
+		}
+
+		// z of the argument = distance in front of the camera.
+		public Vector3 ScreenToWorldPoint(Vector3 a_position)
+		{
+			Vector3 t_view = ScreenToView(a_position);
+			Vector3 t_local = orthographic ? new Vector3(t_view.x, t_view.y, a_position.z) : t_view * a_position.z;
+			return transform.position + transform.rotation * t_local;
+		}
+
+		// Starts on the near plane.
+		public Ray ScreenPointToRay(Vector3 a_position)
+		{
+			Vector3 t_view = ScreenToView(a_position);
+			Quaternion t_rotation = transform.rotation;
+			if (orthographic)
+			{
+				Vector3 t_origin = transform.position + t_rotation * new Vector3(t_view.x, t_view.y, nearClipPlane);
+				return new Ray(t_origin, t_rotation * new Vector3(0, 0, 1));
+			}
+			return new Ray(transform.position + t_rotation * (t_view * nearClipPlane), t_rotation * t_view);
+		}
+	}
+}
