@@ -1,9 +1,12 @@
 // The player's input, one command a line (standard input of the start, or Commands.Execute in tests):
 //   tap <name|text>         tap an EZ GUI control found by its GameObject name or its text (enabled
-//                           and shown ones first), else click the IMGUI button with that text
+//                           and shown ones first), else the control next to a shown label with that
+//                           text (e.g. "tap Sprinting" taps the Buy button of that row), else click
+//                           the IMGUI button with that text
 //   press <name|text>       press an EZ GUI control (PRESS)
 //   release <name|text>     release an EZ GUI control (RELEASE)
-//   touch <x> <y> [finger]  put a finger down at a screen point (pixels, y up; finger 0 default)
+//   touch <x> <y> [finger]  put a finger down at a screen point (pixels, y up; finger 0 default; finger 0
+//                           also works the mouse, button 0, as on the phone)
 //   drag <x> <y> [finger]   move a finger that is down
 //   up [finger]             lift a finger
 //   pad <x> <y> [finger]    the Xperia Play touchpad: finger down (paddrag <x> <y> [finger], padup [finger])
@@ -94,13 +97,17 @@ public static class Commands
 			Control(a_rest, c => c.HostRelease());
 			break;
 		case "touch":
-			EngineHost.TouchDown(Finger(a_args, 2), Point(a_args));
+			Touch(Finger(a_args, 2), Point(a_args), true);
 			break;
 		case "drag":
-			EngineHost.TouchMove(Finger(a_args, 2), Point(a_args));
+			Touch(Finger(a_args, 2), Point(a_args), false);
 			break;
 		case "up":
 			EngineHost.TouchUp(Finger(a_args, 0));
+			if (Finger(a_args, 0) == 0)
+			{
+				EngineHost.MouseUp(0);
+			}
 			break;
 		case "pad":
 			EngineHost.SecondaryTouchDown(Finger(a_args, 2), Point(a_args));
@@ -171,9 +178,35 @@ public static class Commands
 		}
 	}
 
+	// A finger down or moving; the first finger also moves the mouse (button 0), as the phone's
+	// engine turns the first touch into the mouse.
+	static void Touch(int a_finger, Vector2 a_point, bool a_down)
+	{
+		if (a_down)
+		{
+			EngineHost.TouchDown(a_finger, a_point);
+		}
+		else
+		{
+			EngineHost.TouchMove(a_finger, a_point);
+		}
+		if (a_finger == 0)
+		{
+			EngineHost.MouseMove(a_point);
+			if (a_down)
+			{
+				EngineHost.MouseDown(0);
+			}
+		}
+	}
+
 	static void Tap(string a_key)
 	{
 		AutoSpriteControlBase control = FindControl(a_key);
+		if (!control)
+		{
+			control = FindControlByLabel(a_key);
+		}
 		if (control)
 		{
 			UITextField field = control as UITextField;
@@ -227,6 +260,49 @@ public static class Commands
 			}
 		}
 		return found;
+	}
+
+	/// <summary>
+	/// The enabled, shown control nearest in the hierarchy to a shown SpriteText whose text is
+	/// a_key: the first one under the label's parent, else under its grandparent, and so on.
+	/// </summary>
+	static AutoSpriteControlBase FindControlByLabel(string a_key)
+	{
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)))
+		{
+			SpriteText label = (SpriteText)obj;
+			if (!string.Equals(label.Text, a_key, StringComparison.OrdinalIgnoreCase) || (label.renderer && !label.renderer.enabled))
+			{
+				continue;
+			}
+			for (Transform t = label.transform.parent; t != null; t = t.parent)
+			{
+				AutoSpriteControlBase control = FirstUsable(t);
+				if (control)
+				{
+					return control;
+				}
+			}
+		}
+		return null;
+	}
+
+	static AutoSpriteControlBase FirstUsable(Transform a_t)
+	{
+		AutoSpriteControlBase control = a_t.GetComponent<AutoSpriteControlBase>();
+		if (control && control.controlIsEnabled && (!control.renderer || control.renderer.enabled))
+		{
+			return control;
+		}
+		for (int i = 0; i < a_t.childCount; i++)
+		{
+			control = FirstUsable(a_t.GetChild(i));
+			if (control)
+			{
+				return control;
+			}
+		}
+		return null;
 	}
 
 	static Vector2 Point(string[] a_args)

@@ -9,7 +9,7 @@ using UnityEngine;
 /// at a fixed step with no window, prints what the screen shows and takes the player's commands
 /// from standard input (see Commands.cs). Runs on after standard input ends, until "quit" or the
 /// game quits.
-/// Options: --platform android|pc, --device <model> (an Xperia Play reports "Sony Ericsson R800i"),
+/// Options: --platform android|pc, --device <model> (R800i or "Sony Ericsson R800i" is an Xperia Play),
 /// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
 /// Debug.Log lines), --fast (do not pace frames in real time).
 /// </summary>
@@ -32,7 +32,8 @@ public static class Program
 				i++;
 				break;
 			case "--device":
-				EngineHost.DeviceModel = value;
+				// The engine reports "<maker> <model>": a bare Xperia Play model gets its maker
+				EngineHost.DeviceModel = value.StartsWith("R800") || value.StartsWith("Z1i") ? "Sony Ericsson " + value : value;
 				i++;
 				break;
 			case "--slider":

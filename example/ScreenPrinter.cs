@@ -7,8 +7,9 @@ using UnityEngine;
 /// Prints what a player would see, as it changes: scene loads, and after each frame the lines
 /// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
 /// texts on shown objects, the EZ GUI buttons shown, GUITexts shown and notifications; also the
-/// URLs opened and a quit. After a scene load it waits a few frames for the scene to settle, then
-/// prints the whole screen.
+/// URLs opened, a quit and the scripts' exceptions. An object is shown when it is active, its
+/// renderer (if any) is enabled and an enabled camera has it in view. After a scene load it waits
+/// a few frames for the scene to settle, then prints the whole screen.
 /// </summary>
 public class ScreenPrinter
 {
@@ -18,6 +19,7 @@ public class ScreenPrinter
 	List<string> m_shown = new List<string>();
 	int m_settle;
 	bool m_quitPrinted;
+	int m_errors;
 
 	public ScreenPrinter(TextWriter a_out)
 	{
@@ -39,6 +41,11 @@ public class ScreenPrinter
 		{
 			m_quitPrinted = true;
 			m_out.WriteLine("[quit]");
+		}
+		for (; m_errors < EngineHost.Errors.Count; m_errors++)
+		{
+			Exception e = EngineHost.Errors[m_errors];
+			m_out.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
 		}
 		if (m_settle > 0)
 		{
@@ -72,6 +79,14 @@ public class ScreenPrinter
 	public static List<string> Collect()
 	{
 		List<string> lines = new List<string>();
+		List<Camera> cameras = new List<Camera>();
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
+		{
+			if (((Camera)obj).enabled)
+			{
+				cameras.Add((Camera)obj);
+			}
+		}
 
 		HashSet<GameObject> notices = new HashSet<GameObject>();
 		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(NotificationObj)))
@@ -86,7 +101,8 @@ public class ScreenPrinter
 		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)))
 		{
 			SpriteText text = (SpriteText)obj;
-			if (string.IsNullOrEmpty(text.Text) || (text.renderer && !text.renderer.enabled) || text.GetComponent<UITextField>())
+			if (string.IsNullOrEmpty(text.Text) || (text.renderer && !text.renderer.enabled) || text.GetComponent<UITextField>() ||
+				!InView(text.gameObject, cameras))
 			{
 				continue;
 			}
@@ -104,7 +120,7 @@ public class ScreenPrinter
 		{
 			AutoSpriteControlBase control = (AutoSpriteControlBase)obj;
 			bool shown = control.renderer ? control.renderer.enabled : control.controlIsEnabled;
-			if (!shown || control is UIProgressBar)
+			if (!shown || control is UIProgressBar || !InView(control.gameObject, cameras))
 			{
 				continue;
 			}
@@ -141,6 +157,26 @@ public class ScreenPrinter
 			}
 		}
 		return lines;
+	}
+
+	/// <summary>
+	/// True when some camera has the object's position in view (or there is no camera).
+	/// </summary>
+	static bool InView(GameObject a_obj, List<Camera> a_cameras)
+	{
+		if (a_cameras.Count == 0)
+		{
+			return true;
+		}
+		foreach (Camera camera in a_cameras)
+		{
+			Vector3 p = camera.WorldToScreenPoint(a_obj.transform.position);
+			if (p.z >= camera.nearClipPlane && p.z <= camera.farClipPlane && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	static string OneLine(string a_text)

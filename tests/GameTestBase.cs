@@ -38,6 +38,8 @@ public abstract class GameTestBase : IDisposable
 		EngineHost.Platform = RuntimePlatform.Android;
 		EngineHost.DeviceModel = "Generic Android";
 		EngineHost.Reachability = iPhoneNetworkReachability.ReachableViaWiFiNetwork;
+		EngineHost.SetScreen(1024, 768);
+		AndroidDevice.SliderOpen = false;
 		m_prefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		EngineHost.PlayerPrefsFile = m_prefsFile;
 		Commands.Frame = () => EngineHost.Step(Dt);

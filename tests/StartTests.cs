@@ -22,5 +22,6 @@ public class StartTests : GameTestBase
 		Commands.Execute("tap Level 1");
 		Run(0.5f);
 		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Empty(EngineHost.Errors);
 	}
 }

@@ -2,14 +2,16 @@ using UnityEngine;
 
 /// <summary>
 /// "MainMenu1": the camera (MainMenuCamera) slides between three panels along x: home (x 0), the
-/// right panel (x 10: play page 1, upgrades, options, credits, leaderboards) and the far right
-/// panel (x 20: play page 2, store purchases). Panels that ShowSection shows later start hidden.
+/// right panel (x 20: play page 1, upgrades, options, credits, leaderboards) and the far right
+/// panel (x 40: play page 2, store purchases); each panel lies within the camera's view there.
+/// The Z-Bucks balance and the notification move with the camera. Panels that ShowSection shows
+/// later start hidden.
 /// </summary>
 public static class MainMenuScene
 {
 	const float Home = 0.0f;
-	const float Right = 10.0f;
-	const float FarRight = 20.0f;
+	const float Right = 20.0f;
+	const float FarRight = 40.0f;
 	const float Z = -0.4f;
 
 	public static void Build()
@@ -29,7 +31,7 @@ public static class MainMenuScene
 		menu.m_openFeintBtn = SceneParts.Button("EZGUI-Button-OpenFient", null, "OpenFeint", new Vector3(Home, -3, Z));
 
 		// The Z-Bucks balance (ConstantObj writes it; achievements pulse it)
-		GameObject zBucks = SceneParts.Label("ZBucksTotal", null, string.Empty, new Vector3(Home - 4, 3.5f, Z));
+		GameObject zBucks = SceneParts.Label("ZBucksTotal", cameraObj, string.Empty, new Vector3(Home - 4, 3.5f, Z));
 		zBucks.tag = "Z-BucksTotal";
 		zBucks.AddComponent<Pulse>();
 		menu.m_zBucksTotal = zBucks;
@@ -77,6 +79,7 @@ public static class MainMenuScene
 		}
 
 		GameObject notification = SceneParts.Tagged("Notification", "NotificationObj");
+		notification.transform.parent = cameraObj.transform;
 		notification.transform.position = new Vector3(Home, 3, Z);
 		NotificationObj notificationObj = notification.AddComponent<NotificationObj>();
 		notificationObj.m_background = SceneParts.Sprite("NotificationBackground", notification, new Vector3(Home, 3, Z));
@@ -133,11 +136,14 @@ public static class MainMenuScene
 		list.m_loadingIcon = SceneParts.Sprite("LoadingIcon", a_container, new Vector3(Right, 1, Z));
 		list.m_loadingText = SceneParts.Label("LoadingText", a_container, "Loading ...", new Vector3(Right, 0, Z));
 
+		// Rows are made where the list is
+		Vector3 pos = listObj.transform.position;
 		GameObject row = EngineHost.CreatePrefab("HighScoreRow");
+		row.transform.position = pos;
 		ListItemHighScore item = row.AddComponent<ListItemHighScore>();
-		item.m_number = SceneParts.Label("Number", row, string.Empty, Vector3.zero);
-		item.m_name = SceneParts.Label("Name", row, string.Empty, Vector3.zero);
-		item.m_description = SceneParts.Label("Description", row, string.Empty, Vector3.zero);
+		item.m_number = SceneParts.Label("Number", row, string.Empty, pos);
+		item.m_name = SceneParts.Label("Name", row, string.Empty, pos);
+		item.m_description = SceneParts.Label("Description", row, string.Empty, pos);
 		list.m_listItem = row;
 		return listObj;
 	}
@@ -151,8 +157,8 @@ public static class MainMenuScene
 		GameObject listObj = SceneParts.Obj(a_name, a_container, a_container.transform.position);
 		listObj.AddComponent<UIScrollList>();
 		T list = listObj.AddComponent<T>();
-		GameObject row = ShopRow("ShopRow");
-		GameObject empty = ShopRow("ShopRowEmpty");
+		GameObject row = ShopRow("ShopRow", listObj.transform.position);
+		GameObject empty = ShopRow("ShopRowEmpty", listObj.transform.position);
 		ListUpgrades upgrades = list as ListUpgrades;
 		if (upgrades)
 		{
@@ -168,17 +174,20 @@ public static class MainMenuScene
 		return listObj;
 	}
 
-	static GameObject ShopRow(string a_name)
+	// A row prefab (made where the list is): icon, name, description, cost and the buy button
+	// with its purchased icon.
+	static GameObject ShopRow(string a_name, Vector3 a_pos)
 	{
 		GameObject row = EngineHost.CreatePrefab(a_name);
+		row.transform.position = a_pos;
 		ListItemUpgrade item = row.AddComponent<ListItemUpgrade>();
-		item.m_icon = SceneParts.Sprite("Icon", row, Vector3.zero);
-		item.m_name = SceneParts.Label("Name", row, string.Empty, Vector3.zero);
-		item.m_description = SceneParts.Label("Description", row, string.Empty, Vector3.zero);
-		item.m_cost = SceneParts.Label("Cost", row, string.Empty, Vector3.zero);
-		item.m_btnUpgrade = SceneParts.Button("BtnUpgrade", row, "Buy", Vector3.zero);
+		item.m_icon = SceneParts.Sprite("Icon", row, a_pos);
+		item.m_name = SceneParts.Label("Name", row, string.Empty, a_pos);
+		item.m_description = SceneParts.Label("Description", row, string.Empty, a_pos);
+		item.m_cost = SceneParts.Label("Cost", row, string.Empty, a_pos);
+		item.m_btnUpgrade = SceneParts.Button("BtnUpgrade", row, "Buy", a_pos);
 		ListItemUpgradeBtn btn = item.m_btnUpgrade.AddComponent<ListItemUpgradeBtn>();
-		btn.m_purchasedIcon = SceneParts.Label("PurchasedIcon", item.m_btnUpgrade, "Purchased", Vector3.zero);
+		btn.m_purchasedIcon = SceneParts.Label("PurchasedIcon", item.m_btnUpgrade, "Purchased", a_pos);
 		btn.m_purchasedIcon.tag = "PurchasedIcon";
 		return row;
 	}

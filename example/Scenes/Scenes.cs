@@ -25,8 +25,7 @@ public static class Scenes
 		EngineHost.RegisterScene("LoadingTutorial", LoadingScenes.BuildLoadingTutorial);
 		EngineHost.RegisterScene("LoadingToMainMenu", LoadingScenes.BuildLoadingToMainMenu);
 		EngineHost.RegisterScene("Game", GameScene.Build);
-		// TODO: the game helper adds GameScene.BuildTutorial; register it then.
-		//EngineHost.RegisterScene("Tutorial", GameScene.BuildTutorial);
+		EngineHost.RegisterScene("Tutorial", GameScene.BuildTutorial);
 		EngineHost.RegisterScene("NagScene", OtherScenes.BuildNagScene);
 		EngineHost.RegisterScene("Trailer", OtherScenes.BuildTrailer);
 		EngineHost.RegisterScene(CodeScene, OtherScenes.BuildCodeScene);

@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		public override string name
 		{
-			get { return m_gameObject.name; }
+			get { return m_gameObject != null ? m_gameObject.name : base.name; }
 			set { m_gameObject.name = value; }
 		}
 

@@ -95,8 +95,8 @@ namespace UnityEngine
 
 		internal override Physics.Shape GetShape()
 		{
-			Vector3 t_scale = Physics.LossyScale(transform);
-			Vector3 t_centre = Physics.WorldPoint(transform, center);
+			Vector3 t_scale = transform.lossyScale;
+			Vector3 t_centre = transform.TransformPoint(center);
 			float t_max = Math.Max(Math.Abs(t_scale.x), Math.Max(Math.Abs(t_scale.y), Math.Abs(t_scale.z)));
 			return Physics.MakeCapsule(t_centre, t_centre, radius * t_max);
 		}
@@ -111,13 +111,13 @@ namespace UnityEngine
 
 		internal override Physics.Shape GetShape()
 		{
-			Vector3 t_scale = Physics.LossyScale(transform);
+			Vector3 t_scale = transform.lossyScale;
 			float[] t_s = { Math.Abs(t_scale.x), Math.Abs(t_scale.y), Math.Abs(t_scale.z) };
 			Vector3 t_axis = direction == 0 ? new Vector3(1, 0, 0) : (direction == 2 ? new Vector3(0, 0, 1) : new Vector3(0, 1, 0));
 			float t_radial = Math.Max(t_s[(direction + 1) % 3], t_s[(direction + 2) % 3]);
 			float t_r = radius * t_radial;
 			float t_half = Math.Max(0.0f, height * t_s[direction] * 0.5f - t_r);
-			Vector3 t_centre = Physics.WorldPoint(transform, center);
+			Vector3 t_centre = transform.TransformPoint(center);
 			Vector3 t_dir = transform.rotation * t_axis;
 			return Physics.MakeCapsule(t_centre - t_dir * t_half, t_centre + t_dir * t_half, t_r);
 		}
@@ -506,29 +506,14 @@ namespace UnityEngine
 			public Vector3 m_max;
 		}
 
-		internal static Vector3 LossyScale(Transform a_transform)
-		{
-			Vector3 t_scale = new Vector3(1, 1, 1);
-			for (Transform t_node = a_transform; t_node != null; t_node = t_node.parent)
-			{
-				t_scale = Vector3.Scale(t_scale, t_node.localScale);
-			}
-			return t_scale;
-		}
-
-		internal static Vector3 WorldPoint(Transform a_transform, Vector3 a_local)
-		{
-			return a_transform.position + a_transform.rotation * Vector3.Scale(LossyScale(a_transform), a_local);
-		}
-
 		internal static Shape MakeBox(Collider a_collider, Vector3 a_center, Vector3 a_size)
 		{
 			Transform t_transform = a_collider.transform;
-			Vector3 t_scale = LossyScale(t_transform);
+			Vector3 t_scale = t_transform.lossyScale;
 			Quaternion t_rotation = t_transform.rotation;
 			Shape t_shape = new Shape();
 			t_shape.m_box = true;
-			t_shape.m_centre = WorldPoint(t_transform, a_center);
+			t_shape.m_centre = t_transform.TransformPoint(a_center);
 			t_shape.m_axes = new Vector3[] { t_rotation * new Vector3(1, 0, 0), t_rotation * new Vector3(0, 1, 0), t_rotation * new Vector3(0, 0, 1) };
 			t_shape.m_half = new float[] { Math.Abs(a_size.x * t_scale.x) * 0.5f, Math.Abs(a_size.y * t_scale.y) * 0.5f, Math.Abs(a_size.z * t_scale.z) * 0.5f };
 			Vector3 t_extent = new Vector3(0, 0, 0);
