@@ -48,6 +48,15 @@ public abstract class GameTestBase : IDisposable
 	}
 
 	/// <summary>
+	/// The next start of the game: a fresh engine on the same PlayerPrefs file, from the first scene.
+	/// </summary>
+	protected void Restart()
+	{
+		EngineHost.Reset();
+		Application.LoadLevel(Scenes.First);
+	}
+
+	/// <summary>
 	/// Runs the game for a_seconds at the fixed step.
 	/// </summary>
 	protected void Run(float a_seconds)
