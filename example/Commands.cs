@@ -5,8 +5,7 @@
 //                           the IMGUI button with that text
 //   press <name|text>       press an EZ GUI control (PRESS)
 //   release <name|text>     release an EZ GUI control (RELEASE)
-//   touch <x> <y> [finger]  put a finger down at a screen point (pixels, y up; finger 0 default; finger 0
-//                           also works the mouse, button 0, as on the phone)
+//   touch <x> <y> [finger]  put a finger down at a screen point (pixels, y up; finger 0 default)
 //   drag <x> <y> [finger]   move a finger that is down
 //   up [finger]             lift a finger
 //   pad <x> <y> [finger]    the Xperia Play touchpad: finger down (paddrag <x> <y> [finger], padup [finger])
@@ -104,10 +103,6 @@ public static class Commands
 			break;
 		case "up":
 			EngineHost.TouchUp(Finger(a_args, 0));
-			if (Finger(a_args, 0) == 0)
-			{
-				EngineHost.MouseUp(0);
-			}
 			break;
 		case "pad":
 			EngineHost.SecondaryTouchDown(Finger(a_args, 2), Point(a_args));
@@ -178,8 +173,7 @@ public static class Commands
 		}
 	}
 
-	// A finger down or moving; the first finger also moves the mouse (button 0), as the phone's
-	// engine turns the first touch into the mouse.
+	// A finger down or moving (the scene's FingerManager sends it on to what lies under it).
 	static void Touch(int a_finger, Vector2 a_point, bool a_down)
 	{
 		if (a_down)
@@ -189,14 +183,6 @@ public static class Commands
 		else
 		{
 			EngineHost.TouchMove(a_finger, a_point);
-		}
-		if (a_finger == 0)
-		{
-			EngineHost.MouseMove(a_point);
-			if (a_down)
-			{
-				EngineHost.MouseDown(0);
-			}
 		}
 	}
 

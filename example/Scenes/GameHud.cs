@@ -35,11 +35,11 @@ internal static class GameHud
 		// Placed over the right stick by its Start; shown instead of it for the drop weapons
 		Button("DropBtn", "DropBtn", hud, 874, 150, "Drop").AddComponent<DropBtn>();
 
-		// TODO(Finger): the touch dispatcher (a class to come in src) goes on this object: it
-		// raycasts each touch from the GUI camera and sends FingerBegin/FingerMove/FingerEnd/
-		// FingerCancel to the collider hit (the thumbsticks, the tutorial button).
+		// the touch dispatcher: sends FingerBegin/FingerMove/FingerEnd/FingerCancel to the
+		// colliders under each finger on the GUI camera (the thumbsticks, the tutorial button)
 		GameObject fingers = SceneParts.Obj("FingerDispatcher", guiCamera, guiCamera.transform.position);
 		fingers.layer = GamePrefabs.LayerGui;
+		fingers.AddComponent<FingerManager>().m_guiCamera = guiCamera.GetComponent<Camera>();
 
 		Button("InputBtn", "InputBtn", hud, 874, 330, "Buy");
 		Button("PauseGameBtn", "PauseGameBtn", hud, 980, 724, "Pause");
