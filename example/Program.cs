@@ -11,7 +11,7 @@ using UnityEngine;
 /// game quits.
 /// Options: --platform android|pc, --device <model> (R800i or "Sony Ericsson R800i" is an Xperia Play),
 /// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
-/// Debug.Log lines), --fast (do not pace frames in real time).
+/// Debug.Log lines), --fast (do not pace frames in real time), --screen <w>x<h> (default 1024x768).
 /// </summary>
 public static class Program
 {
@@ -53,8 +53,13 @@ public static class Program
 			case "--fast":
 				s_fast = true;
 				break;
+			case "--screen":
+				string[] size = value.Split('x');
+				EngineHost.SetScreen(int.Parse(size[0]), int.Parse(size[1]));
+				i++;
+				break;
 			default:
-				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast]");
+				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast] [--screen <w>x<h>]");
 				return 2;
 			}
 		}

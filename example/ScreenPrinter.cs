@@ -156,13 +156,15 @@ public class ScreenPrinter
 				lines.Add("[gui " + record.Kind + "] " + OneLine(record.Text ?? string.Empty));
 			}
 		}
+		// in a level: its HUD images and bars and what its camera sees
+		LevelPrinter.Collect(lines, cameras);
 		return lines;
 	}
 
 	/// <summary>
 	/// True when some camera has the object's position in view (or there is no camera).
 	/// </summary>
-	static bool InView(GameObject a_obj, List<Camera> a_cameras)
+	public static bool InView(GameObject a_obj, List<Camera> a_cameras)
 	{
 		if (a_cameras.Count == 0)
 		{

@@ -80,7 +80,8 @@ internal static class GameHud
 		Element("AdvertBackground", "AdvertBackground", hud, 512, 384);
 		Label("AdvertText", "AdvertText", hud, 512, 200, "Remove the adverts to support the game!");
 		Button("AdvertPurchaseBtn", "AdvertPurchaseBtn", hud, 512, 120, "Remove Adverts").AddComponent<VersionController>();
-		Element("AdvertUpsell", "AdvertUpsell", hud, 512, 420);
+		// Starts hidden: Adverts finds it only after its first HideBanner
+		Element("AdvertUpsell", "AdvertUpsell", hud, 512, 420).renderer.enabled = false;
 
 		// Power-ups: their icons show while they last
 		GameObject drops = SceneParts.Tagged("ObjectDropController", "ObjectDropController");
@@ -230,9 +231,13 @@ internal static class GameHud
 		Child("Icon", bar, a_x - 140, a_y);
 	}
 
+	// The GUI camera's fixed height fits the rows to any screen; on a wider screen they move out
+	// sideways by the difference in aspect (InGameGUIRatio's swap mode, x only)
 	static GameObject Scaled(GameObject a_obj)
 	{
-		a_obj.AddComponent<InGameGUIRatio>();
+		InGameGUIRatio ratio = a_obj.AddComponent<InGameGUIRatio>();
+		ratio.m_swapOnResChange = true;
+		ratio.m_scaleY = false;
 		return a_obj;
 	}
 }

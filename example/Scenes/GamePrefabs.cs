@@ -131,6 +131,7 @@ internal sealed class GamePrefabs
 		script.m_entryPointObject = repairRadius;
 		script.m_shadow = shadow;
 		script.m_hitIndicatorDisplay = new Texture2D(64, 64);
+		script.m_hitIndicatorDisplay.name = "HitIndicator";
 		script.m_GUIHealthRect = new Rect(0, 0, 256, 32);
 		script.m_audioDeath = new AudioClip("PlayerDeath", 2.0f);
 		script.m_audioDeathZombiesEating = SoundPrefab("SFX_ZombiesEating", 4.0f);
@@ -440,8 +441,10 @@ internal sealed class GamePrefabs
 		entryPoint.m_audioFixed = Sound(piece, "SFX_Fixed", 1.0f, false);
 		entryPoint.m_audioBroken = MultiSound(piece, "SFX_Broken", 2, 1.0f);
 		entryPoint.m_healthBar = new Texture2D(50, 6);
+		entryPoint.m_healthBar.name = "BarricadeHealth";
 		entryPoint.m_healthBarOverlay = new Texture2D(50, 6);
 		entryPoint.m_fixBar = new Texture2D(50, 3);
+		entryPoint.m_fixBar.name = "BarricadeRepair";
 		if (!a_smashed)
 		{
 			// Keeps enemies out until the barricade breaks (it also blocks their sight line)

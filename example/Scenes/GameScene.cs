@@ -247,14 +247,18 @@ public static class GameScene
 		return place;
 	}
 
-	// Light maps, lamps, a TV, sparks, the hall's flicker zone and a barrel that sparks when shot
+	// Light maps, lamps, a TV, sparks, the flicker zones (the hall, the lobby's north end behind the
+	// counter) and a barrel that sparks when shot
 	static void BuildLighting(Lighting a_lighting, GameObject a_floor)
 	{
 		LightmapSettings.lightmaps = new LightmapData[] { new LightmapData(), new LightmapData() };
 		a_lighting.m_floor = a_floor;
 		a_lighting.m_lightmapLightsOn = new Texture2D(256, 256);
+		a_lighting.m_lightmapLightsOn.name = "LightsOn";
 		a_lighting.m_lightmapLightsOff = new Texture2D(256, 256);
+		a_lighting.m_lightmapLightsOff.name = "LightsOff";
 		a_lighting.m_lightmapDeath = new Texture2D(256, 256);
+		a_lighting.m_lightmapDeath.name = "Death";
 		a_lighting.m_lightmapWallsLightsOn = new Texture2D(256, 256);
 		a_lighting.m_lightmapWallsLightsOff = new Texture2D(256, 256);
 		a_lighting.m_lightmapWallsDeath = new Texture2D(256, 256);
@@ -279,6 +283,9 @@ public static class GameScene
 		GameObject flicker = SceneParts.Obj("LightFlickerZone", null, new Vector3(0, 1, 40));
 		GamePrefabs.Box(flicker, new Vector3(20, 4, 10), true);
 		flicker.AddComponent<LightFlickerObject>();
+		GameObject lobbyFlicker = SceneParts.Obj("LightFlickerZone_Lobby", null, new Vector3(0, 1, 15));
+		GamePrefabs.Box(lobbyFlicker, new Vector3(38, 4, 10), true);
+		lobbyFlicker.AddComponent<LightFlickerObject>();
 
 		GameObject barrel = SceneParts.Sprite("Barrel", null, new Vector3(-15, 1, -12));
 		barrel.tag = "PFXCollider";
