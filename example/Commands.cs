@@ -17,6 +17,10 @@
 //   type <text>             type into the focused IMGUI text field and the UITextField last tapped
 //   wait <seconds>          let the game run
 //   slide open|closed       slide the Xperia Play pad open or closed
+//   load <scene>            load a scene by name, as the editor opens one (this Android build never
+//                           loads the activation-code scene, Scenes.CodeScene, from the splash)
+//   offer <n>               complete an offer worth n on TapJoy's offers wall: TapJoy's server
+//                           credits the user id the game gave it when it showed the offers
 //   quit                    end
 //   help                    list the commands
 using System;
@@ -46,6 +50,11 @@ public static class Commands
 	/// </summary>
 	public static Action<string> Say = Console.WriteLine;
 
+	/// <summary>
+	/// The web stand-in the start runs (for "offer").
+	/// </summary>
+	public static GameWebServer Web;
+
 	static UITextField s_lastTextField;
 
 	static Commands()
@@ -60,7 +69,7 @@ public static class Commands
 	public const string Help =
 		"commands: tap <name|text>, press <name|text>, release <name|text>, touch <x> <y> [finger], drag <x> <y> [finger], up [finger],\n" +
 		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y>, key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
-		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, quit, help";
+		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, load <scene>, offer <n>, quit, help";
 
 	public static void Execute(string a_line)
 	{
@@ -154,6 +163,12 @@ public static class Commands
 		case "slide":
 			AndroidDevice.SliderOpen = a_args[0].ToLowerInvariant() == "open";
 			break;
+		case "load":
+			Application.LoadLevel(a_rest);
+			break;
+		case "offer":
+			Offer(int.Parse(a_args[0], CultureInfo.InvariantCulture));
+			break;
 		case "quit":
 			QuitRequested = true;
 			break;
@@ -176,6 +191,18 @@ public static class Commands
 		{
 			Frame();
 		}
+	}
+
+	// TapJoy knows the player by the id the game set before showing the offers
+	static void Offer(int a_amount)
+	{
+		string user = AndroidDevice.Calls.FindLast(call => call.StartsWith("setUserID("));
+		if (user == null || Web == null)
+		{
+			Say("no offers shown yet (tap Free Z-Bucks)");
+			return;
+		}
+		Web.AddEarned(user.Substring(10, user.Length - 11), a_amount);
 	}
 
 	// A finger down or moving; the first finger also moves the mouse (button 0), as the phone's

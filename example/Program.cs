@@ -11,7 +11,8 @@ using UnityEngine;
 /// game quits.
 /// Options: --platform android|pc, --device <model> (R800i or "Sony Ericsson R800i" is an Xperia Play),
 /// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
-/// Debug.Log lines), --fast (do not pace frames in real time).
+/// Debug.Log lines), --fast (do not pace frames in real time), --nag <id> (the web stand-in serves an
+/// upsell record with that id, which NagScreen shows once per id).
 /// </summary>
 public static class Program
 {
@@ -22,6 +23,7 @@ public static class Program
 	{
 		string prefs = "game.prefs";
 		bool log = false;
+		string nag = null;
 		for (int i = 0; i < a_args.Length; i++)
 		{
 			string value = i + 1 < a_args.Length ? a_args[i + 1] : string.Empty;
@@ -53,8 +55,12 @@ public static class Program
 			case "--fast":
 				s_fast = true;
 				break;
+			case "--nag":
+				nag = value;
+				i++;
+				break;
 			default:
-				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast]");
+				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast] [--nag <id>]");
 				return 2;
 			}
 		}
@@ -62,6 +68,11 @@ public static class Program
 		// The game's web servers: every WWW request goes to the local stand-in
 		GameWebServer web = GameWebServer.Start(0);
 		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", web.BaseUrl);
+		Commands.Web = web;
+		if (nag != null)
+		{
+			web.SetNag(nag, "http://store.example/full-version", "http://nag.example/nag-" + nag + ".png", true);
+		}
 
 		EngineHost.PlayerPrefsFile = Path.GetFullPath(prefs);
 		EngineHost.EchoLog = log;
