@@ -7,7 +7,7 @@ using UnityEngine;
 /// Prints what a player would see, as it changes: scene loads, and after each frame the lines
 /// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
 /// texts on shown objects, the EZ GUI buttons shown, GUITexts shown and notifications; also the
-/// URLs opened, a quit, the scripts' exceptions, the movies played and TapJoy's offers wall. An object is shown when it is active, its
+/// URLs opened, a quit and the scripts' exceptions. An object is shown when it is active, its
 /// renderer (if any) is enabled and an enabled camera has it in view. After a scene load it waits
 /// a few frames for the scene to settle, then prints the whole screen.
 /// </summary>
@@ -17,11 +17,11 @@ public class ScreenPrinter
 
 	TextWriter m_out;
 	List<string> m_shown = new List<string>();
+	int m_movies;
+	int m_bridgeCalls;
 	int m_settle;
 	bool m_quitPrinted;
 	int m_errors;
-	int m_movies;
-	int m_bridgeCalls;
 
 	public ScreenPrinter(TextWriter a_out)
 	{
@@ -44,11 +44,7 @@ public class ScreenPrinter
 			m_quitPrinted = true;
 			m_out.WriteLine("[quit]");
 		}
-		for (; m_errors < EngineHost.Errors.Count; m_errors++)
-		{
-			Exception e = EngineHost.Errors[m_errors];
-			m_out.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
-		}
+		// the movies played and TapJoy's offers wall
 		for (; m_movies < iPhoneUtils.PlayedMovies.Count; m_movies++)
 		{
 			m_out.WriteLine("[movie] " + iPhoneUtils.PlayedMovies[m_movies]);
@@ -59,6 +55,11 @@ public class ScreenPrinter
 			{
 				m_out.WriteLine("[tapjoy] offers wall shown");
 			}
+		}
+		for (; m_errors < EngineHost.Errors.Count; m_errors++)
+		{
+			Exception e = EngineHost.Errors[m_errors];
+			m_out.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
 		}
 		if (m_settle > 0)
 		{
