@@ -16,6 +16,8 @@
 //   type <text>             type into the focused IMGUI text field and the UITextField last tapped
 //   wait <seconds>          let the game run
 //   slide open|closed       slide the Xperia Play pad open or closed
+//   turn left|right         turn the phone to landscape left or right
+//   where                   say where the player stands and faces (x and z)
 //   quit                    end
 //   help                    list the commands
 using System;
@@ -59,7 +61,7 @@ public static class Commands
 	public const string Help =
 		"commands: tap <name|text>, press <name|text>, release <name|text>, touch <x> <y> [finger], drag <x> <y> [finger], up [finger],\n" +
 		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y>, key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
-		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, quit, help";
+		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, turn left|right, where, quit, help";
 
 	public static void Execute(string a_line)
 	{
@@ -148,6 +150,14 @@ public static class Commands
 			break;
 		case "slide":
 			AndroidDevice.SliderOpen = a_args[0].ToLowerInvariant() == "open";
+			break;
+		case "turn":
+			iPhoneInput.HostOrientation = a_args[0].ToLowerInvariant() == "right" ? iPhoneOrientation.LandscapeRight : iPhoneOrientation.LandscapeLeft;
+			break;
+		case "where":
+			GameObject player = GameObject.FindWithTag("Player");
+			Say(player ? string.Format(CultureInfo.InvariantCulture, "player at x {0:0.0} z {1:0.0}, facing x {2:0.0} z {3:0.0}",
+				player.transform.position.x, player.transform.position.z, player.transform.forward.x, player.transform.forward.z) : "no player");
 			break;
 		case "quit":
 			QuitRequested = true;

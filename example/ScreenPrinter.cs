@@ -6,10 +6,11 @@ using UnityEngine;
 /// <summary>
 /// Prints what a player would see, as it changes: scene loads, and after each frame the lines
 /// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
-/// texts on shown objects, the EZ GUI buttons shown, GUITexts shown and notifications; also the
-/// URLs opened, a quit and the scripts' exceptions. An object is shown when it is active, its
-/// renderer (if any) is enabled and an enabled camera has it in view. After a scene load it waits
-/// a few frames for the scene to settle, then prints the whole screen.
+/// texts on shown objects, the EZ GUI buttons shown (a pulsing one has the pad's focus), the
+/// on-screen sticks and named images shown, GUITexts shown and notifications; also the URLs
+/// opened, a quit, the screen turning and the scripts' exceptions. An object is shown when it is
+/// active, its renderer (if any) is enabled and an enabled camera has it in view. After a scene
+/// load it waits a few frames for the scene to settle, then prints the whole screen.
 /// </summary>
 public class ScreenPrinter
 {
@@ -20,6 +21,7 @@ public class ScreenPrinter
 	int m_settle;
 	bool m_quitPrinted;
 	int m_errors;
+	iPhoneScreenOrientation m_orientation = iPhoneSettings.screenOrientation;
 
 	public ScreenPrinter(TextWriter a_out)
 	{
@@ -46,6 +48,11 @@ public class ScreenPrinter
 		{
 			Exception e = EngineHost.Errors[m_errors];
 			m_out.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
+		}
+		if (iPhoneSettings.screenOrientation != m_orientation)
+		{
+			m_orientation = iPhoneSettings.screenOrientation;
+			m_out.WriteLine("[screen] " + m_orientation);
 		}
 		if (m_settle > 0)
 		{
@@ -125,6 +132,11 @@ public class ScreenPrinter
 				continue;
 			}
 			string state = control.controlIsEnabled ? string.Empty : " (disabled)";
+			iTween pulse = control.GetComponent<iTween>();
+			if (pulse && pulse.enabled)
+			{
+				state += " (pulsing)";
+			}
 			UIRadioBtn radio = control as UIRadioBtn;
 			if (control is UITextField)
 			{
@@ -137,6 +149,28 @@ public class ScreenPrinter
 			else if (!string.IsNullOrEmpty(control.Text))
 			{
 				lines.Add("[button] " + OneLine(control.Text) + state);
+			}
+		}
+
+		foreach (System.Type type in new System.Type[] { typeof(ThumbLeft), typeof(ThumbRight) })
+		{
+			foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(type))
+			{
+				Renderer stick = ((Component)obj).renderer;
+				if (stick && stick.enabled && InView(stick.gameObject, cameras))
+				{
+					lines.Add("[stick] " + stick.gameObject.name);
+				}
+			}
+		}
+
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
+		{
+			Renderer image = (Renderer)obj;
+			Texture texture = image.enabled ? image.sharedMaterial.mainTexture : null;
+			if (texture && !string.IsNullOrEmpty(texture.name) && InView(image.gameObject, cameras))
+			{
+				lines.Add("[image] " + image.gameObject.name + ": " + texture.name);
 			}
 		}
 

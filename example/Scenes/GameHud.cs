@@ -158,11 +158,16 @@ internal static class GameHud
 		tutorial.m_next = Button("TutorialNextBtn", null, a_hud, 870, 120, "Next");
 		Child("Label", tutorial.m_next, 870, 120);
 		tutorial.m_tutorialContinueBtn = tutorial.m_next;
-		tutorial.m_tutorialImageTextures = new Texture2D[28];
-		for (int i = 0; i < tutorial.m_tutorialImageTextures.Length; i++)
+		// Page images in TutorialController's order: touch pages, then Xperia Play and other versions
+		string[] pages = { "init (touch)", "init.1", "init.2 (touch)", "weapon", "weapon.1 (touch)", "weapon.2", "weapon.3",
+			"entry", "entry.1", "entry.2", "door", "door.1 (touch)", "door.2", "shotgun", "shotgun.1", "random", "random.1",
+			"finish", "intro", "init (Xperia)", "init.2 (Xperia)", "weapon.1 (Xperia)", "door.1 (Xperia)", "moveon",
+			"init (other)", "init.2 (other)", "weapon.1 (other)", "door.1 (other)" };
+		tutorial.m_tutorialImageTextures = new Texture2D[pages.Length];
+		for (int i = 0; i < pages.Length; i++)
 		{
 			tutorial.m_tutorialImageTextures[i] = new Texture2D(512, 256);
-			tutorial.m_tutorialImageTextures[i].name = "TutorialPage" + i;
+			tutorial.m_tutorialImageTextures[i].name = "Tutorial page " + pages[i];
 		}
 
 		// The full-screen "tap to clear" quad, inactive (nothing in src activates it); it lies behind

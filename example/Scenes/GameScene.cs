@@ -43,6 +43,11 @@ public static class GameScene
 		Lighting lighting = scripts.AddComponent<Lighting>();
 		scripts.AddComponent<PathSystem>();
 
+		// The screen turns with the phone, landscape only (not on PC)
+		GameObject orientation = SceneParts.Obj("iPhoneSettings", null, Vector3.zero);
+		orientation.AddComponent<iPhoneGameSettings>();
+		orientation.AddComponent<MobileControl>();
+
 		GameObject mainCamera = SceneParts.Tagged("Main Camera", "MainCamera");
 		mainCamera.transform.position = new Vector3(0, 30, -20);
 		mainCamera.transform.rotation = Quaternion.Euler(55, 0, 0);

@@ -91,6 +91,13 @@ public static class MainMenuScene
 
 		BuildXperia(menu, freeZBucks, upgradesList, purchasesList);
 
+		// The older 3D buttons on the home panel (a material per state, pressed through their
+		// colliders): a sign, Play (to the right panel) and Level 1 (straight into the game).
+		// Their screen points: sign 858,523; Play 166,523; Level 1 166,384.
+		SignButton<GUIButton>("Sign-Logo", "Logo", new Vector3(Home + 5, 2, Z));
+		SignButton<PlayButton>("Sign-Play", "Play", new Vector3(Home - 5, 2, Z));
+		SignButton<LevelButton>("Sign-Level1", "Level 1", new Vector3(Home - 5, 0, Z));
+
 		// Decor: a flickering light and a walking figure
 		GameObject menuLight = SceneParts.Sprite("MenuLight", null, new Vector3(Home + 3, 3, 1));
 		SceneParts.Obj("Light", menuLight, new Vector3(Home + 3, 2, 0)).AddComponent<Light>();
@@ -227,7 +234,32 @@ public static class MainMenuScene
 		controls.m_purchaseMenu[6] = a_menu.m_openFeintBtn;
 		controls.m_purchaseItemList = a_purchasesList;
 
+		// The pad event viewer (XperiaEventHandlerExample, top left) lists what the pad sends
 		GameObject input = new GameObject("XperiaInput");
-		input.AddComponent<XperiaInput>().m_eventHandlersObjects = new GameObject[] { obj };
+		input.AddComponent<XperiaEventHandlerExample>();
+		input.AddComponent<XperiaInput>().m_eventHandlersObjects = new GameObject[] { obj, input };
+	}
+
+	// A 3D button drawn with its normal look; each look's image is the sign's text and state
+	static T SignButton<T>(string a_name, string a_text, Vector3 a_pos) where T : GUIButton
+	{
+		GameObject obj = SceneParts.Sprite(a_name, null, a_pos);
+		obj.AddComponent<BoxCollider>().size = new Vector3(2, 1, 0.2f);
+		T button = obj.AddComponent<T>();
+		button.m_buttonNormal = Look(a_name, a_text, "normal");
+		button.m_buttonOver = Look(a_name, a_text, "over");
+		button.m_buttonDown = Look(a_name, a_text, "down");
+		button.m_buttonDisabled = Look(a_name, a_text, "disabled");
+		obj.renderer.sharedMaterial = button.m_buttonNormal;
+		return button;
+	}
+
+	static Material Look(string a_name, string a_text, string a_state)
+	{
+		Material material = new Material();
+		material.name = a_name + " " + a_state;
+		material.mainTexture = new Texture2D(128, 64);
+		material.mainTexture.name = a_state == "normal" ? a_text : a_text + " (" + a_state + ")";
+		return material;
 	}
 }
