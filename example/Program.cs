@@ -10,8 +10,9 @@ using UnityEngine;
 /// from standard input (see Commands.cs). Runs on after standard input ends, until "quit" or the
 /// game quits.
 /// Options: --platform android|pc, --device <model> (R800i or "Sony Ericsson R800i" is an Xperia Play),
-/// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
-/// Debug.Log lines), --fast (do not pace frames in real time).
+/// --slider open|closed, --offline, --no-billing (the device has no in-app billing), --prefs <file>
+/// (default game.prefs), --log (echo the game's Debug.Log lines), --fast (do not pace frames in real
+/// time), --scene <name> (start in that scene, e.g. OpenFeintExample, instead of the splash).
 /// </summary>
 public static class Program
 {
@@ -21,6 +22,7 @@ public static class Program
 	public static int Main(string[] a_args)
 	{
 		string prefs = "game.prefs";
+		string scene = Scenes.First;
 		bool log = false;
 		for (int i = 0; i < a_args.Length; i++)
 		{
@@ -43,6 +45,13 @@ public static class Program
 			case "--offline":
 				EngineHost.Reachability = iPhoneNetworkReachability.NotReachable;
 				break;
+			case "--no-billing":
+				IABAndroid.BillingSupported = false;
+				break;
+			case "--scene":
+				scene = value;
+				i++;
+				break;
 			case "--prefs":
 				prefs = value;
 				i++;
@@ -54,7 +63,7 @@ public static class Program
 				s_fast = true;
 				break;
 			default:
-				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast]");
+				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--no-billing] [--prefs <file>] [--log] [--fast] [--scene <name>]");
 				return 2;
 			}
 		}
@@ -82,7 +91,7 @@ public static class Program
 
 		Console.WriteLine(Commands.Help);
 		Scenes.RegisterAll();
-		Application.LoadLevel(Scenes.First);
+		Application.LoadLevel(scene);
 		while (!Commands.QuitRequested && !EngineHost.QuitRequested)
 		{
 			string line;

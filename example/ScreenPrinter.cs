@@ -7,9 +7,10 @@ using UnityEngine;
 /// Prints what a player would see, as it changes: scene loads, and after each frame the lines
 /// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
 /// texts on shown objects, the EZ GUI buttons shown, GUITexts shown and notifications; also the
-/// URLs opened, a quit and the scripts' exceptions. An object is shown when it is active, its
-/// renderer (if any) is enabled and an enabled camera has it in view. After a scene load it waits
-/// a few frames for the scene to settle, then prints the whole screen.
+/// URLs opened, a quit, the scripts' exceptions and what the game asks of the store, advert and
+/// OpenFeint stand-ins (their calls: the store's page, the banner, the dashboard). An object is
+/// shown when it is active, its renderer (if any) is enabled and an enabled camera has it in view.
+/// After a scene load it waits a few frames for the scene to settle, then prints the whole screen.
 /// </summary>
 public class ScreenPrinter
 {
@@ -20,6 +21,7 @@ public class ScreenPrinter
 	int m_settle;
 	bool m_quitPrinted;
 	int m_errors;
+	int[] m_serviceCalls = new int[3];
 
 	public ScreenPrinter(TextWriter a_out)
 	{
@@ -46,6 +48,15 @@ public class ScreenPrinter
 		{
 			Exception e = EngineHost.Errors[m_errors];
 			m_out.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
+		}
+		List<string>[] services = { IABAndroid.Calls, AdMobAndroid.Calls, OpenFeintAndroid.Calls };
+		string[] names = { "[billing] ", "[admob] ", "[openfeint] " };
+		for (int i = 0; i < services.Length; i++)
+		{
+			for (; m_serviceCalls[i] < services[i].Count; m_serviceCalls[i]++)
+			{
+				m_out.WriteLine(names[i] + OneLine(services[i][m_serviceCalls[i]]));
+			}
 		}
 		if (m_settle > 0)
 		{

@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The small scenes: "NagScene" (the full-screen upsell), "Trailer" (the movie) and the
-/// activation-code scene (CodeScreen). Each holds the object its script runs on.
+/// The small scenes: "NagScene" (the full-screen upsell), "Trailer" (the movie), the
+/// activation-code scene (CodeScreen) and "OpenFeintExample" (the OpenFeint test panel, which
+/// nothing in the game loads; the start reaches it with --scene). Each holds the object its script
+/// runs on.
 /// </summary>
 public static class OtherScenes
 {
@@ -29,5 +31,13 @@ public static class OtherScenes
 		GameObject obj = new GameObject("CodeScreen");
 		obj.AddComponent<AudioSource>();
 		obj.AddComponent<CodeScreen>().m_debug = false;
+	}
+
+	public static void BuildOpenFeintExample()
+	{
+		SceneParts.Camera("Main Camera");
+		GameObject obj = new GameObject("OpenFeintExample");
+		obj.AddComponent<OpenFeintController>();
+		obj.AddComponent<OpenFeintExample>();
 	}
 }

@@ -29,6 +29,7 @@ public static class Scenes
 		EngineHost.RegisterScene("NagScene", OtherScenes.BuildNagScene);
 		EngineHost.RegisterScene("Trailer", OtherScenes.BuildTrailer);
 		EngineHost.RegisterScene(CodeScene, OtherScenes.BuildCodeScene);
+		EngineHost.RegisterScene("OpenFeintExample", OtherScenes.BuildOpenFeintExample);
 	}
 }
 

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The first scene: the splash image that fades in and moves on, and the objects that live
-/// through all scenes (DontDestroyOnLoad): ConstantObj with the shop items, InAppPurchases,
-/// NagScreen and the OpenFeint object. The splash is loaded once, so each is made once.
+/// through all scenes (DontDestroyOnLoad): ConstantObj with the shop items, InAppPurchases and the
+/// billing plugin's manager, NagScreen and the OpenFeint object. The splash is loaded once, so each
+/// is made once.
 /// </summary>
 public static class SplashScene
 {
@@ -35,6 +36,10 @@ public static class SplashScene
 		inAppPurchases.m_tmpPhoneAdvertPC = new Texture2D(320, 50);
 		inAppPurchases.m_tmpTabletAdvert = new Texture2D(468, 60);
 		inAppPurchases.m_tmpTabletAdvertPC = new Texture2D(468, 60);
+		// The billing plugin's manager: the store's answers reach the game through it
+		GameObject billing = new GameObject("IABAndroidManager");
+		billing.AddComponent<IABAndroidManager>();
+		Object.DontDestroyOnLoad(billing);
 
 		GameObject nag = SceneParts.Tagged("NagScreen", "NagScreen");
 		NagScreen nagScreen = nag.AddComponent<NagScreen>();

@@ -1,6 +1,7 @@
 // Stand-in for the Prime31 In-App Billing Android plugin (not the real plugin or store): it ANSWERS
 // UNPAID. Purchases are recorded and answered "cancelled", restores restore nothing; only a test's own
-// call to IABAndroid.HostCompletePurchase raises purchaseSucceededEvent. Answers are synchronous.
+// call to IABAndroid.HostCompletePurchase raises purchaseSucceededEvent (at once). The store's answers
+// come later, as on a device: the IABAndroidManager object in the scene raises them on its next Update.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,27 +26,28 @@ public class IABAndroid
 	public static void init(string a_publicKey)
 	{
 		Calls.Add("init");
-		IABAndroidManager.RaiseBillingSupported(BillingSupported);
+		bool supported = BillingSupported;
+		IABAndroidManager.Answer(() => IABAndroidManager.RaiseBillingSupported(supported));
 	}
 
 	public static void purchaseProduct(string a_productId)
 	{
 		Calls.Add("purchaseProduct(" + a_productId + ")");
 		RequestedProducts.Add(a_productId);
-		IABAndroidManager.RaisePurchaseCancelled();
+		IABAndroidManager.Answer(IABAndroidManager.RaisePurchaseCancelled);
 	}
 
 	// The store's test product: recorded and answered "cancelled" like any purchase.
 	public static void testPurchaseProduct()
 	{
 		Calls.Add("testPurchaseProduct");
-		IABAndroidManager.RaisePurchaseCancelled();
+		IABAndroidManager.Answer(IABAndroidManager.RaisePurchaseCancelled);
 	}
 
 	public static void restoreTransactions()
 	{
 		Calls.Add("restoreTransactions");
-		IABAndroidManager.RaiseTransactionsRestored();
+		IABAndroidManager.Answer(IABAndroidManager.RaiseTransactionsRestored);
 	}
 
 	// Host hook for tests only: the store reporting a completed purchase.
@@ -65,10 +67,14 @@ public class IABAndroidManager : MonoBehaviour
 	public static event Action transactionsRestoredEvent;
 	public static event Action<string> transactionRestoreFailedEvent;
 
+	// The store's answers not yet delivered
+	static Queue<Action> s_answers = new Queue<Action>();
+
 	static IABAndroidManager()
 	{
 		EngineHost.Resetting += () =>
 		{
+			s_answers.Clear();
 			billingSupportedEvent = null;
 			purchaseSucceededEvent = null;
 			purchaseCancelledEvent = null;
@@ -77,6 +83,19 @@ public class IABAndroidManager : MonoBehaviour
 			transactionsRestoredEvent = null;
 			transactionRestoreFailedEvent = null;
 		};
+	}
+
+	internal static void Answer(Action a_answer)
+	{
+		s_answers.Enqueue(a_answer);
+	}
+
+	void Update()
+	{
+		while (s_answers.Count > 0)
+		{
+			s_answers.Dequeue()();
+		}
 	}
 
 	internal static void RaiseBillingSupported(bool a_supported)
