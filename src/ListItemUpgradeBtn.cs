@@ -51,9 +51,10 @@ public class ListItemUpgradeBtn : MonoBehaviour {
 		// Checked every frame, so the button updates as soon as ItemObj.m_isPurchased changes.
 		if(m_active)
 		{
-			if(m_item && !m_item.GetComponent<ItemObj>().m_consumable)
+			if(m_item)
 			{		
-				if(m_item.GetComponent<ItemObj>().m_isPurchased)
+				// Consumables (Z-Bucks packs) stay buyable, so they never show the purchased icon.
+				if(m_item.GetComponent<ItemObj>().m_isPurchased && !m_item.GetComponent<ItemObj>().m_consumable)
 				{	
 					if(m_purchasedIcon)
 					{

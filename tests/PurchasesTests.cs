@@ -25,6 +25,14 @@ public class PurchasesTests : GameTestBase
 		return GameObject.FindWithTag(a_tag).renderer.enabled;
 	}
 
+	// The store row's buy button and purchased mark, as shown
+	static bool[] Row(string a_name)
+	{
+		ListItemUpgrade row = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(ListItemUpgrade)),
+			r => ((ListItemUpgrade)r).m_name.GetComponent<SpriteText>().Text == a_name) as ListItemUpgrade;
+		return new bool[] { row.m_btnUpgrade.renderer.enabled, row.m_btnUpgrade.GetComponent<ListItemUpgradeBtn>().m_purchasedIcon.renderer.enabled };
+	}
+
 	static int Count(string a_call)
 	{
 		return AdMobAndroid.Calls.FindAll(c => c.StartsWith(a_call)).Count;
@@ -97,15 +105,14 @@ public class PurchasesTests : GameTestBase
 		Assert.Equal("65", ZBucks());
 		Assert.Equal("50 Z-Bucks Purchased", Notice());
 		Assert.Equal(65.0f, PlayerPrefs.GetFloat("zBucks"));
+		// A pack stays buyable, never marked bought
+		Assert.Equal(new bool[] { true, false }, Row("50 Z-Bucks"));
 
 		string doubler = SplashScene.AppCode("doazbucks6");
 		IABAndroid.HostCompletePurchase(doubler);
 		Run(0.5f);
 		Assert.Equal(1, PlayerPrefs.GetInt(doubler));
-		ListItemUpgrade row = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(ListItemUpgrade)),
-			r => ((ListItemUpgrade)r).m_name.GetComponent<SpriteText>().Text == "Double Z-Bucks") as ListItemUpgrade;
-		Assert.False(row.m_btnUpgrade.renderer.enabled);
-		Assert.True(row.m_btnUpgrade.GetComponent<ListItemUpgradeBtn>().m_purchasedIcon.renderer.enabled);
+		Assert.Equal(new bool[] { false, true }, Row("Double Z-Bucks"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
