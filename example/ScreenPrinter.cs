@@ -8,9 +8,11 @@ using UnityEngine;
 /// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
 /// texts on shown objects, the EZ GUI buttons shown (a pulsing one has the pad's focus), the
 /// on-screen sticks and named images shown, GUITexts shown and notifications; also the URLs
-/// opened, a quit, the screen turning and the scripts' exceptions. An object is shown when it is
-/// active, its renderer (if any) is enabled and an enabled camera has it in view. After a scene
-/// load it waits a few frames for the scene to settle, then prints the whole screen.
+/// opened, a quit, the screen turning, the scripts' exceptions and what the game asks of the
+/// store, advert and OpenFeint stand-ins (their calls: the store's page, the banner, the
+/// dashboard). An object is shown when it is active, its renderer (if any) is enabled and an
+/// enabled camera has it in view. After a scene load it waits a few frames for the scene to
+/// settle, then prints the whole screen.
 /// </summary>
 public class ScreenPrinter
 {
@@ -22,6 +24,7 @@ public class ScreenPrinter
 	bool m_quitPrinted;
 	int m_errors;
 	iPhoneScreenOrientation m_orientation = iPhoneSettings.screenOrientation;
+	int[] m_serviceCalls = new int[3];
 
 	public ScreenPrinter(TextWriter a_out)
 	{
@@ -53,6 +56,15 @@ public class ScreenPrinter
 		{
 			m_orientation = iPhoneSettings.screenOrientation;
 			m_out.WriteLine("[screen] " + m_orientation);
+		}
+		List<string>[] services = { IABAndroid.Calls, AdMobAndroid.Calls, OpenFeintAndroid.Calls };
+		string[] names = { "[billing] ", "[admob] ", "[openfeint] " };
+		for (int i = 0; i < services.Length; i++)
+		{
+			for (; m_serviceCalls[i] < services[i].Count; m_serviceCalls[i]++)
+			{
+				m_out.WriteLine(names[i] + OneLine(services[i][m_serviceCalls[i]]));
+			}
 		}
 		if (m_settle > 0)
 		{

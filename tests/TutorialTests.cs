@@ -11,7 +11,7 @@ public class TutorialTests : GameTestBase
 {
 	const string Page = "[image] TutorialImage: Tutorial page ";
 
-	internal static bool PageShown()
+	static bool PageShown()
 	{
 		return Screen().Contains("[button] Next");
 	}
