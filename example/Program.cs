@@ -10,9 +10,10 @@ using UnityEngine;
 /// from standard input (see Commands.cs). Runs on after standard input ends, until "quit" or the
 /// game quits.
 /// Options: --platform android|pc, --device <model> (R800i or "Sony Ericsson R800i" is an Xperia Play),
-/// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
-/// Debug.Log lines), --fast (do not pace frames in real time), --nag <id> (the web stand-in serves an
-/// upsell record with that id, which NagScreen shows once per id).
+/// --slider open|closed, --offline, --no-billing (the device has no in-app billing), --prefs <file>
+/// (default game.prefs), --log (echo the game's Debug.Log lines), --fast (do not pace frames in real
+/// time), --scene <name> (start in that scene, e.g. OpenFeintExample, instead of the splash),
+/// --nag <id> (the web stand-in serves an upsell record with that id, which NagScreen shows once per id).
 /// </summary>
 public static class Program
 {
@@ -22,6 +23,7 @@ public static class Program
 	public static int Main(string[] a_args)
 	{
 		string prefs = "game.prefs";
+		string scene = Scenes.First;
 		bool log = false;
 		string nag = null;
 		for (int i = 0; i < a_args.Length; i++)
@@ -45,6 +47,13 @@ public static class Program
 			case "--offline":
 				EngineHost.Reachability = iPhoneNetworkReachability.NotReachable;
 				break;
+			case "--no-billing":
+				IABAndroid.BillingSupported = false;
+				break;
+			case "--scene":
+				scene = value;
+				i++;
+				break;
 			case "--prefs":
 				prefs = value;
 				i++;
@@ -60,7 +69,7 @@ public static class Program
 				i++;
 				break;
 			default:
-				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast] [--nag <id>]");
+				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--no-billing] [--prefs <file>] [--log] [--fast] [--scene <name>] [--nag <id>]");
 				return 2;
 			}
 		}
@@ -93,7 +102,7 @@ public static class Program
 
 		Console.WriteLine(Commands.Help);
 		Scenes.RegisterAll();
-		Application.LoadLevel(Scenes.First);
+		Application.LoadLevel(scene);
 		while (!Commands.QuitRequested && !EngineHost.QuitRequested)
 		{
 			string line;
