@@ -159,6 +159,10 @@ public static class MainMenuScene
 		T list = listObj.AddComponent<T>();
 		GameObject row = ShopRow("ShopRow", listObj.transform.position);
 		GameObject empty = ShopRow("ShopRowEmpty", listObj.transform.position);
+		// The placeholder row is blank: no button text, no purchased mark
+		ListItemUpgradeBtn blank = empty.GetComponent<ListItemUpgrade>().m_btnUpgrade.GetComponent<ListItemUpgradeBtn>();
+		blank.GetComponent<UIButton>().Text = string.Empty;
+		blank.m_purchasedIcon.GetComponent<SpriteText>().Text = string.Empty;
 		ListUpgrades upgrades = list as ListUpgrades;
 		if (upgrades)
 		{
