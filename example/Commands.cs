@@ -9,7 +9,10 @@
 //   drag <x> <y> [finger]   move a finger that is down
 //   up [finger]             lift a finger
 //   pad <x> <y> [finger]    the Xperia Play touchpad: finger down (paddrag <x> <y> [finger], padup [finger])
-//   click <x> <y>           mouse button 0 down and up at a screen point, and a GUI click there
+//   click <x> <y> [button]  a mouse button (0 left, the default; 1 right) down and up at a screen
+//                           point, and a GUI click there
+//   mouse <x> <y>           move the mouse pointer (on PC the player aims at it)
+//   mousedown [button]      hold a mouse button down (on PC the left one fires); mouseup [button]
 //   key <KeyCode>           press a key for one frame (e.g. key Escape, key JoystickButton0)
 //   hold <KeyCode>          hold a key down; letgo <KeyCode> releases it
 //   axis <name> <value>     set an input axis (e.g. axis Horizontal 1)
@@ -58,7 +61,8 @@ public static class Commands
 
 	public const string Help =
 		"commands: tap <name|text>, press <name|text>, release <name|text>, touch <x> <y> [finger], drag <x> <y> [finger], up [finger],\n" +
-		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y>, key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
+		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y> [button], mouse <x> <y>,\n" +
+		"  mousedown [button], mouseup [button], key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
 		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, quit, help";
 
 	public static void Execute(string a_line)
@@ -115,11 +119,21 @@ public static class Commands
 			break;
 		case "click":
 			Vector2 point = Point(a_args);
+			int button = Finger(a_args, 2);
 			EngineHost.MouseMove(point);
-			EngineHost.MouseDown(0);
+			EngineHost.MouseDown(button);
 			EngineHost.ClickGUI(new Vector2(point.x, Screen.height - point.y));
 			Frame();
-			EngineHost.MouseUp(0);
+			EngineHost.MouseUp(button);
+			break;
+		case "mouse":
+			EngineHost.MouseMove(Point(a_args));
+			break;
+		case "mousedown":
+			EngineHost.MouseDown(Finger(a_args, 0));
+			break;
+		case "mouseup":
+			EngineHost.MouseUp(Finger(a_args, 0));
 			break;
 		case "key":
 			KeyCode key = Key(a_args);

@@ -44,8 +44,10 @@ public static class GameScene
 		scripts.AddComponent<PathSystem>();
 
 		GameObject mainCamera = SceneParts.Tagged("Main Camera", "MainCamera");
-		mainCamera.transform.position = new Vector3(0, 30, -20);
-		mainCamera.transform.rotation = Quaternion.Euler(55, 0, 0);
+		// Straight down, 20 behind the player (PlayerCamera's offset) and high enough that the player
+		// shows 210 pixels above the screen centre, the point PCControls aims the mouse from
+		mainCamera.transform.position = new Vector3(0, 89, -20);
+		mainCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
 		Camera camera = mainCamera.AddComponent<Camera>();
 		camera.fieldOfView = 45;
 		camera.cullingMask = ~(1 << GamePrefabs.LayerGui);

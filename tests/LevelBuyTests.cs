@@ -1,0 +1,186 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The buy points (wall guns, the door, the gun box) with the Buy button or E, the chainsaw, the
+/// drop weapons and the cash that kills earn.
+/// </summary>
+public class LevelBuyTests : LevelControlsTestBase
+{
+	[Fact]
+	public void ChainsawFromTheWallSpendsFuelCutsTheEnemyInReachAndIsRefilledByBuyingAgain()
+	{
+		EnterLevel(false);
+		m_player.AddCash(1500);
+		m_player.transform.position = new Vector3(10, 1, -16);
+		Run(0.2f);
+		Do("tap Buy");
+		Run(0.5f);
+		Assert.Equal("100", Hud("AmmoIndicator"));
+		Assert.Equal("Purchase ammo for $500", Hud("Announcement"));
+		AI enemy = Enemy(14, -16);
+		Do("touch " + RightStick, "drag 974 150");
+		Run(1);
+		Do("up");
+		Assert.True(enemy.IsDead());
+		Assert.True(GameObject.Find("Zombie_CutInHalf(Clone)"));
+		Assert.Equal("$510", Hud("CashTotal"));
+		Assert.InRange(int.Parse(Hud("AmmoIndicator")), 90, 95);
+
+		Do("tap Buy");
+		Assert.Equal("100", Hud("AmmoIndicator"));
+		Assert.Equal("$10", Hud("CashTotal"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void NearAWallGunTheAnnouncementShowsThePriceAndBuyingTakesTheGunOrFlashesTheCashRed(bool a_pc)
+	{
+		EnterLevel(a_pc);
+		m_player.transform.position = new Vector3(16, 1, 6);
+		Run(0.2f);
+		GameObject announcement = GameObject.FindWithTag("Announcement");
+		Assert.True(announcement.renderer.enabled);
+		Assert.Equal("Purchase gun for $500", Hud("Announcement"));
+		string buy = a_pc ? "key E" : "tap Buy";
+		Do(buy);
+		Assert.Equal(new Color(1, 0, 0, 1), GameObject.FindWithTag("CashIcon").renderer.material.GetColor("_Color"));
+		Assert.Equal(0, m_player.GetCurrentGunIndex());
+
+		m_player.AddCash(600);
+		Do(buy);
+		Assert.Equal("$100", Hud("CashTotal"));
+		Assert.Equal("30 / 180", Hud("AmmoIndicator"));
+		Assert.Equal("Purchase ammo for $250", Hud("Announcement"));
+		Run(1);
+		Assert.Equal(new Color(1, 1, 1, 1), GameObject.FindWithTag("CashIcon").renderer.material.GetColor("_Color"));
+
+		// walking away hides it
+		m_player.transform.position = new Vector3(0, 1, 0);
+		Run(0.2f);
+		Assert.False(announcement.renderer.enabled);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheShotgunOnTheWallIsLockedUntilItsUpgradeIsBought(bool a_unlocked)
+	{
+		if (a_unlocked)
+		{
+			PlayerPrefs.SetInt("unlockshotgun", 1);
+		}
+		EnterLevel(false);
+		m_player.AddCash(1000);
+		m_player.transform.position = new Vector3(-16, 1, 10);
+		Run(0.2f);
+		Assert.Equal(a_unlocked ? "Purchase gun for $1000" : "This weapon is locked, you need 10 Z-Bucks to unlock it via the main menu!",
+			Hud("Announcement"));
+		Do("tap Buy");
+		Assert.Equal(a_unlocked ? "$0" : "$1000", Hud("CashTotal"));
+		Assert.Equal(a_unlocked ? 9 : 0, m_player.GetCurrentGunIndex());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TheDoorOpensForItsPrice()
+	{
+		EnterLevel(true);
+		m_player.AddCash(800);
+		m_player.transform.position = new Vector3(0, 1, 17);
+		Run(0.2f);
+		Assert.Equal("Open this door for $750", Hud("Announcement"));
+		Do("key E");
+		Assert.Equal("$50", Hud("CashTotal"));
+		Assert.False(GameObject.Find("DoorBlocker"));
+		Assert.False(GameObject.FindWithTag("Announcement").renderer.enabled);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TheGunBoxGivesAnotherGunForItsPriceThenFliesOffAndComesBack()
+	{
+		EnterLevel(false);
+		m_player.AddCash(1000);
+		m_player.transform.position = new Vector3(-12, 1, 15);
+		Run(0.2f);
+		Assert.Equal("Purchase Random Gun for $950", Hud("Announcement"));
+		GameObject box = GameObject.FindWithTag("GunBox");
+		Do("tap Buy");
+		Assert.Equal("$50", Hud("CashTotal"));
+		Assert.NotEqual(0, m_player.GetCurrentGunIndex());
+		Assert.Equal(0, m_player.GetSecondaryGunIndex());
+		Run(0.5f);
+		Assert.True(box.transform.position.y > 5);
+
+		Run(2.5f);
+		Assert.False(box);
+		Vector3 place = GameObject.FindWithTag("GunBox").transform.position;
+		Assert.True(place == new Vector3(-12, 1, 18) || place == new Vector3(12, 1, 48));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AMineFromTheWallIsDroppedByTheDropButtonOrOneClickAndBlowsUpTheEnemyThatComes(bool a_pc)
+	{
+		EnterLevel(a_pc);
+		m_player.AddCash(750);
+		m_player.transform.position = new Vector3(-10, 1, -16);
+		Run(0.2f);
+		Do(a_pc ? "key E" : "tap Buy");
+		Run(0.5f);
+		Assert.Equal("3", Hud("AmmoIndicator"));
+		if (a_pc)
+		{
+			Do("mousedown");
+			Run(0.5f);
+			Do("mouseup");
+		}
+		else
+		{
+			// the drop button stands in for the right stick
+			Assert.False(GameObject.FindWithTag("ThumbRight").renderer.enabled);
+			Assert.True(GameObject.FindWithTag("DropBtn").renderer.enabled);
+			Do("tap Drop");
+		}
+		Assert.Equal("2", Hud("AmmoIndicator"));
+		DropItem mine = null;
+		foreach (Object obj in Object.FindObjectsOfType(typeof(DropItem)))
+		{
+			if (((DropItem)obj).GetPhase() == "active")
+			{
+				Assert.Null(mine);
+				mine = (DropItem)obj;
+			}
+		}
+		Assert.True((mine.transform.position - new Vector3(-10, 1, -16)).magnitude < 0.01f);
+
+		// walk off; an enemy that comes near sets it off
+		m_player.transform.position = new Vector3(-10, 1, -5);
+		AI enemy = Enemy(-10, -19);
+		Run(2);
+		Assert.True(enemy.IsDead());
+		Assert.False(mine);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void KillsAddTheirCashToTheHud()
+	{
+		EnterLevel(false);
+		Enemy(10, 0);
+		Enemy(-10, 0);
+		Do("touch " + RightStick, "drag 974 150");
+		Run(1.5f);
+		Do("drag 774 150");
+		Run(1.5f);
+		// a dollar a hit and ten a kill
+		Assert.Equal("$26", Hud("CashTotal"));
+		Assert.Empty(EngineHost.Errors);
+	}
+}
