@@ -34,7 +34,6 @@ namespace UnityEngine
 		internal static string s_loadedLevelName = "";
 		internal static int s_pendingLevel = -1;
 		internal static List<AsyncOperation> s_pendingOperations = new List<AsyncOperation>();
-		internal static bool s_loading;
 		internal static bool s_building;
 
 		public static RuntimePlatform platform { get { return EngineHost.Platform; } }
@@ -46,21 +45,15 @@ namespace UnityEngine
 			LoadLevel(IndexOf(a_name));
 		}
 
-		// deferred to the end of the frame; called by the host between frames it loads at once
+		// deferred to the end of the frame (the last call wins); called by the host between frames
+		// it loads at the start of the next frame
 		public static void LoadLevel(int a_index)
 		{
 			if (a_index < 0 || a_index >= s_sceneNames.Count)
 			{
 				throw new ArgumentException("Level " + a_index + " is not in the registered scenes (" + s_sceneNames.Count + ")");
 			}
-			if (EngineHost.s_inStep || s_loading)
-			{
-				s_pendingLevel = a_index;
-			}
-			else
-			{
-				Load(a_index);
-			}
+			s_pendingLevel = a_index;
 		}
 
 		public static AsyncOperation LoadLevelAsync(string a_name)
@@ -118,36 +111,28 @@ namespace UnityEngine
 		{
 			List<AsyncOperation> operations = new List<AsyncOperation>(s_pendingOperations);
 			s_pendingOperations.Clear();
-			s_loading = true;
+			foreach (GameObject go in Engine.s_live.ToArray())
+			{
+				if (!go.m_destroyed && go.transform.m_parent == null && !go.m_dontDestroyOnLoad)
+				{
+					Engine.DestroyNow(go);
+				}
+			}
+			Engine.Prune();
+			s_loadedLevel = a_index;
+			s_loadedLevelName = s_sceneNames[a_index];
+			Engine.s_deferAwake++;
+			s_building = true;
 			try
 			{
-				foreach (GameObject go in Engine.s_live.ToArray())
-				{
-					if (!go.m_destroyed && go.transform.m_parent == null && !go.m_dontDestroyOnLoad)
-					{
-						Engine.DestroyNow(go);
-					}
-				}
-				Engine.Prune();
-				s_loadedLevel = a_index;
-				s_loadedLevelName = s_sceneNames[a_index];
-				Engine.s_deferAwake++;
-				s_building = true;
-				try
-				{
-					s_sceneBuilders[a_index]();
-				}
-				finally
-				{
-					s_building = false;
-					Engine.s_deferAwake--;
-				}
-				Engine.FlushPendingAwake();
+				s_sceneBuilders[a_index]();
 			}
 			finally
 			{
-				s_loading = false;
+				s_building = false;
+				Engine.s_deferAwake--;
 			}
+			Engine.FlushPendingAwake();
 			foreach (AsyncOperation operation in operations)
 			{
 				operation.m_done = true;
@@ -165,7 +150,6 @@ namespace UnityEngine
 			s_loadedLevelName = "";
 			s_pendingLevel = -1;
 			s_pendingOperations.Clear();
-			s_loading = false;
 			s_building = false;
 		}
 	}

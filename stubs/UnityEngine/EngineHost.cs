@@ -66,6 +66,7 @@ namespace UnityEngine
 			s_inStep = true;
 			try
 			{
+				Application.LoadPending();
 				Input.BeginFrame(a_dt);
 				Time.s_deltaTime = a_dt * Time.s_timeScale;
 				Time.s_time += Time.s_deltaTime;
