@@ -9,13 +9,22 @@
 //   drag <x> <y> [finger]   move a finger that is down
 //   up [finger]             lift a finger
 //   pad <x> <y> [finger]    the Xperia Play touchpad: finger down (paddrag <x> <y> [finger], padup [finger])
-//   click <x> <y>           mouse button 0 down and up at a screen point, and a GUI click there
+//   click <x> <y> [button]  a mouse button (0 left, the default; 1 right) down and up at a screen
+//                           point, and a GUI click there
+//   mouse <x> <y>           move the mouse pointer (on PC the player aims at it)
+//   mousedown [button]      hold a mouse button down (on PC the left one fires); mouseup [button]
 //   key <KeyCode>           press a key for one frame (e.g. key Escape, key JoystickButton0)
 //   hold <KeyCode>          hold a key down; letgo <KeyCode> releases it
 //   axis <name> <value>     set an input axis (e.g. axis Horizontal 1)
 //   type <text>             type into the focused IMGUI text field and the UITextField last tapped
 //   wait <seconds>          let the game run
 //   slide open|closed       slide the Xperia Play pad open or closed
+//   turn left|right         turn the phone to landscape left or right
+//   where                   say where the player stands and faces (x and z)
+//   load <scene>            load a scene by name, as the editor opens one (this Android build never
+//                           loads the activation-code scene, Scenes.CodeScene, from the splash)
+//   offer <n>               complete an offer worth n on TapJoy's offers wall: TapJoy's server
+//                           credits the user id the game gave it when it showed the offers
 //   quit                    end
 //   help                    list the commands
 using System;
@@ -45,6 +54,11 @@ public static class Commands
 	/// </summary>
 	public static Action<string> Say = Console.WriteLine;
 
+	/// <summary>
+	/// The web stand-in the start runs (for "offer").
+	/// </summary>
+	public static GameWebServer Web;
+
 	static UITextField s_lastTextField;
 
 	static Commands()
@@ -58,8 +72,10 @@ public static class Commands
 
 	public const string Help =
 		"commands: tap <name|text>, press <name|text>, release <name|text>, touch <x> <y> [finger], drag <x> <y> [finger], up [finger],\n" +
-		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y>, key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
-		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, quit, help";
+		"  pad <x> <y> [finger], paddrag <x> <y> [finger], padup [finger], click <x> <y> [button], mouse <x> <y>,\n" +
+		"  mousedown [button], mouseup [button], key <KeyCode>, hold <KeyCode>, letgo <KeyCode>,\n" +
+		"  axis <name> <value>, type <text>, wait <seconds>, slide open|closed, turn left|right, where, load <scene>,\n" +
+		"  offer <n>, quit, help";
 
 	public static void Execute(string a_line)
 	{
@@ -115,11 +131,21 @@ public static class Commands
 			break;
 		case "click":
 			Vector2 point = Point(a_args);
+			int button = Finger(a_args, 2);
 			EngineHost.MouseMove(point);
-			EngineHost.MouseDown(0);
+			EngineHost.MouseDown(button);
 			EngineHost.ClickGUI(new Vector2(point.x, Screen.height - point.y));
 			Frame();
-			EngineHost.MouseUp(0);
+			EngineHost.MouseUp(button);
+			break;
+		case "mouse":
+			EngineHost.MouseMove(Point(a_args));
+			break;
+		case "mousedown":
+			EngineHost.MouseDown(Finger(a_args, 0));
+			break;
+		case "mouseup":
+			EngineHost.MouseUp(Finger(a_args, 0));
 			break;
 		case "key":
 			KeyCode key = Key(a_args);
@@ -149,6 +175,20 @@ public static class Commands
 		case "slide":
 			AndroidDevice.SliderOpen = a_args[0].ToLowerInvariant() == "open";
 			break;
+		case "turn":
+			iPhoneInput.HostOrientation = a_args[0].ToLowerInvariant() == "right" ? iPhoneOrientation.LandscapeRight : iPhoneOrientation.LandscapeLeft;
+			break;
+		case "where":
+			GameObject player = GameObject.FindWithTag("Player");
+			Say(player ? string.Format(CultureInfo.InvariantCulture, "player at x {0:0.0} z {1:0.0}, facing x {2:0.0} z {3:0.0}",
+				player.transform.position.x, player.transform.position.z, player.transform.forward.x, player.transform.forward.z) : "no player");
+			break;
+		case "load":
+			Application.LoadLevel(a_rest);
+			break;
+		case "offer":
+			Offer(int.Parse(a_args[0], CultureInfo.InvariantCulture));
+			break;
 		case "quit":
 			QuitRequested = true;
 			break;
@@ -171,6 +211,18 @@ public static class Commands
 		{
 			Frame();
 		}
+	}
+
+	// TapJoy knows the player by the id the game set before showing the offers
+	static void Offer(int a_amount)
+	{
+		string user = AndroidDevice.Calls.FindLast(call => call.StartsWith("setUserID("));
+		if (user == null || Web == null)
+		{
+			Say("no offers shown yet (tap Free Z-Bucks)");
+			return;
+		}
+		Web.AddEarned(user.Substring(10, user.Length - 11), a_amount);
 	}
 
 	// A finger down or moving (the scene's FingerManager sends it on to what lies under it).

@@ -30,12 +30,15 @@ public static class LevelPrinter
 			}
 			UIProgressBar bar = obj.GetComponent<UIProgressBar>();
 			AutoSpriteControlBase control = obj.GetComponent<AutoSpriteControlBase>();
+			Texture texture = obj.renderer.sharedMaterial.mainTexture;
 			if (bar)
 			{
 				a_lines.Add("[bar] " + obj.name + ": " + ((int)(bar.width * 10 / 5) * 5) + "%");
 			}
-			else if (!control || string.IsNullOrEmpty(control.Text))
+			else if ((!control || string.IsNullOrEmpty(control.Text)) && !(texture && texture.name != string.Empty) &&
+				!obj.GetComponent<ThumbLeft>() && !obj.GetComponent<ThumbRight>())
 			{
+				// (the sticks and named images ScreenPrinter prints itself)
 				a_lines.Add("[image] " + obj.name);
 			}
 		}
@@ -69,7 +72,7 @@ public static class LevelPrinter
 		{
 			EntryPoint entryPoint = obj.GetComponent<EntryPoint>();
 			string place = obj.transform.parent ? obj.transform.parent.name.Replace("EnemySpawnTrigger_", string.Empty) : obj.name;
-			string health = entryPoint.IsBroken() ? "broken" : Math.Ceiling(entryPoint.GetHealth()) + "/" + entryPoint.m_health;
+			string health = entryPoint.m_isSmashed ? "broken" : Math.Ceiling(entryPoint.GetHealth()) + "/" + entryPoint.m_health;
 			a_lines.Add("[seen] barricade " + place + ": " + health);
 		}
 		foreach (GameObject obj in Shown(typeof(PFXPool), world))

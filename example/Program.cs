@@ -10,8 +10,11 @@ using UnityEngine;
 /// from standard input (see Commands.cs). Runs on after standard input ends, until "quit" or the
 /// game quits.
 /// Options: --platform android|pc, --device <model> (R800i or "Sony Ericsson R800i" is an Xperia Play),
-/// --slider open|closed, --offline, --prefs <file> (default game.prefs), --log (echo the game's
-/// Debug.Log lines), --fast (do not pace frames in real time), --screen <w>x<h> (default 1024x768).
+/// --slider open|closed, --offline, --no-billing (the device has no in-app billing), --prefs <file>
+/// (default game.prefs), --log (echo the game's Debug.Log lines), --fast (do not pace frames in real
+/// time), --scene <name> (start in that scene, e.g. OpenFeintExample, instead of the splash),
+/// --nag <id> (the web stand-in serves an upsell record with that id, which NagScreen shows once per id),
+/// --screen <w>x<h> (default 1024x768).
 /// </summary>
 public static class Program
 {
@@ -21,7 +24,9 @@ public static class Program
 	public static int Main(string[] a_args)
 	{
 		string prefs = "game.prefs";
+		string scene = Scenes.First;
 		bool log = false;
+		string nag = null;
 		for (int i = 0; i < a_args.Length; i++)
 		{
 			string value = i + 1 < a_args.Length ? a_args[i + 1] : string.Empty;
@@ -43,6 +48,13 @@ public static class Program
 			case "--offline":
 				EngineHost.Reachability = iPhoneNetworkReachability.NotReachable;
 				break;
+			case "--no-billing":
+				IABAndroid.BillingSupported = false;
+				break;
+			case "--scene":
+				scene = value;
+				i++;
+				break;
 			case "--prefs":
 				prefs = value;
 				i++;
@@ -53,13 +65,17 @@ public static class Program
 			case "--fast":
 				s_fast = true;
 				break;
+			case "--nag":
+				nag = value;
+				i++;
+				break;
 			case "--screen":
 				string[] size = value.Split('x');
 				EngineHost.SetScreen(int.Parse(size[0]), int.Parse(size[1]));
 				i++;
 				break;
 			default:
-				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--prefs <file>] [--log] [--fast] [--screen <w>x<h>]");
+				Console.Error.WriteLine("usage: Example [--platform android|pc] [--device <model>] [--slider open|closed] [--offline] [--no-billing] [--prefs <file>] [--log] [--fast] [--scene <name>] [--nag <id>] [--screen <w>x<h>]");
 				return 2;
 			}
 		}
@@ -67,6 +83,11 @@ public static class Program
 		// The game's web servers: every WWW request goes to the local stand-in
 		GameWebServer web = GameWebServer.Start(0);
 		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", web.BaseUrl);
+		Commands.Web = web;
+		if (nag != null)
+		{
+			web.SetNag(nag, "http://store.example/full-version", "http://nag.example/nag-" + nag + ".png", true);
+		}
 
 		EngineHost.PlayerPrefsFile = Path.GetFullPath(prefs);
 		EngineHost.EchoLog = log;
@@ -87,7 +108,7 @@ public static class Program
 
 		Console.WriteLine(Commands.Help);
 		Scenes.RegisterAll();
-		Application.LoadLevel(Scenes.First);
+		Application.LoadLevel(scene);
 		while (!Commands.QuitRequested && !EngineHost.QuitRequested)
 		{
 			string line;

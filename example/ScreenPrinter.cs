@@ -6,10 +6,13 @@ using UnityEngine;
 /// <summary>
 /// Prints what a player would see, as it changes: scene loads, and after each frame the lines
 /// that appeared ("+") or went away ("-") on screen: IMGUI labels, buttons and fields, SpriteText
-/// texts on shown objects, the EZ GUI buttons shown, GUITexts shown and notifications; also the
-/// URLs opened, a quit and the scripts' exceptions. An object is shown when it is active, its
-/// renderer (if any) is enabled and an enabled camera has it in view. After a scene load it waits
-/// a few frames for the scene to settle, then prints the whole screen.
+/// texts on shown objects, the EZ GUI buttons shown (a pulsing one has the pad's focus), the
+/// on-screen sticks and named images shown, GUITexts shown and notifications; also the URLs
+/// opened, a quit, the screen turning, the scripts' exceptions and what the game asks of the
+/// store, advert and OpenFeint stand-ins (their calls: the store's page, the banner, the
+/// dashboard). An object is shown when it is active, its renderer (if any) is enabled and an
+/// enabled camera has it in view. After a scene load it waits a few frames for the scene to
+/// settle, then prints the whole screen.
 /// </summary>
 public class ScreenPrinter
 {
@@ -17,9 +20,13 @@ public class ScreenPrinter
 
 	TextWriter m_out;
 	List<string> m_shown = new List<string>();
+	int m_movies;
+	int m_bridgeCalls;
 	int m_settle;
 	bool m_quitPrinted;
 	int m_errors;
+	iPhoneScreenOrientation m_orientation = iPhoneSettings.screenOrientation;
+	int[] m_serviceCalls = new int[3];
 
 	public ScreenPrinter(TextWriter a_out)
 	{
@@ -42,10 +49,36 @@ public class ScreenPrinter
 			m_quitPrinted = true;
 			m_out.WriteLine("[quit]");
 		}
+		// the movies played and TapJoy's offers wall
+		for (; m_movies < iPhoneUtils.PlayedMovies.Count; m_movies++)
+		{
+			m_out.WriteLine("[movie] " + iPhoneUtils.PlayedMovies[m_movies]);
+		}
+		for (; m_bridgeCalls < AndroidDevice.Calls.Count; m_bridgeCalls++)
+		{
+			if (AndroidDevice.Calls[m_bridgeCalls] == "showOffers")
+			{
+				m_out.WriteLine("[tapjoy] offers wall shown");
+			}
+		}
 		for (; m_errors < EngineHost.Errors.Count; m_errors++)
 		{
 			Exception e = EngineHost.Errors[m_errors];
 			m_out.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
+		}
+		if (iPhoneSettings.screenOrientation != m_orientation)
+		{
+			m_orientation = iPhoneSettings.screenOrientation;
+			m_out.WriteLine("[screen] " + m_orientation);
+		}
+		List<string>[] services = { IABAndroid.Calls, AdMobAndroid.Calls, OpenFeintAndroid.Calls };
+		string[] names = { "[billing] ", "[admob] ", "[openfeint] " };
+		for (int i = 0; i < services.Length; i++)
+		{
+			for (; m_serviceCalls[i] < services[i].Count; m_serviceCalls[i]++)
+			{
+				m_out.WriteLine(names[i] + OneLine(services[i][m_serviceCalls[i]]));
+			}
 		}
 		if (m_settle > 0)
 		{
@@ -125,6 +158,11 @@ public class ScreenPrinter
 				continue;
 			}
 			string state = control.controlIsEnabled ? string.Empty : " (disabled)";
+			iTween pulse = control.GetComponent<iTween>();
+			if (pulse && pulse.enabled)
+			{
+				state += " (pulsing)";
+			}
 			UIRadioBtn radio = control as UIRadioBtn;
 			if (control is UITextField)
 			{
@@ -137,6 +175,28 @@ public class ScreenPrinter
 			else if (!string.IsNullOrEmpty(control.Text))
 			{
 				lines.Add("[button] " + OneLine(control.Text) + state);
+			}
+		}
+
+		foreach (System.Type type in new System.Type[] { typeof(ThumbLeft), typeof(ThumbRight) })
+		{
+			foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(type))
+			{
+				Renderer stick = ((Component)obj).renderer;
+				if (stick && stick.enabled && InView(stick.gameObject, cameras))
+				{
+					lines.Add("[stick] " + stick.gameObject.name);
+				}
+			}
+		}
+
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
+		{
+			Renderer image = (Renderer)obj;
+			Texture texture = image.enabled ? image.sharedMaterial.mainTexture : null;
+			if (texture && !string.IsNullOrEmpty(texture.name) && InView(image.gameObject, cameras))
+			{
+				lines.Add("[image] " + image.gameObject.name + ": " + texture.name);
 			}
 		}
 

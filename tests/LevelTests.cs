@@ -121,15 +121,15 @@ public class LevelTests : LevelTestBase
 		Assert.Contains("[button] Resume", Shown());
 		Assert.Contains("[button] Main Menu", Shown());
 		Assert.Contains("[image] MenuBackground", Shown());
-		Assert.DoesNotContain("[image] ThumbLeft", Shown());
-		Assert.DoesNotContain("[image] ThumbRight", Shown());
+		Assert.DoesNotContain("[stick] ThumbLeft", Shown());
+		Assert.DoesNotContain("[stick] ThumbRight", Shown());
 
 		Commands.Execute("tap Resume");
 		Run(1);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("[button] Wave Starting in 9 (disabled)", Shown());
-		Assert.Contains("[image] ThumbLeft", Shown());
-		Assert.Contains("[image] ThumbRight", Shown());
+		Assert.Contains("[stick] ThumbLeft", Shown());
+		Assert.Contains("[stick] ThumbRight", Shown());
 		Assert.DoesNotContain("[button] Resume", Shown());
 		Assert.DoesNotContain("[image] MenuBackground", Shown());
 
@@ -244,7 +244,7 @@ public class LevelTests : LevelTestBase
 		StartLevel();
 		List<string> shown = Shown();
 		foreach (string line in new string[] { "[text] AmmoIndicator: 12 / -", "[text] CashTotal: $0", "[text] Z-BucksTotal: 15",
-			"[image] GunSlot1", "[image] CashIcon", "[bar] HealthBar: 100%" })
+			"[image] GunSlot1: Icon_Pistol", "[image] CashIcon", "[bar] HealthBar: 100%" })
 		{
 			Assert.Contains(line, shown);
 		}
