@@ -94,7 +94,9 @@ public static class GameScene
 		MakeWall("Lobby_SouthWall2", 11, -20, 18, 1);
 		MakeWall("Lobby_NorthWall1", -11.5f, 20, 17, 1);
 		MakeWall("Lobby_NorthWall2", 11.5f, 20, 17, 1);
-		MakeWall("Lobby_Counter", 0, 8, 12, 1);
+		// The counter, with a gap in line with the door
+		MakeWall("Lobby_Counter1", -3.75f, 8, 4.5f, 1);
+		MakeWall("Lobby_Counter2", 3.75f, 8, 4.5f, 1);
 		// Hall: windows west (z 35) and east (z 45)
 		MakeWall("Hall_WestWall1", -20, 26.5f, 1, 13);
 		MakeWall("Hall_WestWall2", -20, 43.5f, 1, 13);

@@ -126,6 +126,7 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		private Vector3 m_force;
+		internal Vector3? m_stepPosition;	// where the last physics step left it
 
 		public Vector3 velocity { get; set; }
 		public bool useGravity { get; set; } = true;
@@ -284,8 +285,8 @@ namespace UnityEngine
 		// ---- simulation ----
 
 		// One fixed step: moves non-kinematic bodies (gravity, forces, velocity; a move that would push a solid collider
-		// into a solid it did not touch before is cancelled and the velocity cleared), then sends trigger and collision
-		// messages for pairs that started, kept or stopped touching.
+		// into a solid it did not touch before is cancelled and the velocity cleared; a script's move into static geometry
+		// is undone), then sends trigger and collision messages for pairs that started, kept or stopped touching.
 		internal static void Simulate(float a_dt)
 		{
 			List<Collider> t_colliders = Gather();
@@ -305,6 +306,21 @@ namespace UnityEngine
 				{
 					continue;
 				}
+				// A script's move since the last step that pushes a solid collider into static geometry (a solid with no
+				// rigidbody) it did not touch before is undone: the x part alone is kept, else the z part alone, else none.
+				Vector3 t_new = t_body.transform.position;
+				if (t_body.m_stepPosition.HasValue && t_new != t_body.m_stepPosition.Value)
+				{
+					Vector3 t_old = t_body.m_stepPosition.Value;
+					bool[] t_was = MoveTo(t_body, t_old, t_colliders, t_bodies, t_shapes);
+					foreach (Vector3 t_try in new Vector3[] { t_new, new Vector3(t_new.x, t_new.y, t_old.z), new Vector3(t_old.x, t_new.y, t_new.z), t_old })
+					{
+						if (!NewStaticContact(t_was, MoveTo(t_body, t_try, t_colliders, t_bodies, t_shapes), t_bodies))
+						{
+							break;
+						}
+					}
+				}
 				Vector3 t_velocity = t_body.velocity + t_body.TakeForce() * (a_dt / Math.Max(t_body.mass, 1e-6f));
 				if (t_body.useGravity)
 				{
@@ -312,36 +328,23 @@ namespace UnityEngine
 				}
 				t_body.velocity = t_velocity;
 				Vector3 t_move = t_velocity * a_dt;
+				t_body.m_stepPosition = t_body.transform.position;
 				if (t_move.sqrMagnitude == 0.0f)
 				{
 					continue;
 				}
 				bool[] t_before = SolidContacts(t_body, t_colliders, t_bodies, t_shapes);
-				t_body.transform.position = t_body.transform.position + t_move;
-				for (int i = 0; i < t_count; i++)
-				{
-					if (ReferenceEquals(t_bodies[i], t_body))
-					{
-						t_shapes[i] = t_colliders[i].GetShape();
-					}
-				}
-				bool[] t_after = SolidContacts(t_body, t_colliders, t_bodies, t_shapes);
+				bool[] t_after = MoveTo(t_body, t_body.transform.position + t_move, t_colliders, t_bodies, t_shapes);
 				for (int i = 0; i < t_count; i++)
 				{
 					if (t_after[i] && !t_before[i])
 					{
-						t_body.transform.position = t_body.transform.position - t_move;
+						MoveTo(t_body, t_body.transform.position - t_move, t_colliders, t_bodies, t_shapes);
 						t_body.velocity = new Vector3(0, 0, 0);
-						for (int j = 0; j < t_count; j++)
-						{
-							if (ReferenceEquals(t_bodies[j], t_body))
-							{
-								t_shapes[j] = t_colliders[j].GetShape();
-							}
-						}
 						break;
 					}
 				}
+				t_body.m_stepPosition = t_body.transform.position;
 			}
 
 			// Pairs touching now. Colliders of one body never pair (without bodies: of one object or of an object and its child). Trigger pairs need no rigidbody (lenient);
@@ -418,6 +421,32 @@ namespace UnityEngine
 		private static bool IsDynamic(Rigidbody a_body)
 		{
 			return a_body != null && !a_body.isKinematic;
+		}
+
+		// Places the body, refreshes its shapes and returns its solid contacts there.
+		private static bool[] MoveTo(Rigidbody a_body, Vector3 a_position, List<Collider> a_colliders, Rigidbody[] a_bodies, Shape[] a_shapes)
+		{
+			a_body.transform.position = a_position;
+			for (int i = 0; i < a_colliders.Count; i++)
+			{
+				if (ReferenceEquals(a_bodies[i], a_body))
+				{
+					a_shapes[i] = a_colliders[i].GetShape();
+				}
+			}
+			return SolidContacts(a_body, a_colliders, a_bodies, a_shapes);
+		}
+
+		private static bool NewStaticContact(bool[] a_before, bool[] a_after, Rigidbody[] a_bodies)
+		{
+			for (int i = 0; i < a_after.Length; i++)
+			{
+				if (a_after[i] && !a_before[i] && a_bodies[i] == null)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static bool[] SolidContacts(Rigidbody a_body, List<Collider> a_colliders, Rigidbody[] a_bodies, Shape[] a_shapes)
