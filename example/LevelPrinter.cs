@@ -21,7 +21,7 @@ public static class LevelPrinter
 		}
 		List<Camera> world = new List<Camera> { mainCamera.GetComponent<Camera>() };
 
-		foreach (GameObject obj in Shown(typeof(Renderer), a_cameras))
+		foreach (GameObject obj in ScreenPrinter.Shown(typeof(Renderer), a_cameras))
 		{
 			Transform parent = obj.transform.parent;
 			if (obj.layer != GamePrefabs.LayerGui || !parent || parent.parent || obj.GetComponent<SpriteText>())
@@ -51,7 +51,7 @@ public static class LevelPrinter
 			}
 		}
 
-		foreach (GameObject obj in Shown(typeof(AI), world))
+		foreach (GameObject obj in ScreenPrinter.Shown(typeof(AI), world))
 		{
 			AI ai = obj.GetComponent<AI>();
 			if (ai.m_renderObject && ai.m_renderObject.renderer.enabled)
@@ -63,26 +63,26 @@ public static class LevelPrinter
 		}
 		foreach (Type type in new Type[] { typeof(EnemyHeadless), typeof(EnemyCutInHalf), typeof(EnemyExplode), typeof(ObjectDropType) })
 		{
-			foreach (GameObject obj in Shown(type, world))
+			foreach (GameObject obj in ScreenPrinter.Shown(type, world))
 			{
 				a_lines.Add("[seen] " + Name(obj) + Where(obj, player));
 			}
 		}
-		foreach (GameObject obj in Shown(typeof(EntryPoint), world))
+		foreach (GameObject obj in ScreenPrinter.Shown(typeof(EntryPoint), world))
 		{
 			EntryPoint entryPoint = obj.GetComponent<EntryPoint>();
 			string place = obj.transform.parent ? obj.transform.parent.name.Replace("EnemySpawnTrigger_", string.Empty) : obj.name;
 			string health = entryPoint.m_isSmashed ? "broken" : Math.Ceiling(entryPoint.GetHealth()) + "/" + entryPoint.m_health;
 			a_lines.Add("[seen] barricade " + place + ": " + health);
 		}
-		foreach (GameObject obj in Shown(typeof(PFXPool), world))
+		foreach (GameObject obj in ScreenPrinter.Shown(typeof(PFXPool), world))
 		{
 			if (obj.particleEmitter.emit)
 			{
 				a_lines.Add("[seen] " + Name(obj));
 			}
 		}
-		foreach (GameObject obj in Shown(typeof(TVFadeObject), world))
+		foreach (GameObject obj in ScreenPrinter.Shown(typeof(TVFadeObject), world))
 		{
 			if (obj.renderer.enabled)
 			{
@@ -94,21 +94,6 @@ public static class LevelPrinter
 		{
 			a_lines.Add("[seen] lightmap " + lightmaps[0].lightmapFar.name);
 		}
-	}
-
-	// The objects holding a component of a_type that a camera has in view
-	static List<GameObject> Shown(Type a_type, List<Camera> a_cameras)
-	{
-		List<GameObject> shown = new List<GameObject>();
-		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(a_type))
-		{
-			GameObject gameObject = ((Component)obj).gameObject;
-			if ((!(obj is Renderer) || ((Renderer)obj).enabled) && ScreenPrinter.InView(gameObject, a_cameras))
-			{
-				shown.Add(gameObject);
-			}
-		}
-		return shown;
 	}
 
 	static string Name(GameObject a_obj)

@@ -81,7 +81,7 @@ public static class Program
 		}
 
 		// The game's web servers: every WWW request goes to the local stand-in
-		GameWebServer web = GameWebServer.Start(0);
+		GameWebServer web = GameWebServer.Start();
 		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", web.BaseUrl);
 		Commands.Web = web;
 		if (nag != null)

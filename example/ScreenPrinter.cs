@@ -180,23 +180,21 @@ public class ScreenPrinter
 
 		foreach (System.Type type in new System.Type[] { typeof(ThumbLeft), typeof(ThumbRight) })
 		{
-			foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(type))
+			foreach (GameObject stick in Shown(type, cameras))
 			{
-				Renderer stick = ((Component)obj).renderer;
-				if (stick && stick.enabled && InView(stick.gameObject, cameras))
+				if (stick.renderer && stick.renderer.enabled)
 				{
-					lines.Add("[stick] " + stick.gameObject.name);
+					lines.Add("[stick] " + stick.name);
 				}
 			}
 		}
 
-		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
+		foreach (GameObject image in Shown(typeof(Renderer), cameras))
 		{
-			Renderer image = (Renderer)obj;
-			Texture texture = image.enabled ? image.sharedMaterial.mainTexture : null;
-			if (texture && !string.IsNullOrEmpty(texture.name) && InView(image.gameObject, cameras))
+			Texture texture = image.renderer.sharedMaterial.mainTexture;
+			if (texture && !string.IsNullOrEmpty(texture.name))
 			{
-				lines.Add("[image] " + image.gameObject.name + ": " + texture.name);
+				lines.Add("[image] " + image.name + ": " + texture.name);
 			}
 		}
 
@@ -239,6 +237,24 @@ public class ScreenPrinter
 			}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// The objects holding a component of a_type that a camera has in view (a renderer only while
+	/// enabled).
+	/// </summary>
+	public static List<GameObject> Shown(Type a_type, List<Camera> a_cameras)
+	{
+		List<GameObject> shown = new List<GameObject>();
+		foreach (UnityEngine.Object obj in UnityEngine.Object.FindObjectsOfType(a_type))
+		{
+			GameObject gameObject = ((Component)obj).gameObject;
+			if ((!(obj is Renderer) || ((Renderer)obj).enabled) && InView(gameObject, a_cameras))
+			{
+				shown.Add(gameObject);
+			}
+		}
+		return shown;
 	}
 
 	static string OneLine(string a_text)

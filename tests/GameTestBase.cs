@@ -30,7 +30,7 @@ public abstract class GameTestBase : IDisposable
 	{
 		if (s_web == null)
 		{
-			s_web = GameWebServer.Start(0);
+			s_web = GameWebServer.Start();
 			Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", s_web.BaseUrl);
 		}
 		EngineHost.Reset();

@@ -158,7 +158,6 @@ internal static class GameHud
 		tutorial.m_text = Label("TutorialText", null, a_hud, 512, 250, string.Empty);
 		tutorial.m_next = Button("TutorialNextBtn", null, a_hud, 870, 120, "Next");
 		Child("Label", tutorial.m_next, 870, 120);
-		tutorial.m_tutorialContinueBtn = tutorial.m_next;
 		// Page images in TutorialController's order: touch pages, then Xperia Play and other versions
 		string[] pages = { "init (touch)", "init.1", "init.2 (touch)", "weapon", "weapon.1 (touch)", "weapon.2", "weapon.3",
 			"entry", "entry.1", "entry.2", "door", "door.1 (touch)", "door.2", "shotgun", "shotgun.1", "random", "random.1",

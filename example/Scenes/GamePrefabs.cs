@@ -124,7 +124,6 @@ internal sealed class GamePrefabs
 		// Units per second; sprinting raises the cap to m_sprintSpeed (20)
 		script.m_speedMax = 12.0f;
 		script.m_speedMaxStore = 12.0f;
-		script.m_playerStartGun = 0;
 		script.m_guns = m_guns;
 		script.m_gunIcons = m_gunIcons;
 		script.m_gunAttachmentPoint = attachment;
@@ -184,8 +183,6 @@ internal sealed class GamePrefabs
 		GameObject chainsaw = EngineHost.CreatePrefab("Chainsaw");
 		Mesh(chainsaw, "Blade", new Vector3(0, 0, 0.8f));
 		Melee melee = chainsaw.AddComponent<Melee>();
-		melee.m_fuel = 100.0f;
-		melee.m_fuelPerShot = 1.0f;
 		melee.m_fireDelay = 0.0f;
 		melee.m_reach = 6.0f;
 		melee.m_damage = 2.0f;
@@ -260,8 +257,6 @@ internal sealed class GamePrefabs
 		GameObject weapon = EngineHost.CreatePrefab(a_name);
 		Mesh(weapon, "Model", Vector3.zero);
 		Drop drop = weapon.AddComponent<Drop>();
-		drop.m_ammo = 3;
-		drop.m_fireDelay = 0.0f;
 		drop.m_dropItem = a_item;
 		return weapon;
 	}
@@ -286,7 +281,6 @@ internal sealed class GamePrefabs
 		script.m_proximityActiveMaterial = new Material();
 		script.m_animation = model;
 		script.m_countDownToExplodeMax = a_countDown;
-		script.m_damageDelayMax = 0.5f;
 		script.m_exhaustedTimerMax = a_exhausted;
 		script.m_explodeOnProximityCollision = a_proximity;
 		script.m_pfxIdle = Pfx(a_name + "_PFXIdle", 1.0f, 0.5f);
@@ -435,8 +429,6 @@ internal sealed class GamePrefabs
 		Box(piece, new Vector3(4.0f, 4.0f, 1.5f), true);
 		EntryPoint entryPoint = piece.AddComponent<EntryPoint>();
 		entryPoint.m_isSmashed = a_smashed;
-		entryPoint.m_health = 50.0f;
-		entryPoint.m_fixCashAmount = 25;
 		entryPoint.m_audioRepair = SourcePrefab("SFX_Repair", 1.0f, true);
 		entryPoint.m_audioFixed = Sound(piece, "SFX_Fixed", 1.0f, false);
 		entryPoint.m_audioBroken = MultiSound(piece, "SFX_Broken", 2, 1.0f);
@@ -531,11 +523,7 @@ internal sealed class GamePrefabs
 	// A child with an audio source and its clip, played by the scripts through .audio
 	public static GameObject Sound(GameObject a_parent, string a_name, float a_length, bool a_loop)
 	{
-		GameObject obj = Child(a_parent, a_name, Vector3.zero);
-		AudioSource source = obj.AddComponent<AudioSource>();
-		source.clip = new AudioClip(a_name, a_length);
-		source.loop = a_loop;
-		return obj;
+		return Source(Child(a_parent, a_name, Vector3.zero), a_name, a_length, a_loop);
 	}
 
 	// A child with MultiAudio: one random clip of several per Play
@@ -562,11 +550,16 @@ internal sealed class GamePrefabs
 
 	public static GameObject SourcePrefab(string a_name, float a_length, bool a_loop)
 	{
-		GameObject obj = EngineHost.CreatePrefab(a_name);
-		AudioSource source = obj.AddComponent<AudioSource>();
+		return Source(EngineHost.CreatePrefab(a_name), a_name, a_length, a_loop);
+	}
+
+	// An audio source on a_obj with its clip
+	static GameObject Source(GameObject a_obj, string a_name, float a_length, bool a_loop)
+	{
+		AudioSource source = a_obj.AddComponent<AudioSource>();
 		source.clip = new AudioClip(a_name, a_length);
 		source.loop = a_loop;
-		return obj;
+		return a_obj;
 	}
 
 	// A timed particle effect: emits for a_dieTime, gone once its particles (a_energy long) are

@@ -64,9 +64,7 @@ public static class GameScene
 		GameObject spawn = SceneParts.Obj("PlayerSpawn", null, new Vector3(0, 1, 0));
 		spawn.AddComponent<Instantiate>().craft = prefabs.m_player;
 
-		GameObject floor = SceneParts.Sprite("Floor", null, new Vector3(0, 0, 15));
-		floor.transform.localScale = new Vector3(40, 1, 70);
-		BuildLighting(lighting, floor);
+		BuildLighting(lighting);
 		BuildWalls();
 		BuildSpawning(prefabs, waves);
 		BuildPathNodes();
@@ -222,8 +220,6 @@ public static class GameScene
 		buyGun.m_cost = a_cost;
 		buyGun.m_costForAmmo = a_ammoCost;
 		buyGun.m_purchaseCode = a_code;
-		buyGun.m_renderObj1 = gun;
-		buyGun.m_renderObj2 = outline;
 	}
 
 	static void DoorLeaf(GameObject a_door, string a_name, float a_x)
@@ -258,10 +254,9 @@ public static class GameScene
 
 	// Light maps, lamps, a TV, sparks, the flicker zones (the hall, the lobby's north end behind the
 	// counter) and a barrel that sparks when shot
-	static void BuildLighting(Lighting a_lighting, GameObject a_floor)
+	static void BuildLighting(Lighting a_lighting)
 	{
 		LightmapSettings.lightmaps = new LightmapData[] { new LightmapData(), new LightmapData() };
-		a_lighting.m_floor = a_floor;
 		a_lighting.m_lightmapLightsOn = new Texture2D(256, 256);
 		a_lighting.m_lightmapLightsOn.name = "LightsOn";
 		a_lighting.m_lightmapLightsOff = new Texture2D(256, 256);

@@ -20,7 +20,6 @@ public static class SplashScene
 
 		// The splash image; its material colour fades in
 		GameObject splash = SceneParts.Sprite("SplashScreen", null, new Vector3(0, 0, 0));
-		splash.renderer.material.SetColor("_Color", new Color(1, 1, 1, 1));
 		SplashScreen splashScreen = splash.AddComponent<SplashScreen>();
 		// Non-empty, so the splash moves on (to m_nextScene on this platform)
 		splashScreen.m_loadLevel = Scenes.CodeScene;
@@ -31,7 +30,6 @@ public static class SplashScene
 		InAppPurchases inAppPurchases = inApp.AddComponent<InAppPurchases>();
 		// Shipped build: purchases go to the store (the billing stand-in)
 		inAppPurchases.m_testMode = false;
-		inAppPurchases.m_debug = false;
 		inAppPurchases.m_tmpPhoneAdvert = new Texture2D(320, 50);
 		inAppPurchases.m_tmpPhoneAdvertPC = new Texture2D(320, 50);
 		inAppPurchases.m_tmpTabletAdvert = new Texture2D(468, 60);

@@ -32,36 +32,24 @@ namespace UnityEngine
 
 	public enum iPhoneScreenOrientation
 	{
-		Unknown,
-		Portrait,
-		PortraitUpsideDown,
 		LandscapeLeft,
 		LandscapeRight
 	}
 
 	public enum iPhoneOrientation
 	{
-		Unknown,
-		Portrait,
-		PortraitUpsideDown,
 		LandscapeLeft,
-		LandscapeRight,
-		FaceUp,
-		FaceDown
+		LandscapeRight
 	}
 
 	public enum iPhoneMovieControlMode
 	{
-		Full,
-		Minimal,
-		CancelOnInput,
-		Hidden
+		CancelOnInput
 	}
 
 	public sealed class iPhoneSettings
 	{
-		// Host settings, reset on EngineHost.Reset.
-		public static iPhoneGeneration HostGeneration = iPhoneGeneration.Unknown;
+		// Host setting, reset on EngineHost.Reset.
 		public static iPhoneScreenOrientation screenOrientation = iPhoneScreenOrientation.LandscapeLeft;
 
 		// One id for the whole run (a device keeps its id; EngineHost.Reset does not change it).
@@ -71,14 +59,14 @@ namespace UnityEngine
 		{
 			EngineHost.Resetting += () =>
 			{
-				HostGeneration = iPhoneGeneration.Unknown;
 				screenOrientation = iPhoneScreenOrientation.LandscapeLeft;
 			};
 		}
 
+		// Not an iOS device.
 		public static iPhoneGeneration generation
 		{
-			get { return HostGeneration; }
+			get { return iPhoneGeneration.Unknown; }
 		}
 
 		public static iPhoneNetworkReachability internetReachability
@@ -114,17 +102,6 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown = true;
 		public static bool autorotateToLandscapeLeft = true;
 		public static bool autorotateToLandscapeRight = true;
-
-		static iPhoneKeyboard()
-		{
-			EngineHost.Resetting += () =>
-			{
-				autorotateToPortrait = true;
-				autorotateToPortraitUpsideDown = true;
-				autorotateToLandscapeLeft = true;
-				autorotateToLandscapeRight = true;
-			};
-		}
 	}
 
 	public sealed class iPhoneUtils

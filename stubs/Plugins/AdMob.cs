@@ -1,6 +1,5 @@
 // Stand-in for the Prime31 AdMob Android plugin (not the real plugin, no real ads): it keeps the
-// banner state and a call log; ad load results reach the game only when the host raises them with
-// AdMobAndroid.HostReceiveAd / HostFailAd.
+// banner state and a call log; no ad load result ever reaches the game.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,9 +15,6 @@ public class AdMobAndroid
 	// Host settings and records, cleared on EngineHost.Reset.
 	public static float ScreenDensity = 1.0f;
 	public static bool BannerShown;
-	public static AdMobAndroidAd BannerType;
-	public static Vector2 BannerPosition;
-	public static string PublisherId;
 	public static List<string> Calls = new List<string>();
 
 	static AdMobAndroid()
@@ -27,9 +23,6 @@ public class AdMobAndroid
 		{
 			ScreenDensity = 1.0f;
 			BannerShown = false;
-			BannerType = AdMobAndroidAd.phone_320x50;
-			BannerPosition = new Vector2(0, 0);
-			PublisherId = null;
 			Calls.Clear();
 		};
 	}
@@ -37,7 +30,6 @@ public class AdMobAndroid
 	public static void init(string a_publisherId)
 	{
 		Calls.Add("init");
-		PublisherId = a_publisherId;
 	}
 
 	public static float getScreenDensity()
@@ -49,8 +41,6 @@ public class AdMobAndroid
 	{
 		Calls.Add("createBanner(" + a_type + "," + a_xPos + "," + a_yPos + ")");
 		BannerShown = true;
-		BannerType = a_type;
-		BannerPosition = new Vector2(a_xPos, a_yPos);
 	}
 
 	public static void refreshAd()
@@ -62,17 +52,6 @@ public class AdMobAndroid
 	{
 		Calls.Add("destroyBanner");
 		BannerShown = false;
-	}
-
-	// Host hooks: the ad network answering a banner request.
-	public static void HostReceiveAd()
-	{
-		AdMobAndroidManager.RaiseReceived();
-	}
-
-	public static void HostFailAd(string a_error)
-	{
-		AdMobAndroidManager.RaiseFailed(a_error);
 	}
 }
 
@@ -88,21 +67,5 @@ public class AdMobAndroidManager : MonoBehaviour
 			receivedAdEvent = null;
 			failedToReceiveAdEvent = null;
 		};
-	}
-
-	internal static void RaiseReceived()
-	{
-		if (receivedAdEvent != null)
-		{
-			receivedAdEvent();
-		}
-	}
-
-	internal static void RaiseFailed(string a_error)
-	{
-		if (failedToReceiveAdEvent != null)
-		{
-			failedToReceiveAdEvent(a_error);
-		}
 	}
 }

@@ -1,9 +1,8 @@
 // Stand-in for the EZ GUI plugin's controls (not the real plugin): plain components that keep the
-// state the game sets (enabled flag, text, size, radio state, list rows) and pass pointer events to
+// state the game sets (enabled flag, text, width, radio value) and pass pointer events to
 // the registered input delegates. There is no drawing and no hit testing: the host sends events
 // with HostTap/HostPress/HostRelease and types with UITextField.HostType.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public struct POINTER_INFO
@@ -14,10 +13,8 @@ public struct POINTER_INFO
 		PRESS,
 		RELEASE,
 		TAP,
-		MOVE,
 		MOVE_OFF,
 		RELEASE_OFF,
-		DRAG,
 		SWIPE
 	}
 
@@ -35,12 +32,10 @@ public interface IUIObject
 public class SpriteRoot : MonoBehaviour
 {
 	public float width;
-	public float height;
 
 	public void SetSize(float a_width, float a_height)
 	{
 		width = a_width;
-		height = a_height;
 	}
 }
 
@@ -106,12 +101,10 @@ public class UIButton : AutoSpriteControlBase
 public class UIRadioBtn : AutoSpriteControlBase
 {
 	public bool Value;
-	// Last state set: 0 True, 1 False, 2 Disabled.
-	public int State;
 
+	// State 2 is Disabled (0 True, 1 False).
 	public void SetState(int a_state)
 	{
-		State = a_state;
 		if (a_state == 2)
 		{
 			controlIsEnabled = false;
@@ -157,31 +150,15 @@ public class UITextField : AutoSpriteControlBase
 public class UIScrollList : MonoBehaviour, IUIObject
 {
 	public bool controlIsEnabled = true;
-	// Last position given to ScrollListTo (0 = top, 1 = bottom).
-	public float ScrollPosition;
 
-	List<GameObject> m_items = new List<GameObject>();
-
-	public int Count
-	{
-		get { return m_items.Count; }
-	}
-
-	public GameObject GetItem(int a_index)
-	{
-		return m_items[a_index];
-	}
-
-	// Parents the row under the list and keeps it in order.
+	// Parents the row under the list.
 	public void AddItem(GameObject a_item)
 	{
 		a_item.transform.parent = transform;
-		m_items.Add(a_item);
 	}
 
 	public void ScrollListTo(float a_pos)
 	{
-		ScrollPosition = a_pos;
 	}
 }
 

@@ -1,6 +1,6 @@
 // Stand-in for the OpenFeint Android plugin (not the real plugin or service): a local sign-in and
 // achievements service. It records every call in OpenFeintAndroid.Calls, keeps unlocked achievement
-// ids, and answers queries with Java bridge stand-ins (empty lists, no user unless the host logs one in).
+// ids, and answers queries with Java bridge stand-ins (empty lists, no user: nobody is logged in).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,8 +8,6 @@ using UnityEngine;
 public class OpenFeintAndroid
 {
 	// Host settings and records, cleared on EngineHost.Reset.
-	public static bool UserLoggedIn;
-	public static string UserName = "Player";
 	public static List<string> Calls = new List<string>();
 	public static List<int> UnlockedAchievements = new List<int>();
 	public static Dictionary<int, float> AchievementPercent = new Dictionary<int, float>();
@@ -20,8 +18,6 @@ public class OpenFeintAndroid
 	{
 		EngineHost.Resetting += () =>
 		{
-			UserLoggedIn = false;
-			UserName = "Player";
 			Calls.Clear();
 			UnlockedAchievements.Clear();
 			AchievementPercent.Clear();
@@ -41,7 +37,7 @@ public class OpenFeintAndroid
 
 	public bool IsUserLoggedIn()
 	{
-		return UserLoggedIn;
+		return false;
 	}
 
 	public void Init(string a_appName, string a_productKey, string a_productSecret, string a_clientApplicationId, int a_orientation)
@@ -115,19 +111,11 @@ public class OpenFeintAndroid
 		Record("SubmitHighScore", a_score, a_displayText, a_leaderboardId);
 	}
 
-	// Queries: the signed-in user (null when nobody is logged in), no friends, no scores, and the
-	// achievements this service has seen.
+	// Queries: no signed-in user (null), no friends, no scores, and the achievements this service
+	// has seen.
 	public AndroidJavaObject GetCurrentUser()
 	{
-		if (!UserLoggedIn)
-		{
-			return null;
-		}
-		AndroidJavaObject user = new AndroidJavaObject("com.openfeint.api.resource.User");
-		user.m_values["userID"] = "1";
-		user.m_values["name"] = UserName;
-		user.m_values["online"] = true;
-		return user;
+		return null;
 	}
 
 	public AndroidJavaObject GetCurrentUserFriends()

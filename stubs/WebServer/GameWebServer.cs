@@ -1,6 +1,6 @@
 // Stand-in for the game's own web servers (high scores, activation, upsell "nag" data) and for the
 // TapJoy claim server (not the real servers): one small HTTP server on 127.0.0.1.
-// Start: GameWebServer.Start(port) (0 = pick a free port), then set the environment variable
+// Start: GameWebServer.Start() (on a free port), then set the environment variable
 // UNITY_WWW_REDIRECT to its BaseUrl; the engine stand-in's WWW then sends every request here with
 // its path and query kept (original host in the header X-Original-Host). Routing is by file name only.
 // It keeps what it is sent and answers from it; nothing is canned:
@@ -45,12 +45,12 @@ public class GameWebServer
 		get { return m_baseUrl; }
 	}
 
-	public static GameWebServer Start(int a_port)
+	public static GameWebServer Start()
 	{
 		GameWebServer server = new GameWebServer();
 		for (int attempt = 0; ; attempt++)
 		{
-			int port = a_port != 0 ? a_port : FreePort();
+			int port = FreePort();
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			try
@@ -60,7 +60,7 @@ public class GameWebServer
 			catch (HttpListenerException)
 			{
 				// a picked port may have been taken meanwhile: try another
-				if (a_port != 0 || attempt >= 10)
+				if (attempt >= 10)
 					throw;
 				continue;
 			}
