@@ -11,23 +11,13 @@ namespace UnityEngine
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
 		ClampForever = 8
 	}
 
 	public enum QueueMode
 	{
-		CompleteOthers = 0,
 		PlayNow = 2
-	}
-
-	public enum PlayMode
-	{
-		StopSameLayer = 0,
-		StopAll = 4
 	}
 
 	public class TrackedReference
@@ -46,9 +36,6 @@ namespace UnityEngine
 		internal float m_time;
 		internal float m_speed = 1.0f;
 		internal bool m_enabled;
-		internal float m_weight;
-		internal int m_layer;
-		internal bool m_queued;	// waiting for the other states of its layer to finish
 		internal WrapMode m_wrapMode = WrapMode.Default;
 
 		internal AnimationState Copy(Animation a_owner)
@@ -59,22 +46,14 @@ namespace UnityEngine
 		}
 
 		public string name { get { return m_name; } }
-		public float length { get { return m_length; } }
-		public float time { get { m_owner.Sync(); return m_time; } set { m_owner.Sync(); m_time = value; } }
-		public float normalizedTime { get { return m_length > 0 ? time / m_length : 0.0f; } set { time = value * m_length; } }
+		public float time { get { m_owner.Sync(); return m_time; } }
 		public float speed { get { m_owner.Sync(); return m_speed; } set { m_owner.Sync(); m_speed = value; } }
-		public bool enabled { get { m_owner.Sync(); return m_enabled; } set { m_owner.Sync(); m_enabled = value; } }
-		public float weight { get { m_owner.Sync(); return m_weight; } set { m_owner.Sync(); m_weight = value; } }
-		public int layer { get { return m_layer; } set { m_layer = value; } }
-		public WrapMode wrapMode { get { return m_wrapMode; } set { m_wrapMode = value; } }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		private List<AnimationState> m_states = new List<AnimationState>();
 		private float m_lastTime = float.NaN;
-
-		public WrapMode wrapMode = WrapMode.Default;
 
 		// Host hook: adds (or replaces) a clip; returns its state.
 		public AnimationState AddClip(string a_name, float a_length = 1.0f, WrapMode a_wrapMode = WrapMode.Default)
@@ -98,15 +77,6 @@ namespace UnityEngine
 			get { Sync(); return Find(a_name); }
 		}
 
-		public bool isPlaying
-		{
-			get
-			{
-				Sync();
-				return m_states.Exists(t_state => t_state.m_enabled);
-			}
-		}
-
 		public bool IsPlaying(string a_name)
 		{
 			Sync();
@@ -114,8 +84,8 @@ namespace UnityEngine
 			return t_state != null && t_state.m_enabled;
 		}
 
-		// Starts the clip (keeping its time if it already plays) and stops the others of its layer (or all).
-		public bool Play(string a_name, PlayMode a_mode = PlayMode.StopSameLayer)
+		// Starts the clip (keeping its time if it already plays) and stops the others.
+		public bool Play(string a_name)
 		{
 			Sync();
 			AnimationState t_state = Find(a_name);
@@ -125,30 +95,22 @@ namespace UnityEngine
 			}
 			foreach (AnimationState t_other in m_states)
 			{
-				if (t_other != t_state && (a_mode == PlayMode.StopAll || t_other.m_layer == t_state.m_layer))
+				if (t_other != t_state)
 				{
 					StopState(t_other);
 				}
 			}
 			t_state.m_enabled = true;
-			t_state.m_queued = false;
-			t_state.m_weight = 1.0f;
 			return true;
 		}
 
-		public bool Play()
+		public void CrossFade(string a_name)
 		{
-			Sync();
-			return m_states.Count > 0 && Play(m_states[0].m_name);
+			Play(a_name);
 		}
 
-		public void CrossFade(string a_name, float a_fadeLength = 0.3f, PlayMode a_mode = PlayMode.StopSameLayer)
-		{
-			Play(a_name, a_mode);
-		}
-
-		// PlayNow restarts the clip at once; CompleteOthers starts it when the other clips of its layer have finished.
-		public AnimationState CrossFadeQueued(string a_name, float a_fadeLength = 0.3f, QueueMode a_queue = QueueMode.CompleteOthers, PlayMode a_mode = PlayMode.StopSameLayer)
+		// PlayNow (the only mode) restarts the clip at once.
+		public AnimationState CrossFadeQueued(string a_name, float a_fadeLength, QueueMode a_queue)
 		{
 			Sync();
 			AnimationState t_state = Find(a_name);
@@ -156,16 +118,8 @@ namespace UnityEngine
 			{
 				return null;
 			}
-			if (a_queue == QueueMode.PlayNow)
-			{
-				t_state.m_time = 0.0f;
-				Play(a_name, a_mode);
-			}
-			else
-			{
-				t_state.m_queued = true;
-				Sync();
-			}
+			t_state.m_time = 0.0f;
+			Play(a_name);
 			return t_state;
 		}
 
@@ -173,16 +127,6 @@ namespace UnityEngine
 		{
 			Sync();
 			foreach (AnimationState t_state in m_states)
-			{
-				StopState(t_state);
-			}
-		}
-
-		public void Stop(string a_name)
-		{
-			Sync();
-			AnimationState t_state = Find(a_name);
-			if (t_state != null)
 			{
 				StopState(t_state);
 			}
@@ -202,9 +146,7 @@ namespace UnityEngine
 		private static void StopState(AnimationState a_state)
 		{
 			a_state.m_enabled = false;
-			a_state.m_queued = false;
 			a_state.m_time = 0.0f;
-			a_state.m_weight = 0.0f;
 		}
 
 		// A copy made by Instantiate gets its own states.
@@ -226,21 +168,10 @@ namespace UnityEngine
 					continue;
 				}
 				t_state.m_time += t_dt * t_state.m_speed;
-				WrapMode t_wrap = t_state.m_wrapMode != WrapMode.Default ? t_state.m_wrapMode : wrapMode;
 				bool t_ended = t_state.m_speed >= 0 ? t_state.m_time >= t_state.m_length : t_state.m_time <= 0.0f;
-				if (t_ended && (t_wrap == WrapMode.Default || t_wrap == WrapMode.Once))
+				if (t_ended && t_state.m_wrapMode == WrapMode.Default)
 				{
 					StopState(t_state);
-				}
-			}
-			foreach (AnimationState t_state in m_states)
-			{
-				if (t_state.m_queued && !m_states.Exists(t_other => t_other.m_enabled && t_other.m_layer == t_state.m_layer))
-				{
-					t_state.m_queued = false;
-					t_state.m_enabled = true;
-					t_state.m_time = 0.0f;
-					t_state.m_weight = 1.0f;
 				}
 			}
 		}

@@ -25,10 +25,8 @@ namespace UnityEngine
 		private int m_oneShots;
 
 		public AudioClip clip;
-		public float volume = 1.0f;
 		public float pitch = 1.0f;
 		public bool loop = false;
-		public bool mute = false;
 
 		public bool isPlaying
 		{

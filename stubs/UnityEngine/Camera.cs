@@ -8,8 +8,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		private float m_aspect = -1.0f;
-
 		public float fieldOfView = 60.0f;
 		public bool orthographic = false;
 		public float orthographicSize = 5.0f;
@@ -34,20 +32,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Width / height of the screen unless set.
+		// Width / height of the screen.
 		public float aspect
 		{
-			get { return m_aspect > 0 ? m_aspect : (float)Screen.width / Math.Max(1, Screen.height); }
-			set { m_aspect = value; }
+			get { return (float)Screen.width / Math.Max(1, Screen.height); }
 		}
-
-		public void ResetAspect()
-		{
-			m_aspect = -1.0f;
-		}
-
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		// For the core's OnMouse* dispatch: enabled cameras on active objects, highest depth first.
 		internal static Camera[] AllEnabledByDepthDescending()
@@ -95,14 +84,6 @@ namespace UnityEngine
 			float t_nx = t_local.x / (t_div * t_half.x);
 			float t_ny = t_local.y / (t_div * t_half.y);
 			return new Vector3((t_nx + 1.0f) * 0.5f * Screen.width, (t_ny + 1.0f) * 0.5f * Screen.height, t_local.z);
-		}
-
-		// z of the argument = distance in front of the camera.
-		public Vector3 ScreenToWorldPoint(Vector3 a_position)
-		{
-			Vector3 t_view = ScreenToView(a_position);
-			Vector3 t_local = orthographic ? new Vector3(t_view.x, t_view.y, a_position.z) : t_view * a_position.z;
-			return transform.position + transform.rotation * t_local;
 		}
 
 		// Starts on the near plane.

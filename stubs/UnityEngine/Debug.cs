@@ -11,11 +11,6 @@ namespace UnityEngine
 			Write(a_message == null ? "Null" : a_message.ToString());
 		}
 
-		public static void LogWarning(object a_message)
-		{
-			Write("Warning: " + (a_message == null ? "Null" : a_message.ToString()));
-		}
-
 		public static void LogError(object a_message)
 		{
 			Write("Error: " + (a_message == null ? "Null" : a_message.ToString()));

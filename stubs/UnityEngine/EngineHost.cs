@@ -36,9 +36,6 @@ namespace UnityEngine
 			Application.s_sceneBuilders.Clear();
 		}
 
-		// true while a builder runs (Awake waits until it returns)
-		public static bool IsBuildingScene { get { return Application.s_building; } }
-
 		public static event Action<string> SceneLoaded
 		{
 			add { s_sceneLoaded += value; }
@@ -67,7 +64,7 @@ namespace UnityEngine
 			try
 			{
 				Application.LoadPending();
-				Input.BeginFrame(a_dt);
+				Input.BeginFrame();
 				Time.s_deltaTime = a_dt * Time.s_timeScale;
 				Time.s_time += Time.s_deltaTime;
 				Time.s_realtime += a_dt;
@@ -252,7 +249,6 @@ namespace UnityEngine
 		public static void KeyDown(KeyCode a_key) { Input.HostKey(a_key, true); }
 		public static void KeyUp(KeyCode a_key) { Input.HostKey(a_key, false); }
 		public static void SetAxis(string a_axis, float a_value) { Input.s_axes[a_axis] = a_value; }
-		public static void Acceleration(Vector3 a_acceleration) { Input.s_acceleration = a_acceleration; }
 
 		// ---- IMGUI (GUI coordinates: y from the top) ----
 

@@ -75,15 +75,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetActiveRecursively(bool a_state)
-		{
-			active = a_state;
-			foreach (Transform child in m_transform.m_children.ToArray())
-			{
-				child.m_gameObject.SetActiveRecursively(a_state);
-			}
-		}
-
 		public T GetComponent<T>() where T : Component
 		{
 			return (T)GetComponent(typeof(T));

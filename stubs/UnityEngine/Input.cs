@@ -39,15 +39,10 @@ namespace UnityEngine
 	{
 		internal int m_fingerId;
 		internal Vector2 m_position;
-		internal Vector2 m_deltaPosition;
-		internal float m_deltaTime;
 		internal TouchPhase m_phase;
 
 		public int fingerId { get { return m_fingerId; } }
 		public Vector2 position { get { return m_position; } }
-		public Vector2 deltaPosition { get { return m_deltaPosition; } }
-		public float deltaTime { get { return m_deltaTime; } }
-		public int tapCount { get { return 1; } }
 		public TouchPhase phase { get { return m_phase; } }
 	}
 
@@ -111,7 +106,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal void Update(float a_dt)
+		internal void Update()
 		{
 			m_fingers.RemoveAll(f => f.m_phase == TouchPhase.Ended && !f.m_begin);
 			List<Touch> touches = new List<Touch>();
@@ -134,8 +129,6 @@ namespace UnityEngine
 				Touch t = new Touch();
 				t.m_fingerId = f.m_id;
 				t.m_position = f.m_position;
-				t.m_deltaPosition = f.m_position - f.m_last;
-				t.m_deltaTime = a_dt;
 				t.m_phase = f.m_phase;
 				touches.Add(t);
 				f.m_last = f.m_position;
@@ -167,11 +160,9 @@ namespace UnityEngine
 		static bool[] s_mouseUp = new bool[3];
 		internal static Vector3 s_mousePosition;
 		internal static Dictionary<string, float> s_axes = new Dictionary<string, float>();
-		internal static Vector3 s_acceleration;
 
 		public static Touch[] touches { get { return (Touch[])s_touches.m_touches.Clone(); } }
 		public static Vector3 mousePosition { get { return s_mousePosition; } }
-		public static Vector3 acceleration { get { return s_acceleration; } }
 
 		public static bool GetMouseButton(int a_button) { return s_mouseHeld[a_button]; }
 		public static bool GetMouseButtonDown(int a_button) { return s_mouseDown[a_button]; }
@@ -214,7 +205,7 @@ namespace UnityEngine
 		}
 
 		// start of a frame: what the host did since the last frame becomes this frame's input
-		internal static void BeginFrame(float a_dt)
+		internal static void BeginFrame()
 		{
 			s_keysDown.Clear();
 			s_keysUp.Clear();
@@ -249,8 +240,8 @@ namespace UnityEngine
 				}
 			}
 			s_mouseEvents.Clear();
-			s_touches.Update(a_dt);
-			s_secondary.Update(a_dt);
+			s_touches.Update();
+			s_secondary.Update();
 			secondaryTouchesInternal = s_secondary.m_touches;
 		}
 
@@ -269,7 +260,6 @@ namespace UnityEngine
 			s_mouseUp = new bool[3];
 			s_mousePosition = Vector3.zero;
 			s_axes.Clear();
-			s_acceleration = Vector3.zero;
 		}
 	}
 

@@ -26,11 +26,6 @@ namespace UnityEngine
 			set { m_name = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return m_instanceId;
-		}
-
 		static bool IsNull(Object a_o)
 		{
 			return (object)a_o == null || a_o.m_destroyed;

@@ -87,16 +87,6 @@ namespace UnityEngine
 			set { m_materials = new Material[] { value }; }
 		}
 
-		public Material[] sharedMaterials
-		{
-			get
-			{
-				Ensure();
-				return (Material[])m_materials.Clone();
-			}
-			set { m_materials = (Material[])value.Clone(); }
-		}
-
 		// Like the engine: the first read makes a copy owned by this renderer; later reads return that copy.
 		public Material material
 		{
@@ -114,25 +104,6 @@ namespace UnityEngine
 				return t_copy;
 			}
 			set { sharedMaterial = value; }
-		}
-
-		public Material[] materials
-		{
-			get
-			{
-				Ensure();
-				Material[] t_materials = (Material[])m_materials.Clone();
-				for (int i = 0; i < t_materials.Length; i++)
-				{
-					if (t_materials[i] != null && !ReferenceEquals(t_materials[i].m_owner, this))
-					{
-						t_materials[i] = Own(t_materials[i]);
-					}
-				}
-				m_materials = t_materials;
-				return (Material[])t_materials.Clone();
-			}
-			set { sharedMaterials = value; }
 		}
 
 		private void Ensure()
@@ -158,46 +129,25 @@ namespace UnityEngine
 
 	public sealed class LineRenderer : Renderer
 	{
-		// Never changed in place, so an Instantiate clone does not write into the original's positions.
-		private Vector3[] m_positions = new Vector3[2];
-
-		public void SetVertexCount(int a_count)
-		{
-			Vector3[] t_positions = new Vector3[a_count];
-			Array.Copy(m_positions, t_positions, Math.Min(a_count, m_positions.Length));
-			m_positions = t_positions;
-		}
-
+		// Nothing reads the points back, so they are not kept.
 		public void SetPosition(int a_index, Vector3 a_position)
 		{
-			Vector3[] t_positions = (Vector3[])m_positions.Clone();
-			t_positions[a_index] = a_position;
-			m_positions = t_positions;
-		}
-
-		// Host: read back what the script set.
-		public Vector3 GetPosition(int a_index)
-		{
-			return m_positions[a_index];
 		}
 	}
 
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time = 5.0f;
 	}
 
 	public sealed class Light : Behaviour
 	{
 		public float intensity = 1.0f;
 		public float range = 10.0f;
-		public Color color = new Color(1, 1, 1, 1);
 	}
 
 	public sealed class LightmapData
 	{
 		public Texture2D lightmapFar;
-		public Texture2D lightmapNear;
 	}
 
 	public sealed class LightmapSettings : Object

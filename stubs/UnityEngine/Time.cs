@@ -25,12 +25,6 @@ namespace UnityEngine
 			set { s_timeScale = value < 0 ? 0 : value; }
 		}
 
-		public static float fixedDeltaTime
-		{
-			get { return s_fixedDeltaTime; }
-			set { s_fixedDeltaTime = value; }
-		}
-
 		public static int frameCount { get { return s_frameCount; } }
 
 		// unscaled seconds since the start (the host's frame times added up)

@@ -56,18 +56,6 @@ namespace UnityEngine
 			get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return m_localRotation.eulerAngles; }
-			set { m_localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
@@ -83,13 +71,6 @@ namespace UnityEngine
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
 
 		// keeps the world position, rotation and (as far as it can) scale
@@ -157,38 +138,6 @@ namespace UnityEngine
 			return m_children.ToArray().GetEnumerator();
 		}
 
-		// a child by name, or a path of names ("Child/Grandchild"); inactive children too
-		public Transform Find(string a_name)
-		{
-			Transform t = this;
-			foreach (string part in a_name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform child in t.m_children)
-				{
-					if (child.m_gameObject.name == part)
-					{
-						next = child;
-						break;
-					}
-				}
-				if (next == null)
-				{
-					return null;
-				}
-				t = next;
-			}
-			return t;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_children.ToArray())
-			{
-				child.parent = null;
-			}
-		}
-
 		public Vector3 TransformPoint(Vector3 a_position)
 		{
 			Vector3 p = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, a_position);
@@ -201,25 +150,10 @@ namespace UnityEngine
 			return Divide(Quaternion.Inverse(m_localRotation) * (p - m_localPosition), m_localScale);
 		}
 
-		public Vector3 TransformDirection(Vector3 a_direction)
-		{
-			return rotation * a_direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 a_direction)
-		{
-			return Quaternion.Inverse(rotation) * a_direction;
-		}
-
 		// moves along the object's own axes
-		public void Translate(Vector3 a_translation)
-		{
-			position = position + TransformDirection(a_translation);
-		}
-
 		public void Translate(float a_x, float a_y, float a_z)
 		{
-			Translate(new Vector3(a_x, a_y, a_z));
+			position = position + rotation * new Vector3(a_x, a_y, a_z);
 		}
 
 		// a_angle degrees about a_axis in the object's own space
@@ -228,33 +162,15 @@ namespace UnityEngine
 			localRotation = m_localRotation * Quaternion.AngleAxis(a_angle, a_axis);
 		}
 
-		public void Rotate(Vector3 a_eulerAngles)
-		{
-			localRotation = m_localRotation * Quaternion.Euler(a_eulerAngles);
-		}
-
 		// the old form: a_angle in radians about the world axis through the object's position
 		public void RotateAround(Vector3 a_axis, float a_angle)
 		{
 			rotation = Quaternion.AngleAxis(a_angle * Mathf.Rad2Deg, a_axis) * rotation;
 		}
 
-		// a_angle degrees about the world axis through a_point
-		public void RotateAround(Vector3 a_point, Vector3 a_axis, float a_angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(a_angle, a_axis);
-			position = a_point + q * (position - a_point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt(Transform a_target)
 		{
-			LookAt(a_target.position);
-		}
-
-		public void LookAt(Vector3 a_worldPosition)
-		{
-			Vector3 direction = a_worldPosition - position;
+			Vector3 direction = a_target.position - position;
 			if (direction.sqrMagnitude > 1e-10f)
 			{
 				rotation = Quaternion.LookRotation(direction, Vector3.up);
