@@ -194,40 +194,6 @@ namespace UnityEngine
 			return Euler(a_euler.x, a_euler.y, a_euler.z);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				Quaternion q = Normalized();
-				float r12 = 2 * (q.y * q.z - q.w * q.x);
-				float ex, ey, ez;
-				if (Math.Abs(r12) > 0.99999f)
-				{
-					ex = r12 < 0 ? 90 : -90;
-					ez = 0;
-					ey = (float)Math.Atan2(-2 * (q.x * q.z - q.w * q.y), 1 - 2 * (q.y * q.y + q.z * q.z)) * Mathf.Rad2Deg;
-				}
-				else
-				{
-					ex = (float)Math.Asin(-r12) * Mathf.Rad2Deg;
-					ey = (float)Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y)) * Mathf.Rad2Deg;
-					ez = (float)Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z)) * Mathf.Rad2Deg;
-				}
-				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-			}
-			set
-			{
-				this = Euler(value);
-			}
-		}
-
-		// in [0, 360)
-		static float Degrees(float a_angle)
-		{
-			float d = Mathf.Repeat(a_angle, 360);
-			return d >= 359.9999f ? 0 : d;
-		}
-
 		public static Quaternion LookRotation(Vector3 a_forward)
 		{
 			return LookRotation(a_forward, Vector3.up);
@@ -408,11 +374,6 @@ namespace UnityEngine
 		public Vector3 origin { get { return m_origin; } set { m_origin = value; } }
 		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
 
-		public Vector3 GetPoint(float a_distance)
-		{
-			return m_origin + m_direction * a_distance;
-		}
-
 		public override string ToString() { return "Origin: " + m_origin + ", Dir: " + m_direction; }
 	}
 
@@ -433,11 +394,7 @@ namespace UnityEngine
 
 		public static float Abs(float a_f) { return Math.Abs(a_f); }
 		public static float Ceil(float a_f) { return (float)Math.Ceiling(a_f); }
-		public static float Floor(float a_f) { return (float)Math.Floor(a_f); }
 		public static float Pow(float a_f, float a_p) { return (float)Math.Pow(a_f, a_p); }
-		public static float Clamp(float a_v, float a_min, float a_max) { return a_v < a_min ? a_min : (a_v > a_max ? a_max : a_v); }
-		public static float Clamp01(float a_v) { return Clamp(a_v, 0, 1); }
-		public static float Repeat(float a_t, float a_length) { return a_t - Floor(a_t / a_length) * a_length; }
 
 		// one decimal, as the engine prints vectors
 		internal static string Fmt(float a_f)
