@@ -78,11 +78,10 @@ public class EnemyTests : LevelTestBase
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	// The gun box hands the player the weapon; what kills the enemy decides how it dies
+	// The gun box hands the player the weapon; what kills the enemy decides how it dies (the
+	// chainsaw's cut and the rocket's gibs: LevelBuyTests, LevelControlsTests)
 	[Theory]
 	[InlineData(9, "_Headless ")]
-	[InlineData(10, "_CutInHalf ")]
-	[InlineData(3, "_Gibs")]
 	[InlineData(5, ": death flame")]
 	[InlineData(7, " with a bolt")]
 	public void TheWeaponThatKillsAnEnemyDecidesItsDeath(int a_weapon, string a_seen)

@@ -5,60 +5,58 @@ using Xunit;
 /// The buy points (wall guns, the door, the gun box) with the Buy button or E, the chainsaw, the
 /// drop weapons and the cash that kills earn.
 /// </summary>
-public class LevelBuyTests : LevelControlsTestBase
+public class LevelBuyTests : LevelTestBase
 {
 	[Fact]
 	public void ChainsawFromTheWallSpendsFuelCutsTheEnemyInReachAndIsRefilledByBuyingAgain()
 	{
 		EnterLevel(false);
-		m_player.AddCash(1500);
-		m_player.transform.position = new Vector3(10, 1, -16);
+		ThePlayer.AddCash(1500);
+		ThePlayer.transform.position = new Vector3(10, 1, -16);
 		Run(0.2f);
 		Do("tap Buy");
 		Run(0.5f);
-		Assert.Equal("100", Hud("AmmoIndicator"));
-		Assert.Equal("Purchase ammo for $500", Hud("Announcement"));
+		Assert.Equal("100", Label("AmmoIndicator"));
+		Assert.Equal("Purchase ammo for $500", Label("Announcement"));
 		AI enemy = Enemy(14, -16);
-		Do("touch " + RightStick, "drag 974 150");
+		Do("touch " + RightStick, "drag 974 150 1");
 		Run(1);
-		Do("up");
+		Do("up 1");
 		Assert.True(enemy.IsDead());
 		Assert.True(GameObject.Find("Zombie_CutInHalf(Clone)"));
-		Assert.Equal("$510", Hud("CashTotal"));
-		Assert.InRange(int.Parse(Hud("AmmoIndicator")), 90, 95);
+		Assert.Equal("$510", Label("CashTotal"));
+		Assert.InRange(int.Parse(Label("AmmoIndicator")), 90, 95);
 
 		Do("tap Buy");
-		Assert.Equal("100", Hud("AmmoIndicator"));
-		Assert.Equal("$10", Hud("CashTotal"));
+		Assert.Equal("100", Label("AmmoIndicator"));
+		Assert.Equal("$10", Label("CashTotal"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void NearAWallGunTheAnnouncementShowsThePriceAndBuyingTakesTheGunOrFlashesTheCashRed(bool a_pc)
+	// (E on PC takes the same path, UseBtn: see the door and the mine)
+	[Fact]
+	public void NearAWallGunTheAnnouncementShowsThePriceAndBuyingTakesTheGunOrFlashesTheCashRed()
 	{
-		EnterLevel(a_pc);
-		m_player.transform.position = new Vector3(16, 1, 6);
+		EnterLevel();
+		ThePlayer.transform.position = new Vector3(16, 1, 6);
 		Run(0.2f);
 		GameObject announcement = GameObject.FindWithTag("Announcement");
 		Assert.True(announcement.renderer.enabled);
-		Assert.Equal("Purchase gun for $500", Hud("Announcement"));
-		string buy = a_pc ? "key E" : "tap Buy";
-		Do(buy);
+		Assert.Equal("Purchase gun for $500", Label("Announcement"));
+		Do("tap Buy");
 		Assert.Equal(new Color(1, 0, 0, 1), GameObject.FindWithTag("CashIcon").renderer.material.GetColor("_Color"));
-		Assert.Equal(0, m_player.GetCurrentGunIndex());
+		Assert.Equal(0, ThePlayer.GetCurrentGunIndex());
 
-		m_player.AddCash(600);
-		Do(buy);
-		Assert.Equal("$100", Hud("CashTotal"));
-		Assert.Equal("30 / 180", Hud("AmmoIndicator"));
-		Assert.Equal("Purchase ammo for $250", Hud("Announcement"));
+		ThePlayer.AddCash(600);
+		Do("tap Buy");
+		Assert.Equal("$100", Label("CashTotal"));
+		Assert.Equal("30 / 180", Label("AmmoIndicator"));
+		Assert.Equal("Purchase ammo for $250", Label("Announcement"));
 		Run(1);
 		Assert.Equal(new Color(1, 1, 1, 1), GameObject.FindWithTag("CashIcon").renderer.material.GetColor("_Color"));
 
 		// walking away hides it
-		m_player.transform.position = new Vector3(0, 1, 0);
+		ThePlayer.transform.position = new Vector3(0, 1, 0);
 		Run(0.2f);
 		Assert.False(announcement.renderer.enabled);
 		Assert.Empty(EngineHost.Errors);
@@ -74,14 +72,14 @@ public class LevelBuyTests : LevelControlsTestBase
 			PlayerPrefs.SetInt("unlockshotgun", 1);
 		}
 		EnterLevel(false);
-		m_player.AddCash(1000);
-		m_player.transform.position = new Vector3(-16, 1, 10);
+		ThePlayer.AddCash(1000);
+		ThePlayer.transform.position = new Vector3(-16, 1, 10);
 		Run(0.2f);
 		Assert.Equal(a_unlocked ? "Purchase gun for $1000" : "This weapon is locked, you need 10 Z-Bucks to unlock it via the main menu!",
-			Hud("Announcement"));
+			Label("Announcement"));
 		Do("tap Buy");
-		Assert.Equal(a_unlocked ? "$0" : "$1000", Hud("CashTotal"));
-		Assert.Equal(a_unlocked ? 9 : 0, m_player.GetCurrentGunIndex());
+		Assert.Equal(a_unlocked ? "$0" : "$1000", Label("CashTotal"));
+		Assert.Equal(a_unlocked ? 9 : 0, ThePlayer.GetCurrentGunIndex());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -89,12 +87,12 @@ public class LevelBuyTests : LevelControlsTestBase
 	public void TheDoorOpensForItsPrice()
 	{
 		EnterLevel(true);
-		m_player.AddCash(800);
-		m_player.transform.position = new Vector3(0, 1, 17);
+		ThePlayer.AddCash(800);
+		ThePlayer.transform.position = new Vector3(0, 1, 17);
 		Run(0.2f);
-		Assert.Equal("Open this door for $750", Hud("Announcement"));
+		Assert.Equal("Open this door for $750", Label("Announcement"));
 		Do("key E");
-		Assert.Equal("$50", Hud("CashTotal"));
+		Assert.Equal("$50", Label("CashTotal"));
 		Assert.False(GameObject.Find("DoorBlocker"));
 		Assert.False(GameObject.FindWithTag("Announcement").renderer.enabled);
 		Assert.Empty(EngineHost.Errors);
@@ -104,15 +102,15 @@ public class LevelBuyTests : LevelControlsTestBase
 	public void TheGunBoxGivesAnotherGunForItsPriceThenFliesOffAndComesBack()
 	{
 		EnterLevel(false);
-		m_player.AddCash(1000);
-		m_player.transform.position = new Vector3(-12, 1, 15);
+		ThePlayer.AddCash(1000);
+		ThePlayer.transform.position = new Vector3(-12, 1, 15);
 		Run(0.2f);
-		Assert.Equal("Purchase Random Gun for $950", Hud("Announcement"));
+		Assert.Equal("Purchase Random Gun for $950", Label("Announcement"));
 		GameObject box = GameObject.FindWithTag("GunBox");
 		Do("tap Buy");
-		Assert.Equal("$50", Hud("CashTotal"));
-		Assert.NotEqual(0, m_player.GetCurrentGunIndex());
-		Assert.Equal(0, m_player.GetSecondaryGunIndex());
+		Assert.Equal("$50", Label("CashTotal"));
+		Assert.NotEqual(0, ThePlayer.GetCurrentGunIndex());
+		Assert.Equal(0, ThePlayer.GetSecondaryGunIndex());
 		Run(0.5f);
 		Assert.True(box.transform.position.y > 5);
 
@@ -129,12 +127,12 @@ public class LevelBuyTests : LevelControlsTestBase
 	public void AMineFromTheWallIsDroppedByTheDropButtonOrOneClickAndBlowsUpTheEnemyThatComes(bool a_pc)
 	{
 		EnterLevel(a_pc);
-		m_player.AddCash(750);
-		m_player.transform.position = new Vector3(-10, 1, -16);
+		ThePlayer.AddCash(750);
+		ThePlayer.transform.position = new Vector3(-10, 1, -16);
 		Run(0.2f);
 		Do(a_pc ? "key E" : "tap Buy");
 		Run(0.5f);
-		Assert.Equal("3", Hud("AmmoIndicator"));
+		Assert.Equal("3", Label("AmmoIndicator"));
 		if (a_pc)
 		{
 			Do("mousedown");
@@ -148,7 +146,7 @@ public class LevelBuyTests : LevelControlsTestBase
 			Assert.True(GameObject.FindWithTag("DropBtn").renderer.enabled);
 			Do("tap Drop");
 		}
-		Assert.Equal("2", Hud("AmmoIndicator"));
+		Assert.Equal("2", Label("AmmoIndicator"));
 		DropItem mine = null;
 		foreach (Object obj in Object.FindObjectsOfType(typeof(DropItem)))
 		{
@@ -161,7 +159,7 @@ public class LevelBuyTests : LevelControlsTestBase
 		Assert.True((mine.transform.position - new Vector3(-10, 1, -16)).magnitude < 0.01f);
 
 		// walk off; an enemy that comes near sets it off
-		m_player.transform.position = new Vector3(-10, 1, -5);
+		ThePlayer.transform.position = new Vector3(-10, 1, -5);
 		AI enemy = Enemy(-10, -19);
 		Run(2);
 		Assert.True(enemy.IsDead());
@@ -170,17 +168,17 @@ public class LevelBuyTests : LevelControlsTestBase
 	}
 
 	[Fact]
-	public void KillsAddTheirCashToTheHud()
+	public void KillsAddTheirCashToTheLabel()
 	{
 		EnterLevel(false);
 		Enemy(10, 0);
 		Enemy(-10, 0);
-		Do("touch " + RightStick, "drag 974 150");
+		Do("touch " + RightStick, "drag 974 150 1");
 		Run(1.5f);
-		Do("drag 774 150");
+		Do("drag 774 150 1");
 		Run(1.5f);
 		// a dollar a hit and ten a kill
-		Assert.Equal("$26", Hud("CashTotal"));
+		Assert.Equal("$26", Label("CashTotal"));
 		Assert.Empty(EngineHost.Errors);
 	}
 }

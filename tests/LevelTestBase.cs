@@ -5,7 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the level tests: plays from the splash through the menu into Level 1 (or the
-/// Tutorial) as the start does, and works the on-screen sticks the way a player's thumbs do.
+/// Tutorial) as the start does, or enters the Game level straight after the splash, and works the
+/// on-screen sticks the way a player's thumbs do (each stick's screen centre with its finger). The
+/// player shows at (512, 595) on a 1024x768 screen, so the mouse at (900, 595) aims east.
 /// </summary>
 public abstract class LevelTestBase : GameTestBase
 {
@@ -48,20 +50,27 @@ public abstract class LevelTestBase : GameTestBase
 		}
 	}
 
-	/// <summary>
-	/// Runs the game until a_done holds (checked every tenth of a second), at most a_seconds.
-	/// </summary>
-	protected void RunUntil(Func<bool> a_done, float a_seconds)
+	// The start's commands, a frame after each (as lines typed one by one come)
+	protected void Do(params string[] a_lines)
 	{
-		for (float t = 0; t < a_seconds && !a_done(); t += 0.1f)
+		foreach (string line in a_lines)
 		{
-			Run(0.1f);
+			Commands.Execute(line);
+			EngineHost.Step(Dt);
 		}
 	}
 
-	protected static Player ThePlayer
+	protected static bool Playing(string a_clip)
 	{
-		get { return GameObject.FindWithTag("Player").GetComponent<Player>(); }
+		return ThePlayer.transform.GetChild(0).animation.IsPlaying(a_clip);
+	}
+
+	// An enemy of the level's first kind, let in the way a spawner does
+	protected static AI Enemy(float a_x, float a_z)
+	{
+		GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(Waves.m_enemies[0], new Vector3(a_x, 1, a_z), Quaternion.identity);
+		Waves.AddEnemyToList(enemy);
+		return enemy.GetComponent<AI>();
 	}
 
 	protected static WaveController Waves
@@ -93,14 +102,6 @@ public abstract class LevelTestBase : GameTestBase
 	protected static EntryPoint Barricade(string a_window)
 	{
 		return GameObject.Find("EnemySpawnTrigger_" + a_window).transform.GetChild(0).GetComponent<EntryPoint>();
-	}
-
-	/// <summary>
-	/// What the screen shows now (see ScreenPrinter).
-	/// </summary>
-	protected static List<string> Shown()
-	{
-		return ScreenPrinter.Collect();
 	}
 
 	/// <summary>

@@ -19,7 +19,7 @@ public class MenuTests : GameTestBase
 	// The EZ GUI buttons and radio buttons on screen, sorted.
 	static List<string> Controls()
 	{
-		List<string> controls = ScreenPrinter.Collect().FindAll(t_line => t_line.StartsWith("[button]") || t_line.StartsWith("[radio]"));
+		List<string> controls = Shown().FindAll(t_line => t_line.StartsWith("[button]") || t_line.StartsWith("[radio]"));
 		controls.Sort(StringComparer.Ordinal);
 		return controls;
 	}
@@ -29,16 +29,6 @@ public class MenuTests : GameTestBase
 		List<string> buttons = new List<string>(Array.ConvertAll(a_texts, t_text => "[button] " + t_text));
 		buttons.Sort(StringComparer.Ordinal);
 		return buttons;
-	}
-
-	static string ZBucksLabel()
-	{
-		return GameObject.FindWithTag("Z-BucksTotal").GetComponent<SpriteText>().Text;
-	}
-
-	static string Notice()
-	{
-		return GameObject.FindWithTag("NotificationObj").GetComponent<NotificationObj>().m_text.GetComponent<SpriteText>().Text;
 	}
 
 	// The buy button of the shop row named a_name.
@@ -78,10 +68,10 @@ public class MenuTests : GameTestBase
 		// "Instructions": the upgrades, then the store's purchases list
 		Tap("Upgrades");
 		Assert.Equal(Buttons("Home", "Buy Z-Bucks", "Free Z-Bucks", "Buy", "Buy", "Buy", "Buy", "Buy", "Buy", "Buy", "Buy"), Controls());
-		Assert.Contains("[text] Name: Sprinting", ScreenPrinter.Collect());
+		Assert.Contains("[text] Name: Sprinting", Shown());
 		Tap("Buy Z-Bucks");
 		Assert.Equal(40f, menuCamera.position.x);
-		Assert.Contains("[text] Name: Remove Adverts", ScreenPrinter.Collect());
+		Assert.Contains("[text] Name: Remove Adverts", Shown());
 		Assert.Equal(Buttons("Back", "Buy", "Buy", "Buy", "Buy", "Buy"), Controls());
 		Tap("Back");
 		Tap("Home");
@@ -93,7 +83,7 @@ public class MenuTests : GameTestBase
 		Tap("Home");
 		Tap("Credits");
 		Assert.Equal(Buttons("Home"), Controls());
-		Assert.Contains("[text] Credits: Design, code, art and sound: Example Studio", ScreenPrinter.Collect());
+		Assert.Contains("[text] Credits: Design, code, art and sound: Example Studio", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -101,18 +91,18 @@ public class MenuTests : GameTestBase
 	public void ZBucksAre15OnAFirstRunSavedOnEveryChangeAndRestoredOnTheNextStart()
 	{
 		Run(5);
-		Assert.Equal("15", ZBucksLabel());
+		Assert.Equal("15", Label("Z-BucksTotal"));
 		Assert.Equal(15f, PlayerPrefs.GetFloat("zBucks"));
 
 		Tap("Upgrades");
 		Tap("Instant Cash");
-		Assert.Equal("10", ZBucksLabel());
+		Assert.Equal("10", Label("Z-BucksTotal"));
 		Assert.Equal(10f, PlayerPrefs.GetFloat("zBucks"));
 		Assert.Empty(EngineHost.Errors);
 
 		Restart();
 		Run(5);
-		Assert.Equal("10", ZBucksLabel());
+		Assert.Equal("10", Label("Z-BucksTotal"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -131,7 +121,7 @@ public class MenuTests : GameTestBase
 		// 25 with 10 left: refused, nothing changes
 		Tap("Rocket Launcher");
 		Assert.Equal("You don't have enough Z-BUCKs for this upgrade", Notice());
-		Assert.Equal("10", ZBucksLabel());
+		Assert.Equal("10", Label("Z-BucksTotal"));
 		Assert.False(PlayerPrefs.HasKey("unlockrocket"));
 
 		// Instant cash: the level starts with $300
@@ -140,7 +130,7 @@ public class MenuTests : GameTestBase
 		Tap("Level 1");
 		Run(11);
 		Assert.Equal("Game", Application.loadedLevelName);
-		Assert.Equal("$300", GameObject.FindWithTag("CashTotal").GetComponent<SpriteText>().Text);
+		Assert.Equal("$300", Label("CashTotal"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -154,7 +144,7 @@ public class MenuTests : GameTestBase
 		options.AddRange(new string[] { "[radio] Low (selected)", "[radio] N/A (disabled)", "[radio] N/A (disabled)" });
 		options.Sort(StringComparer.Ordinal);
 		Assert.Equal(options, Controls());
-		Assert.Contains("[text] GraphicsNotSupported: Higher settings are not supported on this device", ScreenPrinter.Collect());
+		Assert.Contains("[text] GraphicsNotSupported: Higher settings are not supported on this device", Shown());
 		Tap("N/A");
 		Assert.Equal("low", PlayerPrefs.GetString("graphicSpecs"));
 
@@ -179,7 +169,7 @@ public class MenuTests : GameTestBase
 		Tap("Play");
 		Tap("Level 1");
 		Run(11);
-		Player player = GameObject.FindWithTag("Player").GetComponent<Player>();
+		Player player = ThePlayer;
 		Assert.Same(player.m_materialMedium, player.m_modelSkin.renderer.sharedMaterial);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -237,10 +227,7 @@ public class MenuTests : GameTestBase
 		Tap("Level 1");
 		Run(11);
 		// Standing still, the player is overrun
-		for (int i = 0; i < 120 && !ScreenPrinter.Collect().Contains("[button] Ignore"); i++)
-		{
-			Run(1);
-		}
+		RunUntil(() => Shown().Contains("[button] Ignore"), 120);
 		Tap("Ignore");
 		Tap("Main Menu");
 		Assert.Equal("LoadingToMainMenu", Application.loadedLevelName);

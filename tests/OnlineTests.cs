@@ -13,8 +13,9 @@ using Xunit;
 public class OnlineTests : GameTestBase
 {
 	// Runs frames until a_done holds (or for a_seconds of game time), paced so that the web
-	// stand-in's answers can arrive; 10 s of real time at most.
-	static void RunUntil(Func<bool> a_done, float a_seconds = 1000)
+	// stand-in's answers can arrive (RunUntil is not: a wait for nothing would pass before an
+	// answer came); 10 s of real time at most.
+	static void RunPacedUntil(Func<bool> a_done, float a_seconds = 1000)
 	{
 		Stopwatch watch = Stopwatch.StartNew();
 		for (float t = 0; t < a_seconds && !a_done() && watch.Elapsed.TotalSeconds < 10; t += Dt)
@@ -22,11 +23,6 @@ public class OnlineTests : GameTestBase
 			EngineHost.Step(Dt);
 			Thread.Sleep(2);
 		}
-	}
-
-	static bool Listed(string a_line)
-	{
-		return ScreenPrinter.Collect().Contains(a_line);
 	}
 
 	[Fact]
@@ -39,7 +35,7 @@ public class OnlineTests : GameTestBase
 		Commands.Execute("tap Level 1");
 		Run(12);
 		Assert.Equal("Game", Application.loadedLevelName);
-		GameObject.FindWithTag("Player").GetComponent<Player>().TakeDamage(100000);
+		ThePlayer.TakeDamage(100000);
 		Run(3);
 		Commands.Execute("tap PlayerName");
 		Commands.Execute("type " + name);
@@ -56,9 +52,9 @@ public class OnlineTests : GameTestBase
 		Assert.Equal("MainMenu1", Application.loadedLevelName);
 		Commands.Execute("tap Leaderboards");
 		Assert.True(GameObject.Find("LoadingIcon").renderer.enabled);
-		RunUntil(() => Listed("[text] Name: " + name));
+		RunPacedUntil(() => Shown().Contains("[text] Name: " + name));
 		Assert.Null(GameObject.Find("LoadingIcon"));
-		List<string> screen = ScreenPrinter.Collect();
+		List<string> screen = Shown();
 		// One record: the PRESS of the tap submits and disables the card's input, so its TAP is not taken
 		Assert.Single(screen.FindAll(line => line == "[text] Name: " + name));
 		Assert.StartsWith("[text] Description: Waves: 1  Kills: 0  Accuracy: 0%  Cash: $", screen[screen.IndexOf("[text] Name: " + name) + 1]);
@@ -74,14 +70,14 @@ public class OnlineTests : GameTestBase
 		Run(5);
 		Commands.Execute("tap Leaderboards");
 		Run(0.5f);
-		Assert.True(Listed("[notice] Online Leader Boards requires an internet connection"));
+		Assert.Contains("[notice] Online Leader Boards requires an internet connection", Shown());
 		Assert.False(GameObject.Find("LoadingText").renderer.enabled);
 
 		Commands.Execute("tap Upgrades");
 		Run(2);
 		Commands.Execute("tap Free Z-Bucks");
 		Run(0.5f);
-		Assert.True(Listed("[notice] FREE Z-Bucks requires an internet connection"));
+		Assert.Contains("[notice] FREE Z-Bucks requires an internet connection", Shown());
 		Assert.DoesNotContain("showOffers", AndroidDevice.Calls);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -114,11 +110,11 @@ public class OnlineTests : GameTestBase
 		string user = AndroidDevice.Calls.Find(call => call.StartsWith("setUserID("));
 		Web.AddEarned(user.Substring(10, user.Length - 11), 7);
 
-		RunUntil(() => Listed("[notice] You have been awarded 7 FREE Z-Bucks"));
-		Assert.True(Listed("[text] ZBucksTotal: 22"));
+		RunPacedUntil(() => Shown().Contains("[notice] You have been awarded 7 FREE Z-Bucks"));
+		Assert.Contains("[text] ZBucksTotal: 22", Shown());
 		// the next claims find nothing left
-		RunUntil(() => false, 35);
-		Assert.True(Listed("[text] ZBucksTotal: 22"));
+		RunPacedUntil(() => false, 35);
+		Assert.Contains("[text] ZBucksTotal: 22", Shown());
 		Assert.Equal(22.0f, PlayerPrefs.GetFloat("zBucks"));
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -130,7 +126,7 @@ public class OnlineTests : GameTestBase
 		Web.SetNag(id, "http://store.example/full", "http://nag.example/" + id + ".png", true);
 		try
 		{
-			RunUntil(() => Application.loadedLevelName == "NagScene");
+			RunPacedUntil(() => Application.loadedLevelName == "NagScene");
 			Run(0.5f);
 			Assert.Contains(EngineHost.LastGui, record => record.Kind == "DrawTexture" && record.Rect == new Rect(0, 0, 1024, 768));
 			Assert.True(EngineHost.ClickGUIByText("Get App"));
@@ -145,7 +141,7 @@ public class OnlineTests : GameTestBase
 			// the next start fetches the same id and stays on the menu
 			EngineHost.Reset();
 			Application.LoadLevel(Scenes.First);
-			RunUntil(() => false, 10);
+			RunPacedUntil(() => false, 10);
 			Assert.Equal("MainMenu1", Application.loadedLevelName);
 		}
 		finally
@@ -163,7 +159,7 @@ public class OnlineTests : GameTestBase
 		Assert.Equal(new List<string> { "trailer.mp4" }, iPhoneUtils.PlayedMovies);
 		Assert.Equal("MainMenu1", Application.loadedLevelName);
 		Run(1);
-		Assert.True(Listed("[button] Leaderboards"));
+		Assert.Contains("[button] Leaderboards", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using static XperiaTests;
 
 /// <summary>
 /// Scene objects that keep or remove themselves by platform, the screen turning with the phone,
@@ -8,18 +7,11 @@ using static XperiaTests;
 /// </summary>
 public class PlatformTests : GameTestBase
 {
-	void LoadGame()
-	{
-		Run(1);
-		Application.LoadLevel("Game");
-		Run(0.5f);
-	}
-
 	[Fact]
 	public void OnAPhoneTheSwitchButtonStaysAndTheScreenTurnsOnPcTheyGo()
 	{
-		LoadGame();
-		Assert.Contains("[button] Switch", Screen());
+		EnterLevel();
+		Assert.Contains("[button] Switch", Shown());
 		Assert.False(iPhoneKeyboard.autorotateToPortrait);
 		Play("turn right", "wait 0.1");
 		Assert.Equal(iPhoneScreenOrientation.LandscapeRight, iPhoneSettings.screenOrientation);
@@ -28,8 +20,8 @@ public class PlatformTests : GameTestBase
 
 		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
 		Restart();
-		LoadGame();
-		Assert.DoesNotContain("[button] Switch", Screen());
+		EnterLevel();
+		Assert.DoesNotContain("[button] Switch", Shown());
 		Play("turn right", "wait 0.1");
 		Assert.Equal(iPhoneScreenOrientation.LandscapeLeft, iPhoneSettings.screenOrientation);
 		Assert.Empty(EngineHost.Errors);
@@ -48,16 +40,16 @@ public class PlatformTests : GameTestBase
 	{
 		Run(5);
 		Press(166, 523);
-		Assert.Contains("[image] Sign-Play: Play (down)", Screen());
-		Assert.Contains("[button] Play", Screen());
+		Assert.Contains("[image] Sign-Play: Play (down)", Shown());
+		Assert.Contains("[button] Play", Shown());
 		EngineHost.MouseUp(0);
 		Play("wait 1");
-		Assert.Contains("[button] Home", Screen());
+		Assert.Contains("[button] Home", Shown());
 
 		Play("tap Home", "wait 1");
-		Assert.Contains("[image] Sign-Play: Play", Screen());
+		Assert.Contains("[image] Sign-Play: Play", Shown());
 		Press(166, 384);
-		Assert.Contains("[image] Sign-Level1: Level 1 (down)", Screen());
+		Assert.Contains("[image] Sign-Level1: Level 1 (down)", Shown());
 		Assert.Equal("MainMenu1", Application.loadedLevelName);
 		EngineHost.MouseUp(0);
 		Play("wait " + Dt);

@@ -10,17 +10,7 @@ public class PurchasesTests : GameTestBase
 {
 	static readonly string RemoveAdverts = SplashScene.AppCode("removeadverts");
 
-	static string Notice()
-	{
-		return GameObject.FindWithTag("NotificationObj").GetComponent<NotificationObj>().m_text.GetComponent<SpriteText>().Text;
-	}
-
-	static string ZBucks()
-	{
-		return GameObject.FindWithTag("Z-BucksTotal").GetComponent<SpriteText>().Text;
-	}
-
-	static bool Shown(string a_tag)
+	static bool Visible(string a_tag)
 	{
 		return GameObject.FindWithTag(a_tag).renderer.enabled;
 	}
@@ -61,10 +51,7 @@ public class PurchasesTests : GameTestBase
 		Commands.Execute("tap Play");
 		Run(1);
 		Commands.Execute("tap Level 1");
-		for (int i = 0; i < 60 && Application.loadedLevelName != "Game"; i++)
-		{
-			Run(1);
-		}
+		RunUntil(() => Application.loadedLevelName == "Game", 60);
 		return GameObject.FindWithTag("Scripts").GetComponent<WaveController>();
 	}
 
@@ -97,12 +84,12 @@ public class PurchasesTests : GameTestBase
 		string pack = SplashScene.AppCode("doazbucks1");
 		Assert.Equal(new string[] { pack }, IABAndroid.RequestedProducts);
 		Assert.Equal("Processing Purchase ...", Notice());
-		Assert.Equal("15", ZBucks());
+		Assert.Equal("15", Label("Z-BucksTotal"));
 		Assert.False(PlayerPrefs.HasKey(pack));
 
 		IABAndroid.HostCompletePurchase(pack);
 		Run(0.5f);
-		Assert.Equal("65", ZBucks());
+		Assert.Equal("65", Label("Z-BucksTotal"));
 		Assert.Equal("50 Z-Bucks Purchased", Notice());
 		Assert.Equal(65.0f, PlayerPrefs.GetFloat("zBucks"));
 		// A pack stays buyable, never marked bought
@@ -155,20 +142,20 @@ public class PurchasesTests : GameTestBase
 		Assert.Equal(new string[] { "refreshAd", "createBanner(tablet_468x60,161,37.5)" },
 			AdMobAndroid.Calls.GetRange(AdMobAndroid.Calls.Count - 2, 2).ToArray());
 		Run(1);
-		Assert.True(Shown("AdvertBackground") && Shown("AdvertPurchaseBtn"));
+		Assert.True(Visible("AdvertBackground") && Visible("AdvertPurchaseBtn"));
 		Assert.Equal("Remove the adverts to support the game! Next wave starting in: 19",
-			GameObject.FindWithTag("AdvertText").GetComponent<SpriteText>().Text);
+			Label("AdvertText"));
 		Assert.False(GameObject.FindWithTag("InputBtn").GetComponent<UIButton>().controlIsEnabled);
 		Commands.Execute("tap Pause");
 		Run(0.5f);
-		Assert.False(Shown("ResumeBtn"));
+		Assert.False(Visible("ResumeBtn"));
 
 		Run(10);
 		Assert.Equal(2, Count("createBanner"));
 		Run(9);
 		Assert.False(AdMobAndroid.BannerShown);
-		Assert.False(Shown("AdvertText"));
-		Assert.Equal("Wave 5", GameObject.FindWithTag("WaveIndicator").GetComponent<SpriteText>().Text);
+		Assert.False(Visible("AdvertText"));
+		Assert.Equal("Wave 5", Label("WaveIndicator"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -185,13 +172,13 @@ public class PurchasesTests : GameTestBase
 		IABAndroid.HostCompletePurchase(RemoveAdverts);
 		Run(0.5f);
 		Assert.False(AdMobAndroid.BannerShown);
-		Assert.False(Shown("AdvertBackground"));
+		Assert.False(Visible("AdvertBackground"));
 		Assert.Equal(1, PlayerPrefs.GetInt(RemoveAdverts));
 
 		PlayUntil(() => waves.GetWaveNum() == 7);
 		Run(1);
 		Assert.Equal(1, Count("createBanner"));
-		Assert.False(Shown("AdvertBackground"));
+		Assert.False(Visible("AdvertBackground"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -202,11 +189,11 @@ public class PurchasesTests : GameTestBase
 		PlayUntil(() => waves.GetWaveNum() == 2);
 		// Wave 2 starts after the intermission
 		Run(10.5f);
-		Assert.Equal("Wave 2", GameObject.FindWithTag("WaveIndicator").GetComponent<SpriteText>().Text);
+		Assert.Equal("Wave 2", Label("WaveIndicator"));
 		Assert.Contains(1143212, OpenFeintAndroid.UnlockedAchievements);
 		Assert.Equal(1, PlayerPrefs.GetInt("achievement1143212"));
 		// 15 to start, 1 for the wave, 1 for the achievement
-		Assert.Equal("17", ZBucks());
+		Assert.Equal("17", Label("Z-BucksTotal"));
 
 		GameObject.FindWithTag("OpenfeintObj").GetComponent<OpenFeintDOA>().UnlockAchievement(1143212);
 		Assert.Equal(17.0f, PlayerPrefs.GetFloat("zBucks"));

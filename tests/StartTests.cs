@@ -15,7 +15,7 @@ public class StartTests : GameTestBase
 
 		Run(5);
 		Assert.Equal("MainMenu1", Application.loadedLevelName);
-		Assert.Equal("15", GameObject.FindWithTag("Z-BucksTotal").GetComponent<SpriteText>().Text);
+		Assert.Equal("15", Label("Z-BucksTotal"));
 
 		Commands.Execute("tap Play");
 		Run(1);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using static XperiaTests;
 
 /// <summary>
 /// The Tutorial level: its areas and the first spawn open page sequences that pause the game,
@@ -13,7 +12,7 @@ public class TutorialTests : GameTestBase
 
 	static bool PageShown()
 	{
-		return Screen().Contains("[button] Next");
+		return Shown().Contains("[button] Next");
 	}
 
 	[Fact]
@@ -23,18 +22,18 @@ public class TutorialTests : GameTestBase
 		Play("tap Play", "wait 1", "tap Next", "wait 1", "tap Tutorial", "wait 5");
 		Assert.Equal("Tutorial", Application.loadedLevelName);
 		Play("touch 150 150", "wait 0.1", "drag 150 250", "wait 0.5", "up");
-		Assert.Contains(Page + "init (touch)", Screen());
+		Assert.Contains(Page + "init (touch)", Shown());
 		Assert.Equal(0f, Time.timeScale);
 
 		Play("tap Next");
-		Assert.Contains(Page + "init.1", Screen());
+		Assert.Contains(Page + "init.1", Shown());
 		Play("tap Next");
-		Assert.Contains(Page + "init.2 (touch)", Screen());
+		Assert.Contains(Page + "init.2 (touch)", Shown());
 		Assert.Equal(0f, Time.timeScale);
 		Play("tap Next", "wait 0.2");
 		Assert.False(PageShown());
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Contains("[stick] ThumbLeft", Screen());
+		Assert.Contains("[stick] ThumbLeft", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -66,7 +65,7 @@ public class TutorialTests : GameTestBase
 		Application.LoadLevel("Tutorial");
 		Run(0.5f);
 		Play("hold UpArrow", "wait 0.4");
-		Assert.Contains(Page + "init (Xperia)", Screen());
+		Assert.Contains(Page + "init (Xperia)", Shown());
 
 		// the uzi, along to the shotgun, the gun box and the door; then the first spawn's pages
 		Walk("UpArrow", 0.1f);
@@ -75,11 +74,11 @@ public class TutorialTests : GameTestBase
 		Walk("LeftArrow", 2.7f);
 		Walk("UpArrow", 0.3f);
 		Walk("RightArrow", 1.3f);
-		for (int i = 0; i < 900 && !Screen().Contains(Page + "finish"); i++)
+		for (int i = 0; i < 900 && !Shown().Contains(Page + "finish"); i++)
 		{
 			Play(PageShown() ? "key JoystickButton0" : "wait " + Dt);
 		}
-		Assert.Contains(Page + "finish", Screen());
+		Assert.Contains(Page + "finish", Shown());
 		Assert.Equal(0f, Time.timeScale);
 		Play("key JoystickButton0");
 		Assert.False(PageShown());
@@ -94,19 +93,19 @@ public class TutorialTests : GameTestBase
 		Run(1);
 		Application.LoadLevel("Tutorial");
 		Run(0.2f);
-		Player player = GameObject.FindWithTag("Player").GetComponent<Player>();
+		Player player = ThePlayer;
 		for (int i = 0; i < 60 * 30 && !player.GetIsDead(); i++)
 		{
 			Play(PageShown() ? "key JoystickButton0" : "wait " + Dt);
 		}
 		Play("wait 3");
-		Assert.Contains("[text] HighScoreNote: When you play the real levels (not this tutorial), you can submit high scores online and also earn z-Bucks per wave!", Screen());
-		Assert.DoesNotContain("[button] Submit", Screen());
+		Assert.Contains("[text] HighScoreNote: When you play the real levels (not this tutorial), you can submit high scores online and also earn z-Bucks per wave!", Shown());
+		Assert.DoesNotContain("[button] Submit", Shown());
 
 		Play("key DownArrow");
-		Assert.Contains("[button] Main Menu (pulsing)", Screen());
+		Assert.Contains("[button] Main Menu (pulsing)", Shown());
 		Play("key UpArrow");
-		Assert.Contains("[button] Try Again (pulsing)", Screen());
+		Assert.Contains("[button] Try Again (pulsing)", Shown());
 		Play("key DownArrow", "key JoystickButton0");
 		Assert.Equal("LoadingToMainMenu", Application.loadedLevelName);
 		Assert.Empty(EngineHost.Errors);

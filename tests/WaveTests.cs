@@ -44,20 +44,15 @@ public class WaveTests : LevelTestBase
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	[Theory]
-	[InlineData("Level 1", true, 17)]
-	[InlineData("Tutorial", false, 15)]
-	public void AWavePaysTwoZBucksWithTheDoublingPurchaseAndNoneInTheTutorial(string a_level, bool a_doubled, float a_zBucks)
+	// (the doubled pay of Level 1 is counted on the score card, LevelTests)
+	[Fact]
+	public void AWaveInTheTutorialPaysNoZBucks()
 	{
-		if (a_doubled)
-		{
-			Buy("Double Z-Bucks");
-		}
-		StartLevel(a_level);
+		StartLevel("Tutorial");
 		RunUntil(() => !Waves.IsWaveOver(), 11);
 		Shoot(() => !Waves.IsWaveOver(), 150);
 		Assert.Equal(2, Waves.GetWaveNum());
-		Assert.Equal(a_zBucks, PlayerPrefs.GetFloat("zBucks"));
+		Assert.Equal(15f, PlayerPrefs.GetFloat("zBucks"));
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -8,48 +7,18 @@ using Xunit;
 /// </summary>
 public class XperiaTests : GameTestBase
 {
-	internal static List<string> Screen()
-	{
-		return ScreenPrinter.Collect();
-	}
-
-	internal static void Xperia(bool a_sliderOpen)
-	{
-		EngineHost.DeviceModel = "Sony Ericsson R800i";
-		AndroidDevice.SliderOpen = a_sliderOpen;
-	}
-
-	internal static void Play(params string[] a_commands)
-	{
-		foreach (string command in a_commands)
-		{
-			Commands.Execute(command);
-		}
-	}
-
-	internal static Transform Player()
-	{
-		return GameObject.FindWithTag("Player").transform;
-	}
-
-	void LoadGame()
-	{
-		Run(1);
-		Application.LoadLevel("Game");
-		Run(1);
-	}
-
 	[Fact]
 	public void SlidOpenInALevelThePadsMoveAimAndFireStartPausesAndTheDpadWalksTheMenu()
 	{
 		Xperia(true);
-		LoadGame();
-		Assert.DoesNotContain("[stick] ThumbLeft", Screen());
-		Assert.DoesNotContain("[stick] ThumbRight", Screen());
+		EnterLevel();
+		Run(0.5f);
+		Assert.DoesNotContain("[stick] ThumbLeft", Shown());
+		Assert.DoesNotContain("[stick] ThumbRight", Shown());
 
 		// left pad forward: the player walks up the screen (+z)
 		Play("pad 180 80", "wait 0.5", "padup", "wait 0.2");
-		Assert.True(Player().position.z > 2);
+		Assert.True(ThePlayer.transform.position.z > 2);
 
 		// right pad from its centre to the right: the player turns right and fires as the finger moves
 		Play("pad 786 180 1", "wait 0.2");
@@ -58,20 +27,20 @@ public class XperiaTests : GameTestBase
 			Play("paddrag " + x + " 180 1", "wait 0.1");
 		}
 		Play("padup 1", "wait 0.2");
-		Assert.True(Player().forward.x > 0.9f);
-		Assert.Contains("[text] AmmoIndicator: 10 / -", Screen());
+		Assert.True(ThePlayer.transform.forward.x > 0.9f);
+		Assert.Contains("[text] AmmoIndicator: 10 / -", Shown());
 
 		Play("key Return");
-		Assert.Contains("[button] Resume (pulsing)", Screen());
+		Assert.Contains("[button] Resume (pulsing)", Shown());
 		Play("key DownArrow");
-		Assert.Contains("[button] Main Menu (pulsing)", Screen());
+		Assert.Contains("[button] Main Menu (pulsing)", Shown());
 		Play("key UpArrow", "key JoystickButton0", "wait 0.2");
-		Assert.DoesNotContain("[button] Resume", Screen());
+		Assert.DoesNotContain("[button] Resume", Shown());
 		Assert.Equal(1f, Time.timeScale);
 
 		Play("slide closed", "wait 0.2");
-		Assert.Contains("[stick] ThumbLeft", Screen());
-		Assert.Contains("[stick] ThumbRight", Screen());
+		Assert.Contains("[stick] ThumbLeft", Shown());
+		Assert.Contains("[stick] ThumbRight", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -79,11 +48,12 @@ public class XperiaTests : GameTestBase
 	public void OnAnotherPhoneThePadAndItsButtonsDoNothingAndTheSticksStay()
 	{
 		AndroidDevice.SliderOpen = true;
-		LoadGame();
+		EnterLevel();
+		Run(0.5f);
 		Play("pad 180 80", "wait 0.5", "padup", "key Return", "wait 0.2");
-		Assert.Equal(0f, Player().position.z);
-		Assert.DoesNotContain("[button] Resume", Screen());
-		Assert.Contains("[stick] ThumbLeft", Screen());
+		Assert.Equal(0f, ThePlayer.transform.position.z);
+		Assert.DoesNotContain("[button] Resume", Shown());
+		Assert.Contains("[stick] ThumbLeft", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -91,17 +61,18 @@ public class XperiaTests : GameTestBase
 	public void AtAWallGunTheOpenPadShowsTheSquareHintAndSquareTriesToBuy()
 	{
 		Xperia(true);
-		LoadGame();
+		EnterLevel();
+		Run(0.5f);
 		// the D-pad walks the player to the uzi on the east wall
 		Play("hold UpArrow", "wait 0.5", "letgo UpArrow", "hold RightArrow", "wait 1.5", "letgo RightArrow", "key JoystickButton1", "wait 0.2");
-		Assert.Contains("[text] Instructions: Press SQUARE to Purchase", Screen());
-		Assert.DoesNotContain("[button] Buy", Screen());
+		Assert.Contains("[text] Instructions: Press SQUARE to Purchase", Shown());
+		Assert.DoesNotContain("[button] Buy", Shown());
 		// no cash yet
 		Assert.True(GameObject.FindWithTag("Scripts").GetComponent<BuyBtn>().m_audioNotEnoughCash.audio.isPlaying);
 
 		// closing the slider hides the hint (the Buy button comes with the next buy point)
 		Play("slide closed", "wait 0.2");
-		Assert.DoesNotContain("[text] Instructions: Press SQUARE to Purchase", Screen());
+		Assert.DoesNotContain("[text] Instructions: Press SQUARE to Purchase", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -111,18 +82,18 @@ public class XperiaTests : GameTestBase
 		Xperia(true);
 		Run(5);
 		Assert.Equal("MainMenu1", Application.loadedLevelName);
-		Assert.Contains("[button] Play (pulsing)", Screen());
-		Assert.Contains("[gui Label] Phone slid open", Screen());
+		Assert.Contains("[button] Play (pulsing)", Shown());
+		Assert.Contains("[gui Label] Phone slid open", Shown());
 
 		Play("key DownArrow", "key DownArrow");
-		Assert.Contains("[button] Options (pulsing)", Screen());
-		Assert.Contains("[gui Label] DownArrowButton pressed", Screen());
+		Assert.Contains("[button] Options (pulsing)", Shown());
+		Assert.Contains("[gui Label] DownArrowButton pressed", Shown());
 		Play("key JoystickButton0", "wait 1");
-		Assert.Contains("[radio] Low (selected) (pulsing)", Screen());
+		Assert.Contains("[radio] Low (selected) (pulsing)", Shown());
 
 		Play("slide closed", "wait 0.2");
-		Assert.Contains("[radio] Low (selected)", Screen());
-		Assert.Contains("[gui Label] Phone slid closed", Screen());
+		Assert.Contains("[radio] Low (selected)", Shown());
+		Assert.Contains("[gui Label] Phone slid closed", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 }
