@@ -206,6 +206,7 @@ namespace UnityEngine
 			Input.Reset();
 			GUI.Reset();
 			PlayerPrefs.Reset();
+			Random.Reset();
 			OpenedUrls.Clear();
 			QuitRequested = false;
 			Errors.Clear();

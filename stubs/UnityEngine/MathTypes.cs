@@ -407,6 +407,12 @@ namespace UnityEngine
 	{
 		static System.Random s_random = new System.Random();
 
+		// the host's Reset: the same numbers again, so a test plays the same each run
+		internal static void Reset()
+		{
+			s_random = new System.Random(1);
+		}
+
 		// both ends included
 		public static float Range(float a_min, float a_max)
 		{
