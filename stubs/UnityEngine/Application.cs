@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal bool m_done;
 
 		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1 : 0; } }
 	}
 
 	public sealed class Application

@@ -31,11 +31,6 @@ namespace UnityEngine
 			return m_gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type a_type)
-		{
-			return m_gameObject.GetComponent(a_type);
-		}
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -71,11 +66,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator a_routine)
 		{
 			return Engine.StartCoroutine(this, a_routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
 		}
 
 		public static void print(object a_message)

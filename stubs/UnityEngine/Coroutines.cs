@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's coroutines (not the real engine): YieldInstruction, WaitForSeconds,
+// Stand-in for the Unity engine's coroutines (not the real engine): YieldInstruction,
 // Coroutine, and the scheduler that resumes them once a frame after Update.
 using System;
 using System.Collections;
@@ -10,22 +10,11 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float m_seconds;
-
-		public WaitForSeconds(float a_seconds)
-		{
-			m_seconds = a_seconds;
-		}
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_routine;
 		internal object m_wait;
-		internal float m_resumeTime;
 		internal int m_lastFrame;
 		internal bool m_done;
 	}
@@ -90,10 +79,6 @@ namespace UnityEngine
 		static bool Ready(Coroutine a_c)
 		{
 			object wait = a_c.m_wait;
-			if (wait is WaitForSeconds)
-			{
-				return Time.s_time >= a_c.m_resumeTime;
-			}
 			if (wait is Coroutine)
 			{
 				return ((Coroutine)wait).m_done;
@@ -136,10 +121,6 @@ namespace UnityEngine
 			if (wait is IEnumerator)
 			{
 				wait = StartCoroutine(owner, (IEnumerator)wait);
-			}
-			else if (wait is WaitForSeconds)
-			{
-				a_c.m_resumeTime = Time.s_time + ((WaitForSeconds)wait).m_seconds;
 			}
 			a_c.m_wait = wait;
 		}

@@ -41,7 +41,6 @@ namespace UnityEngine
 
 		public static GUISkin skin
 		{
-			get { return s_skin; }
 			set { s_skin = value; }
 		}
 

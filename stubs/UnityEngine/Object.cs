@@ -9,16 +9,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int s_nextId = 1;
-
-		int m_instanceId;
 		string m_name = "";
 		internal bool m_destroyed;
-
-		public Object()
-		{
-			m_instanceId = s_nextId++;
-		}
 
 		public virtual string name
 		{
@@ -61,7 +53,6 @@ namespace UnityEngine
 		internal virtual Object CloneObject()
 		{
 			Object copy = (Object)MemberwiseClone();
-			copy.m_instanceId = s_nextId++;
 			copy.m_destroyed = false;
 			return copy;
 		}
@@ -71,6 +62,7 @@ namespace UnityEngine
 			return Engine.Instantiate(a_original, true, a_position, a_rotation);
 		}
 
+		// takes effect at the end of the frame
 		public static Object Instantiate(Object a_original)
 		{
 			return Engine.Instantiate(a_original, false, Vector3.zero, Quaternion.identity);
@@ -78,17 +70,11 @@ namespace UnityEngine
 
 		public static void Destroy(Object a_obj)
 		{
-			Destroy(a_obj, 0);
-		}
-
-		// takes effect at the end of the frame once a_t seconds of scaled time have passed
-		public static void Destroy(Object a_obj, float a_t)
-		{
 			if (IsNull(a_obj))
 			{
 				return;
 			}
-			Engine.s_pendingDestroys.Add(new KeyValuePair<Object, float>(a_obj, Time.s_time + a_t));
+			Engine.s_pendingDestroys.Add(a_obj);
 		}
 
 		public static void DontDestroyOnLoad(Object a_target)
@@ -143,7 +129,7 @@ namespace UnityEngine
 		internal static List<GameObject> s_live = new List<GameObject>();
 		internal static List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		internal static List<MonoBehaviour> s_pendingAwake = new List<MonoBehaviour>();
-		internal static List<KeyValuePair<Object, float>> s_pendingDestroys = new List<KeyValuePair<Object, float>>();
+		internal static List<Object> s_pendingDestroys = new List<Object>();
 		internal static int s_deferAwake;
 
 		// a component was added to a game object (not during cloning)
@@ -236,18 +222,11 @@ namespace UnityEngine
 			}
 		}
 
-		// the end-of-frame destroys whose time has come
+		// the end-of-frame destroys
 		internal static void ProcessDestroys()
 		{
-			List<Object> due = new List<Object>();
-			for (int i = s_pendingDestroys.Count - 1; i >= 0; i--)
-			{
-				if (s_pendingDestroys[i].Value <= Time.s_time)
-				{
-					due.Insert(0, s_pendingDestroys[i].Key);
-					s_pendingDestroys.RemoveAt(i);
-				}
-			}
+			List<Object> due = new List<Object>(s_pendingDestroys);
+			s_pendingDestroys.Clear();
 			foreach (Object o in due)
 			{
 				DestroyNow(o);

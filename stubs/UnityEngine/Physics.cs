@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics (not the real engine): Physics queries (Raycast/Linecast/RaycastAll), colliders
-// (box, sphere, capsule, mesh as a box), Rigidbody, Collision, Joint/HingeJoint, and the fixed-step Simulate that moves
+// (box, sphere, capsule), Rigidbody, Collision, Joint/HingeJoint, and the fixed-step Simulate that moves
 // bodies and sends OnTriggerEnter/Stay/Exit and OnCollisionEnter/Exit. Shapes are world-space boxes (OBB) and
 // capsules (a sphere is a capsule of zero length).
 using System;
@@ -10,23 +10,19 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		private Vector3 m_point;
-		private Vector3 m_normal;
 		private float m_distance;
 		private Collider m_collider;
 
-		internal RaycastHit(Vector3 a_point, Vector3 a_normal, float a_distance, Collider a_collider)
+		internal RaycastHit(Vector3 a_point, float a_distance, Collider a_collider)
 		{
 			m_point = a_point;
-			m_normal = a_normal;
 			m_distance = a_distance;
 			m_collider = a_collider;
 		}
 
 		public Vector3 point { get { return m_point; } }
-		public Vector3 normal { get { return m_normal; } }
 		public float distance { get { return m_distance; } }
 		public Collider collider { get { return m_collider; } }
-		public Rigidbody rigidbody { get { return m_collider != null ? m_collider.attachedRigidbody : null; } }
 
 		// Like the engine: the body's transform when the collider belongs to a rigidbody, else the collider's own.
 		public Transform transform
@@ -45,7 +41,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 
 		// The Rigidbody on this object or the nearest one up the parent chain.
@@ -67,36 +62,25 @@ namespace UnityEngine
 
 		internal virtual Physics.Shape GetShape()
 		{
-			return Physics.MakeBox(this, new Vector3(0, 0, 0), new Vector3(1, 1, 1));
+			return Physics.MakeBox(this, new Vector3(1, 1, 1));
 		}
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
 
-		internal override Physics.Shape GetShape() { return Physics.MakeBox(this, center, size); }
-	}
-
-	// Treated as a box of its local bounds (host sets center/size; default a unit cube scaled by the transform).
-	public class MeshCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
-
-		internal override Physics.Shape GetShape() { return Physics.MakeBox(this, center, size); }
+		internal override Physics.Shape GetShape() { return Physics.MakeBox(this, size); }
 	}
 
 	public sealed class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 
 		internal override Physics.Shape GetShape()
 		{
 			Vector3 t_scale = transform.lossyScale;
-			Vector3 t_centre = transform.TransformPoint(center);
+			Vector3 t_centre = transform.position;
 			float t_max = Math.Max(Math.Abs(t_scale.x), Math.Max(Math.Abs(t_scale.y), Math.Abs(t_scale.z)));
 			return Physics.MakeCapsule(t_centre, t_centre, radius * t_max);
 		}
@@ -104,47 +88,29 @@ namespace UnityEngine
 
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2.0f;
-		public int direction { get; set; } = 1;	// 0 = X, 1 = Y, 2 = Z
 
+		// Upright along the local Y axis.
 		internal override Physics.Shape GetShape()
 		{
 			Vector3 t_scale = transform.lossyScale;
-			float[] t_s = { Math.Abs(t_scale.x), Math.Abs(t_scale.y), Math.Abs(t_scale.z) };
-			Vector3 t_axis = direction == 0 ? new Vector3(1, 0, 0) : (direction == 2 ? new Vector3(0, 0, 1) : new Vector3(0, 1, 0));
-			float t_radial = Math.Max(t_s[(direction + 1) % 3], t_s[(direction + 2) % 3]);
+			float t_radial = Math.Max(Math.Abs(t_scale.z), Math.Abs(t_scale.x));
 			float t_r = radius * t_radial;
-			float t_half = Math.Max(0.0f, height * t_s[direction] * 0.5f - t_r);
-			Vector3 t_centre = transform.TransformPoint(center);
-			Vector3 t_dir = transform.rotation * t_axis;
+			float t_half = Math.Max(0.0f, height * Math.Abs(t_scale.y) * 0.5f - t_r);
+			Vector3 t_centre = transform.position;
+			Vector3 t_dir = transform.rotation * new Vector3(0, 1, 0);
 			return Physics.MakeCapsule(t_centre - t_dir * t_half, t_centre + t_dir * t_half, t_r);
 		}
 	}
 
 	public sealed class Rigidbody : Component
 	{
-		private Vector3 m_force;
 		internal Vector3? m_stepPosition;	// where the last physics step left it
 
 		public Vector3 velocity { get; set; }
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public float mass { get; set; } = 1.0f;
-
-		// Force in newtons, applied over the next physics step.
-		public void AddForce(Vector3 a_force)
-		{
-			m_force = m_force + a_force;
-		}
-
-		internal Vector3 TakeForce()
-		{
-			Vector3 t_force = m_force;
-			m_force = new Vector3(0, 0, 0);
-			return t_force;
-		}
 	}
 
 	public class Collision
@@ -152,24 +118,16 @@ namespace UnityEngine
 		internal Collision(Collider a_other)
 		{
 			collider = a_other;
-			Rigidbody t_body = a_other.attachedRigidbody;
-			rigidbody = t_body;
-			relativeVelocity = t_body != null ? t_body.velocity : new Vector3(0, 0, 0);
 		}
 
 		public Collider collider { get; private set; }
-		public Rigidbody rigidbody { get; private set; }
-		public Vector3 relativeVelocity { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	// Joints hold only their settings; nothing is simulated or broken.
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody { get; set; }
 		public float breakForce { get; set; } = float.PositiveInfinity;
-		public float breakTorque { get; set; } = float.PositiveInfinity;
 	}
 
 	public sealed class HingeJoint : Joint
@@ -178,28 +136,19 @@ namespace UnityEngine
 
 	public sealed class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);	// everything but "Ignore Raycast"
-		public const int AllLayers = -1;
-
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		// Pairs that touched in the last step: key -> true for a trigger pair, false for a collision pair.
 		private static Dictionary<Pair, bool> s_pairs = new Dictionary<Pair, bool>();
 
 		static Physics()
 		{
-			EngineHost.Resetting += () => { s_pairs.Clear(); gravity = new Vector3(0, -9.81f, 0); };
+			EngineHost.Resetting += () => { s_pairs.Clear(); };
 		}
 
 		// ---- queries ----
 
-		public static bool Raycast(Vector3 a_origin, Vector3 a_direction, float a_distance = float.PositiveInfinity, int a_layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit t_hit;
-			return Raycast(a_origin, a_direction, out t_hit, a_distance, a_layerMask);
-		}
-
-		public static bool Raycast(Vector3 a_origin, Vector3 a_direction, out RaycastHit a_hitInfo, float a_distance = float.PositiveInfinity, int a_layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 a_origin, Vector3 a_direction, out RaycastHit a_hitInfo, float a_distance, int a_layerMask)
 		{
 			a_hitInfo = new RaycastHit();
 			bool t_found = false;
@@ -214,32 +163,21 @@ namespace UnityEngine
 			return t_found;
 		}
 
-		public static bool Raycast(Ray a_ray, out RaycastHit a_hitInfo, float a_distance = float.PositiveInfinity, int a_layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Ray a_ray, out RaycastHit a_hitInfo, float a_distance, int a_layerMask)
 		{
 			return Raycast(a_ray.origin, a_ray.direction, out a_hitInfo, a_distance, a_layerMask);
 		}
 
-		public static bool Linecast(Vector3 a_start, Vector3 a_end, int a_layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit t_hit;
-			return Linecast(a_start, a_end, out t_hit, a_layerMask);
-		}
-
-		public static bool Linecast(Vector3 a_start, Vector3 a_end, out RaycastHit a_hitInfo, int a_layerMask = DefaultRaycastLayers)
+		public static bool Linecast(Vector3 a_start, Vector3 a_end, out RaycastHit a_hitInfo, int a_layerMask)
 		{
 			Vector3 t_delta = a_end - a_start;
 			return Raycast(a_start, t_delta, out a_hitInfo, t_delta.magnitude, a_layerMask);
 		}
 
 		// Hits in no particular order (collider order), like the engine.
-		public static RaycastHit[] RaycastAll(Vector3 a_origin, Vector3 a_direction, float a_distance = float.PositiveInfinity, int a_layerMask = DefaultRaycastLayers)
+		public static RaycastHit[] RaycastAll(Vector3 a_origin, Vector3 a_direction, float a_distance, int a_layerMask)
 		{
 			return Cast(a_origin, a_direction, a_distance, a_layerMask).ToArray();
-		}
-
-		public static RaycastHit[] RaycastAll(Ray a_ray, float a_distance = float.PositiveInfinity, int a_layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(a_ray.origin, a_ray.direction, a_distance, a_layerMask);
 		}
 
 		// Triggers are hit too; a ray starting inside a collider does not hit that collider.
@@ -259,10 +197,9 @@ namespace UnityEngine
 					continue;
 				}
 				float t_t;
-				Vector3 t_normal;
-				if (RayShape(t_collider.GetShape(), a_origin, t_dir, out t_t, out t_normal) && t_t <= a_distance)
+				if (RayShape(t_collider.GetShape(), a_origin, t_dir, out t_t) && t_t <= a_distance)
 				{
-					t_hits.Add(new RaycastHit(a_origin + t_dir * t_t, t_normal, t_t, t_collider));
+					t_hits.Add(new RaycastHit(a_origin + t_dir * t_t, t_t, t_collider));
 				}
 			}
 			return t_hits;
@@ -274,7 +211,7 @@ namespace UnityEngine
 			foreach (Object t_object in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				Collider t_collider = t_object as Collider;
-				if (t_collider != null && t_collider.enabled)
+				if (t_collider != null)
 				{
 					t_list.Add(t_collider);
 				}
@@ -284,7 +221,7 @@ namespace UnityEngine
 
 		// ---- simulation ----
 
-		// One fixed step: moves non-kinematic bodies (gravity, forces, velocity; a move that would push a solid collider
+		// One fixed step: moves non-kinematic bodies (gravity, velocity; a move that would push a solid collider
 		// into a solid it did not touch before is cancelled and the velocity cleared; a script's move into static geometry
 		// is undone), then sends trigger and collision messages for pairs that started, kept or stopped touching.
 		internal static void Simulate(float a_dt)
@@ -321,7 +258,7 @@ namespace UnityEngine
 						}
 					}
 				}
-				Vector3 t_velocity = t_body.velocity + t_body.TakeForce() * (a_dt / Math.Max(t_body.mass, 1e-6f));
+				Vector3 t_velocity = t_body.velocity;
 				if (t_body.useGravity)
 				{
 					t_velocity = t_velocity + gravity * a_dt;
@@ -389,7 +326,7 @@ namespace UnityEngine
 					SendBoth(t_pair, "OnCollisionEnter");
 				}
 			}
-			// A pair whose collider was destroyed, disabled or deactivated ends silently, like the engine.
+			// A pair whose collider was destroyed or deactivated ends silently, like the engine.
 			foreach (Pair t_pair in t_previous.Keys)
 			{
 				if (!t_now.ContainsKey(t_pair) && t_live.Contains(t_pair.m_a) && t_live.Contains(t_pair.m_b))
@@ -535,14 +472,14 @@ namespace UnityEngine
 			public Vector3 m_max;
 		}
 
-		internal static Shape MakeBox(Collider a_collider, Vector3 a_center, Vector3 a_size)
+		internal static Shape MakeBox(Collider a_collider, Vector3 a_size)
 		{
 			Transform t_transform = a_collider.transform;
 			Vector3 t_scale = t_transform.lossyScale;
 			Quaternion t_rotation = t_transform.rotation;
 			Shape t_shape = new Shape();
 			t_shape.m_box = true;
-			t_shape.m_centre = t_transform.TransformPoint(a_center);
+			t_shape.m_centre = t_transform.position;
 			t_shape.m_axes = new Vector3[] { t_rotation * new Vector3(1, 0, 0), t_rotation * new Vector3(0, 1, 0), t_rotation * new Vector3(0, 0, 1) };
 			t_shape.m_half = new float[] { Math.Abs(a_size.x * t_scale.x) * 0.5f, Math.Abs(a_size.y * t_scale.y) * 0.5f, Math.Abs(a_size.z * t_scale.z) * 0.5f };
 			Vector3 t_extent = new Vector3(0, 0, 0);
@@ -680,11 +617,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Ray (unit direction) against a shape: entry distance and surface normal. No hit when the origin is inside.
-		private static bool RayShape(Shape a_shape, Vector3 a_origin, Vector3 a_dir, out float a_t, out Vector3 a_normal)
+		// Ray (unit direction) against a shape: entry distance. No hit when the origin is inside.
+		private static bool RayShape(Shape a_shape, Vector3 a_origin, Vector3 a_dir, out float a_t)
 		{
 			a_t = 0.0f;
-			a_normal = new Vector3(0, 0, 0);
 			if (a_shape.m_box)
 			{
 				Vector3 t_o = Local(a_shape, a_origin);
@@ -712,11 +648,7 @@ namespace UnityEngine
 						t_t1 = t_t2;
 						t_t2 = t_swap;
 					}
-					if (t_t1 > t_min)
-					{
-						t_min = t_t1;
-						a_normal = a_shape.m_axes[i] * (t_di > 0 ? -1.0f : 1.0f);
-					}
+					t_min = Math.Max(t_min, t_t1);
 					t_max = Math.Min(t_max, t_t2);
 				}
 				a_t = t_min;
@@ -740,7 +672,6 @@ namespace UnityEngine
 					if (t_t >= 0 && t_t < t_best)
 					{
 						t_best = t_t;
-						a_normal = (a_origin + a_dir * t_t - t_end).normalized;
 						t_found = true;
 					}
 				}
@@ -763,7 +694,6 @@ namespace UnityEngine
 					if (t_t >= 0 && t_t < t_best && t_s >= 0 && t_s <= t_len)
 					{
 						t_best = t_t;
-						a_normal = (t_m + a_dir * t_t - t_axis * t_s).normalized;
 						t_found = true;
 					}
 				}

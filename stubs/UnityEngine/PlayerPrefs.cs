@@ -28,26 +28,22 @@ namespace UnityEngine
 
 		public static bool HasKey(string a_key) { return Values.ContainsKey(a_key); }
 
-		public static int GetInt(string a_key) { return GetInt(a_key, 0); }
-		public static float GetFloat(string a_key) { return GetFloat(a_key, 0); }
-		public static string GetString(string a_key) { return GetString(a_key, ""); }
-
-		static int GetInt(string a_key, int a_default)
+		public static int GetInt(string a_key)
 		{
 			object value;
-			return Values.TryGetValue(a_key, out value) && value is int ? (int)value : a_default;
+			return Values.TryGetValue(a_key, out value) && value is int ? (int)value : 0;
 		}
 
-		static float GetFloat(string a_key, float a_default)
+		public static float GetFloat(string a_key)
 		{
 			object value;
-			return Values.TryGetValue(a_key, out value) && value is float ? (float)value : a_default;
+			return Values.TryGetValue(a_key, out value) && value is float ? (float)value : 0;
 		}
 
-		static string GetString(string a_key, string a_default)
+		public static string GetString(string a_key)
 		{
 			object value;
-			return Values.TryGetValue(a_key, out value) && value is string ? (string)value : a_default;
+			return Values.TryGetValue(a_key, out value) && value is string ? (string)value : "";
 		}
 
 		public static void SetInt(string a_key, int a_value) { Set(a_key, a_value); }

@@ -6,17 +6,14 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		private static readonly HttpClient s_client = new HttpClient();
 
-		private readonly string m_url;
-		private readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		private byte[] m_bytes = new byte[0];
 		private string m_error;
 		private volatile bool m_isDone;
@@ -31,7 +28,6 @@ namespace UnityEngine
 
 		private WWW(string a_url, byte[] a_postData, string a_contentType)
 		{
-			m_url = a_url;
 			if (EngineHost.Reachability == iPhoneNetworkReachability.NotReachable)
 			{
 				Finish(null, "Could not resolve host");
@@ -62,15 +58,15 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage t_response = await s_client.SendAsync(a_request, m_cancel.Token))
+				using (HttpResponseMessage t_response = await s_client.SendAsync(a_request))
 				{
-					byte[] t_body = await t_response.Content.ReadAsByteArrayAsync(m_cancel.Token);
+					byte[] t_body = await t_response.Content.ReadAsByteArrayAsync();
 					Finish(t_body, t_response.IsSuccessStatusCode ? null : (int)t_response.StatusCode + " " + t_response.ReasonPhrase);
 				}
 			}
 			catch (OperationCanceledException)
 			{
-				Finish(null, m_cancel.IsCancellationRequested ? "Aborted" : "Timed out");
+				Finish(null, "Timed out");
 			}
 			catch (Exception)
 			{
@@ -85,14 +81,12 @@ namespace UnityEngine
 			m_isDone = true;
 		}
 
-		public string url { get { return m_url; } }
 		public bool isDone { get { return m_isDone; } }
-		public float progress { get { return m_isDone ? 1.0f : 0.0f; } }
 
 		// Null while loading or on success.
 		public string error { get { return m_isDone ? m_error : null; } }
 
-		public byte[] bytes { get { return m_isDone ? m_bytes : new byte[0]; } }
+		private byte[] bytes { get { return m_isDone ? m_bytes : new byte[0]; } }
 
 		public string text
 		{
@@ -117,11 +111,6 @@ namespace UnityEngine
 		public static string EscapeURL(string a_s)
 		{
 			return System.Web.HttpUtility.UrlEncode(a_s, Encoding.UTF8);
-		}
-
-		public void Dispose()
-		{
-			m_cancel.Cancel();
 		}
 
 		private static bool ImageSize(byte[] a_data, out int a_width, out int a_height)
