@@ -21,7 +21,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (Camera t_camera in All())
+				foreach (Camera t_camera in Object.FindAll<Camera>())
 				{
 					if (t_camera.enabled && t_camera.gameObject.tag == "MainCamera")
 					{
@@ -42,21 +42,7 @@ namespace UnityEngine
 		internal static Camera[] AllEnabledByDepthDescending()
 		{
 			// Stable: equal depths keep creation order.
-			return All().Where(t_camera => t_camera.enabled).OrderByDescending(t_camera => t_camera.depth).ToArray();
-		}
-
-		private static List<Camera> All()
-		{
-			List<Camera> t_list = new List<Camera>();
-			foreach (Object t_object in Object.FindObjectsOfType(typeof(Camera)))
-			{
-				Camera t_camera = t_object as Camera;
-				if (t_camera != null)
-				{
-					t_list.Add(t_camera);
-				}
-			}
-			return t_list;
+			return Object.FindAll<Camera>().Where(t_camera => t_camera.enabled).OrderByDescending(t_camera => t_camera.depth).ToArray();
 		}
 
 		// Half the view size at distance 1 (perspective) or the half size (orthographic).

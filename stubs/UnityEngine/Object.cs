@@ -96,6 +96,17 @@ namespace UnityEngine
 			return found.Length > 0 ? found[0] : null;
 		}
 
+		// FindObjectsOfType as a typed list, for the stand-in's own lookups (cameras, colliders)
+		internal static List<T> FindAll<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (Object obj in FindObjectsOfType(typeof(T)))
+			{
+				found.Add((T)obj);
+			}
+			return found;
+		}
+
 		// components (or game objects) of that type on active scene objects
 		public static Object[] FindObjectsOfType(Type a_type)
 		{

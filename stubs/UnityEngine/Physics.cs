@@ -190,7 +190,7 @@ namespace UnityEngine
 				return t_hits;
 			}
 			Vector3 t_dir = a_direction * (1.0f / t_len);
-			foreach (Collider t_collider in Gather())
+			foreach (Collider t_collider in Object.FindAll<Collider>())
 			{
 				if ((a_layerMask & (1 << t_collider.gameObject.layer)) == 0)
 				{
@@ -205,20 +205,6 @@ namespace UnityEngine
 			return t_hits;
 		}
 
-		private static List<Collider> Gather()
-		{
-			List<Collider> t_list = new List<Collider>();
-			foreach (Object t_object in Object.FindObjectsOfType(typeof(Collider)))
-			{
-				Collider t_collider = t_object as Collider;
-				if (t_collider != null)
-				{
-					t_list.Add(t_collider);
-				}
-			}
-			return t_list;
-		}
-
 		// ---- simulation ----
 
 		// One fixed step: moves non-kinematic bodies (gravity, velocity; a move that would push a solid collider
@@ -226,7 +212,7 @@ namespace UnityEngine
 		// is undone), then sends trigger and collision messages for pairs that started, kept or stopped touching.
 		internal static void Simulate(float a_dt)
 		{
-			List<Collider> t_colliders = Gather();
+			List<Collider> t_colliders = Object.FindAll<Collider>();
 			int t_count = t_colliders.Count;
 			Rigidbody[] t_bodies = new Rigidbody[t_count];
 			Shape[] t_shapes = new Shape[t_count];
