@@ -1019,7 +1019,7 @@ public class AI : MonoBehaviour
 
 	public void DieByCutInHalf()
 	{
-		if(m_cutInHalfModel && !m_headlessModelStore && !m_bodyExplodeStore  && !m_pfxFlamesLaserStore)
+		if(m_cutInHalfModel && !m_cutInHalfModelStore && !m_headlessModelStore && !m_bodyExplodeStore  && !m_pfxFlamesLaserStore)
 		{
 			m_cutInHalfModelStore = Instantiate(m_cutInHalfModel, transform.position, transform.rotation) as GameObject;
 

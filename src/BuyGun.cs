@@ -179,9 +179,15 @@ public class BuyGun : MonoBehaviour
 		}
 		else
 		{
-			if( m_player.GetComponent<Player>().GetCash() >= m_cost )
+			// An empty secondary of this gun is refilled for the ammo price, as GetDescription shows.
+			int cost = m_cost;
+			if( m_player.GetComponent<Player>().GetSecondaryGunIndex() == m_weaponNum &&
+			    m_player.GetComponent<Player>().IsOutOfAmmoSecondaryGun() )
+				cost = m_costForAmmo;
+
+			if( m_player.GetComponent<Player>().GetCash() >= cost )
 			{
-				m_player.GetComponent<Player>().SpendCash(m_cost);
+				m_player.GetComponent<Player>().SpendCash(cost);
 				m_player.GetComponent<Player>().SwitchWeapons(m_weaponNum);
 				return true;
 			}

@@ -705,9 +705,9 @@ public class Gun : MonoBehaviour
 
         //double ammo item check
         GameObject constantObj = GameObject.FindWithTag("ConstantObj");
-        if (constantObj && constantObj.GetComponent<ConstantObj>().CheckItemZBucksIsUnlocked(m_doubleAmmoItemID))
+        if (constantObj && constantObj.GetComponent<ConstantObj>().CheckItemZBucksIsUnlocked(m_doubleAmmoItemID) && m_projectileAmmo != -1)
         {
-            // Double ammo doubles the reserve once at start; the clip is unchanged.
+            // Double ammo doubles a real reserve once at start; the clip is unchanged.
             m_projectileAmmo = m_projectileAmmo * 2;
             m_player = GameObject.FindWithTag("Player");
             if (m_player)

@@ -694,8 +694,8 @@ public class Player : MonoBehaviour
 	
 	/// <summary>
 	/// Armour, when bought and above zero, takes the whole hit and any overflow goes to health. For
-	/// example, armour 10 and damage 25 leaves armour at -15 and takes 15 from health. Armour left
-	/// negative no longer blocks, so later hits go straight to health.
+	/// example, armour 10 and damage 25 leaves armour at 0 and takes 15 from health; later hits go
+	/// straight to health.
 	/// </summary>
 	public void TakeDamage(float a_damageAmount)
 	{
@@ -713,6 +713,7 @@ public class Player : MonoBehaviour
 				if(m_armor < 0)
 				{
 					m_health-=Mathf.Abs(m_armor);
+					m_armor = 0;
 				}
 				
 			}

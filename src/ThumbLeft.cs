@@ -124,11 +124,10 @@ public class ThumbLeft : MonoBehaviour {
 	/// Hide.
 	/// </summary>
 	public void Hide() {
-		// The renderer goes off first; OnUp then returns early because m_disabled is already true,
-		// so the player is not reset here.
+		// OnUp runs before disabling, so the player is reset to idle and the knob recentred.
 		renderer.enabled = false;
-		m_disabled = true;
 		OnUp();
+		m_disabled = true;
 	}
 
 	/// <summary>
@@ -322,9 +321,9 @@ public class ThumbLeft : MonoBehaviour {
 		// moved.
 		m_directionOfInput = m_thumbStickCenter - m_dragInputPos;
 		m_directionOfInput.x = -m_directionOfInput.x;
-		// Screen up becomes world forward; for a drag 30 right and 40 up this gives (30, -40, 40)
-		// before y is overwritten.
+		// Screen up becomes world forward; for a drag 30 right and 40 up this gives (30, 0, 40).
 		m_directionOfInput.z = -m_directionOfInput.y;
+		m_directionOfInput.y = 0.0f;
 
 		// calculate thumb magnitude vector
 		Vector2 thumbMagnitudeCentre = new Vector2(m_thumbStickCenter.x, m_thumbStickCenter.y);

@@ -51,6 +51,14 @@ public class EnemyTests : LevelTestBase
 		RunUntil(() => Shown().Contains("[gui DrawTexture] HitIndicator"), 60);
 		Assert.Contains("[bar] ArmorBar: 95%", Shown());
 		Assert.Contains("[bar] HealthBar: 100%", Shown());
+
+		// behind the shut door, beside a stronger enemy: his fifth hit is bigger than the armour
+		// left, the rest goes to health and the armour is spent
+		ThePlayer.transform.position = new Vector3(0, 1, 30);
+		Enemy(1, 30);
+		RunUntil(() => !Shown().Contains("[bar] HealthBar: 100%"), 10);
+		Assert.Contains("[bar] HealthBar: 95%", Shown());
+		Assert.Contains("[bar] ArmorBar: 0%", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -30,6 +30,9 @@ public class LevelBuyTests : LevelTestBase
 		Do("tap Buy");
 		Assert.Equal("100", Label("AmmoIndicator"));
 		Assert.Equal("$10", Label("CashTotal"));
+		// the body goes with its one cut-in-half model
+		RunUntil(() => !enemy, 15);
+		Assert.False(GameObject.Find("Zombie_CutInHalf(Clone)"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -164,6 +167,24 @@ public class LevelBuyTests : LevelTestBase
 		Run(2);
 		Assert.True(enemy.IsDead());
 		Assert.False(mine);
+
+		// the last two dropped, the pistol comes back to hand: the wall sells the empty mines back
+		// at the ammo price it shows
+		for (int i = 0; i < 2; i++)
+		{
+			Do(a_pc ? "mousedown" : "tap Drop");
+			Run(0.5f);
+			Do(a_pc ? "mouseup" : "wait 0");
+		}
+		Assert.Equal(0, ThePlayer.GetCurrentGunIndex());
+		ThePlayer.AddCash(400);
+		int cash = ThePlayer.GetCash();
+		ThePlayer.transform.position = new Vector3(-10, 1, -16);
+		Run(0.2f);
+		Assert.Equal("Purchase ammo for $375", Label("Announcement"));
+		Do(a_pc ? "key E" : "tap Buy");
+		Assert.Equal("$" + (cash - 375), Label("CashTotal"));
+		Assert.Equal("3", Label("AmmoIndicator"));
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -9,10 +9,11 @@ using Xunit;
 /// </summary>
 public class LevelControlsTests : LevelTestBase
 {
+	// The stick pushed fully up walks at full speed, the keys at 80% of it
 	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void StickOrKeysWalkThePlayerWithTheWalkClipAndTheCameraFollows(bool a_pc)
+	[InlineData(false, 12.0f)]
+	[InlineData(true, 9.6f)]
+	public void StickOrKeysWalkThePlayerWithTheWalkClipAndTheCameraFollows(bool a_pc, float a_speed)
 	{
 		EnterLevel(a_pc);
 		if (a_pc)
@@ -25,7 +26,7 @@ public class LevelControlsTests : LevelTestBase
 		}
 		Run(1);
 		Vector3 pos = ThePlayer.transform.position;
-		Assert.InRange(pos.z, 8, 10);
+		Assert.InRange(pos.z, a_speed * 0.95f, a_speed * 1.05f);
 		Assert.InRange(pos.x, -0.1f, 0.1f);
 		Assert.True(Vector3.Dot(ThePlayer.transform.forward, Vector3.forward) > 0.99f);
 		Assert.True(Playing("shfoward"));

@@ -109,6 +109,7 @@ public class MenuTests : GameTestBase
 	[Fact]
 	public void BuyingAnUpgradeSpendsZBucksMarksTheRowAndTakesEffectInALevel()
 	{
+		PlayerPrefs.SetFloat("zBucks", 30);
 		Run(5);
 		Tap("Upgrades");
 		GameObject buy = BuyButton("Instant Cash");
@@ -117,20 +118,22 @@ public class MenuTests : GameTestBase
 		Assert.Equal(1, PlayerPrefs.GetInt("instantcash"));
 		Assert.False(buy.renderer.enabled);
 		Assert.True(buy.GetComponent<ListItemUpgradeBtn>().m_purchasedIcon.renderer.enabled);
+		Tap("Double Ammo");
 
-		// 25 with 10 left: refused, nothing changes
+		// 25 with 5 left: refused, nothing changes
 		Tap("Rocket Launcher");
 		Assert.Equal("You don't have enough Z-BUCKs for this upgrade", Notice());
-		Assert.Equal("10", Label("Z-BucksTotal"));
+		Assert.Equal("5", Label("Z-BucksTotal"));
 		Assert.False(PlayerPrefs.HasKey("unlockrocket"));
 
-		// Instant cash: the level starts with $300
+		// Instant cash: the level starts with $300; double ammo leaves the pistol's reserve infinite
 		Tap("Home");
 		Tap("Play");
 		Tap("Level 1");
 		Run(11);
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal("$300", Label("CashTotal"));
+		Assert.Equal("12 / -", Label("AmmoIndicator"));
 		Assert.Empty(EngineHost.Errors);
 	}
 

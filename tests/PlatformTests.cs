@@ -39,6 +39,14 @@ public class PlatformTests : GameTestBase
 	public void TheOlderMenuButtonsShowTheirDownLookWhilePressedAndActOnRelease()
 	{
 		Run(5);
+		// by touch
+		Play("touch 166 523 0", "wait " + Dt);
+		Assert.Contains("[image] Sign-Play: Play (down)", Shown());
+		Play("up 0", "wait 1");
+		Assert.Contains("[button] Home", Shown());
+
+		// by mouse
+		Play("tap Home", "wait 1");
 		Press(166, 523);
 		Assert.Contains("[image] Sign-Play: Play (down)", Shown());
 		Assert.Contains("[button] Play", Shown());

@@ -179,6 +179,12 @@ public class PurchasesTests : GameTestBase
 		Run(1);
 		Assert.Equal(1, Count("createBanner"));
 		Assert.False(Visible("AdvertBackground"));
+
+		// the next game, with the purchase kept: no mask and no advert text from the start
+		Restart();
+		PlayLevel();
+		Assert.False(Visible("AdvertBackground"));
+		Assert.False(Visible("AdvertText"));
 		Assert.Empty(EngineHost.Errors);
 	}
 

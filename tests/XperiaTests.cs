@@ -41,6 +41,14 @@ public class XperiaTests : GameTestBase
 		Play("slide closed", "wait 0.2");
 		Assert.Contains("[stick] ThumbLeft", Shown());
 		Assert.Contains("[stick] ThumbRight", Shown());
+
+		// sliding open while the left stick walks: the player stops and the D-pad walks him
+		Play("touch 150 150 0", "wait 0.1", "drag 150 250 0", "wait 0.3", "slide open", "wait 0.1", "up 0", "wait 0.1");
+		float z = ThePlayer.transform.position.z;
+		Play("wait 0.5");
+		Assert.Equal(z, ThePlayer.transform.position.z, 1);
+		Play("hold UpArrow", "wait 0.5", "letgo UpArrow");
+		Assert.True(ThePlayer.transform.position.z > z + 1);
 		Assert.Empty(EngineHost.Errors);
 	}
 

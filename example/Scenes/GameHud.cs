@@ -76,9 +76,9 @@ internal static class GameHud
 
 		BuildScoreCard(hud);
 
-		// Advert banner parts (between waves); the remove-adverts purchase button
-		Element("AdvertBackground", "AdvertBackground", hud, 512, 384);
-		Label("AdvertText", "AdvertText", hud, 512, 200, "Remove the adverts to support the game!");
+		// Advert banner parts (between waves), hidden until ShowBanner; the remove-adverts purchase button
+		Element("AdvertBackground", "AdvertBackground", hud, 512, 384).renderer.enabled = false;
+		Label("AdvertText", "AdvertText", hud, 512, 200, "Remove the adverts to support the game!").renderer.enabled = false;
 		Button("AdvertPurchaseBtn", "AdvertPurchaseBtn", hud, 512, 120, "Remove Adverts").AddComponent<VersionController>();
 		// Starts hidden: Adverts finds it only after its first HideBanner
 		Element("AdvertUpsell", "AdvertUpsell", hud, 512, 420).renderer.enabled = false;

@@ -21,6 +21,8 @@ public static class MainMenuScene
 		menu.m_leftPos = new Vector3(Home, 0, -10);
 		menu.m_rightPos = new Vector3(Right, 0, -10);
 		menu.m_farRightPos = new Vector3(FarRight, 0, -10);
+		// the touch dispatcher: sends FingerBegin/FingerEnd to the 3D signs under a finger
+		cameraObj.AddComponent<FingerManager>().m_guiCamera = cameraObj.GetComponent<Camera>();
 
 		// Home panel
 		menu.m_mainPlay = SceneParts.Button("EZGUI-Button-Play", null, "Play", new Vector3(Home, 2, Z));
