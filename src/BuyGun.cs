@@ -97,9 +97,7 @@ public class BuyGun : MonoBehaviour
 
 		// Ammo pricing applies when this gun is held, or when it is the secondary and that gun is
 		// out of ammo.
-		if( m_player.GetComponent<Player>().GetCurrentGunIndex() != m_weaponNum &&
-		    m_player.GetComponent<Player>().GetSecondaryGunIndex() == m_weaponNum &&
-		    m_player.GetComponent<Player>().IsOutOfAmmoSecondaryGun() )
+		if( IsEmptySecondary() )
 		{
 			return m_descriptionAmmo + returnStr;
 		}
@@ -108,6 +106,17 @@ public class BuyGun : MonoBehaviour
 			return m_descriptionAmmo + returnStr;
 
 		return m_description + returnStr;
+	}
+
+	/// <summary>
+	/// This gun is the player's secondary, not in hand, and out of ammo: Purchase charges the ammo
+	/// price that GetDescription shows.
+	/// </summary>
+	private bool IsEmptySecondary()
+	{
+		return m_player.GetComponent<Player>().GetCurrentGunIndex() != m_weaponNum &&
+		       m_player.GetComponent<Player>().GetSecondaryGunIndex() == m_weaponNum &&
+		       m_player.GetComponent<Player>().IsOutOfAmmoSecondaryGun();
 	}
 
 	/// <summary>
@@ -179,12 +188,7 @@ public class BuyGun : MonoBehaviour
 		}
 		else
 		{
-			// An empty secondary of this gun is refilled for the ammo price, as GetDescription shows.
-			int cost = m_cost;
-			if( m_player.GetComponent<Player>().GetSecondaryGunIndex() == m_weaponNum &&
-			    m_player.GetComponent<Player>().IsOutOfAmmoSecondaryGun() )
-				cost = m_costForAmmo;
-
+			int cost = IsEmptySecondary() ? m_costForAmmo : m_cost;
 			if( m_player.GetComponent<Player>().GetCash() >= cost )
 			{
 				m_player.GetComponent<Player>().SpendCash(cost);
