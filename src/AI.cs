@@ -54,6 +54,8 @@ public class AI : MonoBehaviour
 	public GameObject m_pfxFreezeTrail;
 	private GameObject m_pfxFreezeTrailStore;
 	private float m_freezeSpeed = 1;
+	// Walk and run speed set by SetInitAnimationSpeed, restored when a freeze wears off.
+	private float m_initAnimationSpeed = 1;
 
 	public GameObject m_pfxFlamesTrail;
 	private GameObject m_pfxFlamesTrailStore;
@@ -470,6 +472,7 @@ public class AI : MonoBehaviour
 			a_animationSpeed = 1.5f;
 		}
 
+		m_initAnimationSpeed = a_animationSpeed;
 		m_model.animation["walk"].speed = a_animationSpeed;
 		m_model.animation["run"].speed = a_animationSpeed;
 	}
@@ -559,8 +562,8 @@ public class AI : MonoBehaviour
 				m_hitByFreezeRay = false;
 				m_freezeRayTimer = 0;
 				m_freezeSpeed = 1;
-				m_model.animation["walk"].speed = m_freezeSpeed;
-				m_model.animation["run"].speed = m_freezeSpeed;
+				m_model.animation["walk"].speed = m_freezeSpeed * m_initAnimationSpeed;
+				m_model.animation["run"].speed = m_freezeSpeed * m_initAnimationSpeed;
 			}
 		}
 		else if(m_hitColourActive)
@@ -687,9 +690,8 @@ public class AI : MonoBehaviour
 		}
 		else
 		{
-			// Without a player the rotation is set to an all-zero quaternion, not
-			// Quaternion.identity.
-			transform.rotation = new Quaternion (0, 0, 0, 0);
+			// Without a player the rotation is reset to Quaternion.identity.
+			transform.rotation = Quaternion.identity;
 		}
 		
 		// Movement is pinned to height 1 every frame regardless of the chase direction.

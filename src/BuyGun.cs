@@ -89,7 +89,7 @@ public class BuyGun : MonoBehaviour
 
 		if( m_constantObj )
 		{
-			if( m_gunLocked && m_constantObj.GetComponent<ConstantObj>().PlatformIs() == "Other" )
+			if( !m_gunLocked && m_constantObj.GetComponent<ConstantObj>().PlatformIs() == "Other" )
 			{
 				returnStr = " (Press \"E\")";
 			}

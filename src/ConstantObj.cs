@@ -218,12 +218,15 @@ public class ConstantObj : MonoBehaviour
     //***
     public void RefreshCheckInternetConnection()
     {
-        // Only ever sets the flag to true; once set, a later call with no connection leaves it
-        // true.
+        // Each call reads the reachability again, so a device that went offline reads false.
         if ( iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork ||
             iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaCarrierDataNetwork )
         {
             m_isConnectedToInternet = true;
+        }
+        else
+        {
+            m_isConnectedToInternet = false;
         }
 
 

@@ -30,9 +30,9 @@ public class Door : MonoBehaviour
         // closed.
         transform.GetChild( 0 ).collider.isTrigger = true;
 
-        // Child 1 is an optional second leaf; GetChild throws when the index is out of range
-        // rather than returning null, so a door needs two children.
-        if ( transform.GetChild( 1 ) )
+        // Child 1 is an optional second leaf; GetChild throws when the index is out of range, so
+        // the child count is checked.
+        if ( transform.childCount > 1 )
         {
             transform.GetChild( 1 ).collider.isTrigger = true;
         }
@@ -112,7 +112,7 @@ public class Door : MonoBehaviour
         transform.GetChild( 0 ).GetComponent<HingeJoint>().breakForce = 1.0f;
         transform.GetChild( 0 ).collider.isTrigger = false;
 
-        if ( transform.GetChild( 1 ) )
+        if ( transform.childCount > 1 )
         {
             transform.GetChild( 1 ).GetComponent<HingeJoint>().breakForce = 1.0f;
             transform.GetChild( 1 ).collider.isTrigger = false;

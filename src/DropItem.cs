@@ -281,8 +281,12 @@ public class DropItem : MonoBehaviour {
         {
             // m_damageDelay grows at m_damageDelayInc per second and drives both the warning pitch
             // and the fuse. For example, with increment 1.0 and max 0.5, the pitch rises from 1.0
-            // to 3.0 over half a second, then the item explodes.
-            m_damageDelay += m_damageDelayInc * Time.deltaTime;
+            // to 3.0 over half a second, then the item explodes. Once exploding, only the repeat
+            // timer below advances it.
+            if(m_phase != "explode")
+            {
+                m_damageDelay += m_damageDelayInc * Time.deltaTime;
+            }
             float t_pitchPercentage = m_damageDelay/m_damageDelayMax;
             float t_pitchValue = 1.0f + 2.0f * t_pitchPercentage;
 
@@ -297,6 +301,16 @@ public class DropItem : MonoBehaviour {
             if(m_damageDelay > m_damageDelayMax) // explode
             {
                 Phase("explode");
+            }
+            
+            // REMOVE MISSING AND DEAD ENEMIES FROM LIST
+            for(int i = m_enemies.Count - 1; i >= 0; i--)
+            {
+                GameObject t_enemy = m_enemies[i] as GameObject;
+                if(!t_enemy || t_enemy.GetComponent<AI>().IsDead())
+                {
+                    m_enemies.RemoveAt(i);
+                }
             }
             
             if(m_phase == "explode") // do damage to enemies
@@ -451,14 +465,14 @@ public class DropItem : MonoBehaviour {
                     if(!t_enemy)
                     {
                         m_enemies.RemoveAt(i);
-                        i = 0;
+                        i--;
                     }
                     else
                     {
                         if(t_enemy.GetComponent<AI>().IsDead())
                         {
                             m_enemies.RemoveAt(i);
-                            i = 0;
+                            i--;
                         }
                     }
                 }

@@ -170,7 +170,7 @@ public class EnemySpawnTrigger : MonoBehaviour
             
             //damage
             float damage = new_enemy.GetComponent<AI>().m_damage;
-            damage *= GameObject.FindWithTag("Scripts").GetComponent<WaveController>().GetDamageAddition();
+            damage += GameObject.FindWithTag("Scripts").GetComponent<WaveController>().GetDamageAddition();
             new_enemy.GetComponent<AI>().m_damage = damage;
             
             //patrol for enemies that can be activated after spawn

@@ -14,6 +14,7 @@ public class FPS : MonoBehaviour
     private int frames = 0;
 
     private float timeleft = 0.0f;
+    private string format = string.Empty;
 
     void Start()
     {
@@ -40,16 +41,14 @@ public class FPS : MonoBehaviour
         if( timeleft <= 0.0 )
         {
             float fps = accum / frames;
-            string format = System.String.Format("{0:F2} FPS", fps);
+            format = System.String.Format("{0:F2} FPS", fps);
             
-            if( fps >= 30.0f )
-            {
-                accum = 0.0f;
-                frames = 0;
-            }
-
-            Rect rect = new Rect(0, 0, 50, 20);
-            GUI.Label(rect, format);
+            timeleft = updateInterval;
+            accum = 0.0f;
+            frames = 0;
         }
+
+        Rect rect = new Rect(0, 0, 50, 20);
+        GUI.Label(rect, format);
     }
 }

@@ -156,7 +156,7 @@ public class Gameplay : MonoBehaviour {
 	{
         // The death lighting and stats run only on the first transition into game over, although
         // Update calls this every frame once all players are dead.
-        if (!m_gameOver)
+        if (!m_gameOver && a_value)
 		{
 			GameObject.FindWithTag("Scripts").GetComponent<Lighting>().SwitchLightMaps("Death");
             ShowDeadStatsDisplay(true);

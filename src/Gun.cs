@@ -369,9 +369,9 @@ public class Gun : MonoBehaviour
                                         + hitPosDirection.normalized*6.5f);
                         distanceFromTarget = hit.distance;
 
-                        if (hasCollided && a_target)
+                        // Only an enemy (an object with AI) is damaged; map geometry is passed.
+                        if (hasCollided && a_target && a_target.GetComponent<AI>())
                         {
-                            // Every hit object must have an AI component or this throws.
                             a_target.GetComponent<AI>().QueueProjectileToHit(newBullet.GetComponent<Projectile>().m_damage, newBullet.gameObject, newBullet.GetComponent<Projectile>().m_hitStatus, distanceFromTarget * m_takeDamageRate);
                         }
 
@@ -411,8 +411,11 @@ public class Gun : MonoBehaviour
 						}
 
                         // a_target may still be the original aimed target if the line hit nothing
-                        // but the far-target branch set hasCollided.
-                        a_target.GetComponent<AI>().QueueProjectileToHit(newBullet.GetComponent<Projectile>().m_damage, newBullet.gameObject, newBullet.GetComponent<Projectile>().m_hitStatus,distanceFromTarget * m_takeDamageRate);
+                        // but the far-target branch set hasCollided; map geometry takes no damage.
+                        if (a_target.GetComponent<AI>())
+                        {
+                            a_target.GetComponent<AI>().QueueProjectileToHit(newBullet.GetComponent<Projectile>().m_damage, newBullet.gameObject, newBullet.GetComponent<Projectile>().m_hitStatus,distanceFromTarget * m_takeDamageRate);
+                        }
                     }
 
                 }
@@ -657,15 +660,13 @@ public class Gun : MonoBehaviour
         m_beforeFiringActive = false;
         m_beforeFiringActiveTimer = 0.0f;
 
-        // The reference is cleared before the check, so the destroy calls below are never reached
-        // and the wind-up instance is left to Update's cleanup.
-        m_soundEffectBeforeFiringStore = null;
-
         if (m_soundEffectBeforeFiringStore)
         {
             Destroy(m_soundEffectBeforeFiringStore.gameObject);
             Destroy(m_soundEffectBeforeFiringStore);
         }
+
+        m_soundEffectBeforeFiringStore = null;
     }
     //----------------------------------------------
     private void CheckFireDelay()

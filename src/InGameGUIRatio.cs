@@ -10,7 +10,7 @@ public class InGameGUIRatio : MonoBehaviour
 	
 	private Vector2 m_baseScreenResolution;
 	
-	private Vector2 m_screenRatio;
+	private Vector2 m_screenRatio = new Vector2(1, 1);
 	
 	private bool m_fullscreen;
 	private Vector3 m_offset = new Vector3(0,0,0);

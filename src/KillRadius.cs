@@ -20,6 +20,13 @@ public class KillRadius : MonoBehaviour {
 	
 	public void DamageSurroundEnemies(){
 		
+		// An enemy destroyed inside the radius never sends OnTriggerExit, so it is dropped here.
+		for(int i = m_inRadius.Count - 1; i >= 0; i--){
+			if(!(m_inRadius[i] as GameObject)){
+				m_inRadius.RemoveAt(i);
+			}
+		}
+		
 		int l_score = 1;
 		for(int i = 0; i < m_inRadius.Count; i++){
 			GameObject l_obj = m_inRadius[i] as GameObject;

@@ -25,7 +25,7 @@ public class Lighting : MonoBehaviour {
 	private float m_flickerTimer;
 	private float m_flickerTimerOn;
 	private int m_flickerOnOffCounter = 0;
-	private bool m_playLightFlickerAudio = true;
+	private bool m_playLightFlickerAudio = false;
 	private float m_flickTimerWait = 0.28f;
 	
 	private bool m_lightsOn = true;
@@ -53,8 +53,10 @@ public class Lighting : MonoBehaviour {
 	}
 	
 	void Start () {
+		// The lights come on at load without the flicker sound, which is kept for the first flicker.
 		SwitchLightMaps("LightsOn");
 		m_lightsOn = true;
+		m_playLightFlickerAudio = true;
 		m_flickerRandomNum = 0.15f;
 	}
 	

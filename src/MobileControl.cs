@@ -18,7 +18,7 @@ public class MobileControl : MonoBehaviour
                 Destroy(gameObject);
             }
 
-            if (m_ifAndroidDestroy && !_scripts.GetComponent<GameSettings>().IsAndroid() && !m_debugMode)
+            if (m_ifAndroidDestroy && _scripts.GetComponent<GameSettings>().IsAndroid() && !m_debugMode)
             {
                 Destroy(gameObject);
             }

@@ -50,9 +50,12 @@ public class ObjectDropType : MonoBehaviour
             m_ObjectDropController.GetComponent<ObjectDropController>().ActivateInstantKill();
         }
 
-        if (m_audioVoiceOver && m_SFXPickup)
+        if (m_SFXPickup)
         {
             Instantiate(m_SFXPickup, transform.position, transform.rotation);
+        }
+        if (m_audioVoiceOver)
+        {
             Instantiate(m_audioVoiceOver, transform.position, transform.rotation);
         }
 

@@ -41,11 +41,9 @@ public class OpenFeintDOA : MonoBehaviour {
 
 	void OpenFeintBtn( ref POINTER_INFO ptr )
 	{
-		// Reacts to TAP, RELEASE and PRESS alike, so one touch can open the dashboard more than
-		// once.
+		// Reacts to TAP or RELEASE, the end of a touch, so one touch opens the dashboard once.
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || 
-			ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE ||
-			ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS )
+			ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE )
 		{
 			GameObject constantObject = GameObject.FindWithTag("ConstantObj");
 			if(constantObject)
@@ -94,14 +92,12 @@ public class OpenFeintDOA : MonoBehaviour {
 		string achievementString = "achievement"+a_id;
 		if(!PlayerPrefs.HasKey(achievementString))
 		{
-			// The key is set before the UI lookup. If the tagged objects are missing, the reward
-			// is recorded as given but no Z-Buck is added.
-			PlayerPrefs.SetInt(achievementString, 1);
-			
+			// The key is set only with the Z-Buck, so a reward the scene could not give stays due.
 			GameObject zBuckCount = GameObject.FindWithTag("Z-BucksTotal");
 			GameObject scriptsObject = GameObject.FindWithTag("ConstantObj");
 			if(zBuckCount && scriptsObject)
 			{
+				PlayerPrefs.SetInt(achievementString, 1);
 				scriptsObject.GetComponent<ConstantObj>().AddToZBucks(1);
 				zBuckCount.GetComponent<Pulse>().SetPlusEnabled(true, true);
 				zBuckCount.GetComponent<SpriteText>().Text = scriptsObject.GetComponent<ConstantObj>().GetZBucks().ToString();

@@ -128,7 +128,7 @@ public class PathController : MonoBehaviour
 				GetComponent<AI>().FindPlayer();
 				m_player = GetComponent<AI>().GetPlayer();
 			}
-			else
+			if( m_player == null )
 			{
 				return;
 			}

@@ -660,6 +660,8 @@ public class Player : MonoBehaviour
 		m_health = m_healthFull;
 		m_armor = m_armorFull;
 		m_isDead = false;
+		// Clears the stored "death" clip name, which SetAnimation would otherwise hold on to.
+		m_animationName = string.Empty;
 	}
 	
 	private void UpdateHealthBar()
@@ -1065,7 +1067,7 @@ public class Player : MonoBehaviour
 			int layerMask = (1<<8);//LevelGeometry
 			int layerMaskTwo = (1<<19);//ObjectsNoBlockPlayer
 		
-			if (Physics.Linecast (lineDrawStart, lineDrawEnd, out m_laserSightRayTrace, layerMaskTwo) == true)
+			if (Physics.Linecast (lineDrawStart, lineDrawEnd, out m_laserSightRayTrace, layerMask | layerMaskTwo) == true)
 			{
 				m_laserSightPointEndOverride = m_laserSightRayTrace.point;
 			}

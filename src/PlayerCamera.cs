@@ -24,6 +24,8 @@ public class PlayerCamera : MonoBehaviour
 	float m_shakeMovementVal;
 	bool m_shakeToTheLeft;
 
+	float m_cameraPosY;
+
 	public GameObject GetInputButton()
 	{
 		return m_inputBtn;
@@ -43,6 +45,7 @@ public class PlayerCamera : MonoBehaviour
 
 	public void Awake()
 	{
+		m_cameraPosY = transform.position.y;
 		m_inputBtn = GameObject.FindWithTag("InputBtn");
 		m_rightThumbStick = GameObject.FindWithTag("ThumbRight");
 		m_leftThumbStick = GameObject.FindWithTag("ThumbLeft");
@@ -111,8 +114,8 @@ public class PlayerCamera : MonoBehaviour
 			}
 			else
 			{
-				// The last offset stays applied after the shake ends; only SetCameraShake resets
-				// it.
+				// PositionCamera adds the side offset only while shaking, so the camera settles
+				// back once the shake ends.
 				m_shake = false;
 			}
 		}
@@ -120,8 +123,8 @@ public class PlayerCamera : MonoBehaviour
 
 	public void PositionCamera(Vector3 a_pos)
 	{
-		// Y keeps the camera's own height plus the offset, so only X and Z follow the given
+		// Y is the camera's height at start plus the offset, so only X and Z follow the given
 		// position.
-		transform.position = new Vector3(a_pos.x + m_cameraPosOffset.x + m_shakeMovementVal, transform.position.y + m_cameraPosOffset.y, a_pos.z + m_cameraPosOffset.z);
+		transform.position = new Vector3(a_pos.x + m_cameraPosOffset.x + (m_shake ? m_shakeMovementVal : 0.0f), m_cameraPosY + m_cameraPosOffset.y, a_pos.z + m_cameraPosOffset.z);
 	}
 }

@@ -129,7 +129,7 @@ public class ScoreCard : MonoBehaviour
 					{
 						type = 1;
 					}
-					WriteToDB( playerName, m_waves, m_kills, m_accuracy, m_cash, type );
+					StartCoroutine( WriteToDB( playerName, m_waves, m_kills, m_accuracy, m_cash, type ) );
 				}
 			}
 			else
@@ -150,7 +150,7 @@ public class ScoreCard : MonoBehaviour
 		}
 	}
 	
-	public void WriteToDB(string a_name, float a_waves, float a_kills, float a_accuracy, float a_cash, int a_level)
+	public IEnumerator WriteToDB(string a_name, float a_waves, float a_kills, float a_accuracy, float a_cash, int a_level)
 	{		
 		a_accuracy *= 100;
 		a_accuracy = Mathf.Ceil(a_accuracy);
@@ -176,6 +176,9 @@ public class ScoreCard : MonoBehaviour
 		
 		//Local reference to Unity’s WWW class, and call the POST function, passing in the URL and the Form element   
 		WWW send_high_score = new WWW(post_url, HighScoreForm);
+		
+		// Waits for the answer, since the error is only known once the request is done.
+		yield return send_high_score;
 		
 		if (send_high_score.error != null)
 		{
@@ -379,7 +382,8 @@ public class ScoreCard : MonoBehaviour
 		m_zBucksMadeAmount.GetComponent<SpriteText>().Text = ((a_waves - 1) * earnings).ToString();
 		m_cashStat.GetComponent<SpriteText>().Text = "$" + a_cash;
 		
-		string percentage = a_accuracy.ToString("N2");
+		// Formatted with a point on every device, since the point is what is removed below.
+		string percentage = a_accuracy.ToString("N2", System.Globalization.CultureInfo.InvariantCulture);
 		percentage = percentage.Replace(".", string.Empty);
 		if ( percentage.Length > 1 )
 		{

@@ -234,17 +234,15 @@ public class ThumbRight : MonoBehaviour {
 		// center drag
 		m_dragInputPos = m_thumbStickCenter;
 		
-		// set rotation
+		// set rotation, from the player found by tag, so Update never applies an all-zero rotation
+		m_player = GameObject.FindWithTag("Player");
 		if(m_player) {
-			// Runs before m_player is found by tag below, so it only applies when the field is set
-			// in the inspector.
 			m_rotation = new Quaternion(0.0f, m_player.transform.rotation.y, 0.0f, m_player.transform.rotation.w);
 		}
 		
 		// find xperia and other objects
 		m_xperiaController = GameObject.FindWithTag("XperiaController");
 		m_inGameMenu = GameObject.FindWithTag("InGameMenu");
-		m_player = GameObject.FindWithTag("Player");
 		m_scripts = GameObject.FindWithTag("Scripts");
 		// References must exist before Show, which reads the player's gun and the drop button.
 		m_dropBtn = GameObject.FindWithTag("DropBtn");

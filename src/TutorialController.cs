@@ -86,6 +86,7 @@ public class TutorialController : MonoBehaviour
                 if(m_xperiaController)
                 {
                    m_checkShow = true;
+                   m_checkShowFrameCount = 0;
                 }
                 else
                 {
@@ -141,8 +142,9 @@ public class TutorialController : MonoBehaviour
         }
 
         // Every HideTutorial call counts, including dismissals of follow-up pages, so 17 counts
-        // dismissals rather than distinct sequences; "finish" then shows once.
-        if(m_allTutorialScreensCount >= 17 && m_showLastTutorialScreen == true)
+        // dismissals rather than distinct sequences; "finish" then shows once, when no page is
+        // open.
+        if(m_allTutorialScreensCount >= 17 && m_showLastTutorialScreen == true && m_tutorialActive == false)
         {
            TutorialStatus("finish");
 
@@ -198,10 +200,9 @@ public class TutorialController : MonoBehaviour
 	
     private void TutorialNextBtn(ref POINTER_INFO ptr)
     {
-        // Move-off and release also close the page, so one touch can fire more than one event;
-        // each advances one page.
+        // A tap, or a release after a press on the button, closes the page; moving off it does
+        // not.
         if( ptr.evt == POINTER_INFO.INPUT_EVENT.TAP 	||
-        		 ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
         		 ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE )
         {
            HideTutorial();

@@ -165,13 +165,13 @@ public class WaveController : MonoBehaviour {
 		
 		m_player = GameObject.FindWithTag("Player");
 		m_waveDisplayLarge = GameObject.FindWithTag("WaveDisplay");
-		m_waveDisplayLargeStartPos = m_waveDisplayLarge.transform.localPosition;
 		m_waveIntermissionMaxStore = m_waveIntermissionMax;
 		
 		
 		
 		if(m_waveDisplayLarge)
 		{
+			m_waveDisplayLargeStartPos = m_waveDisplayLarge.transform.localPosition;
 			m_waveDisplayLarge.GetComponent<UIButton>().controlIsEnabled = false;
 		}
 		// Starting in the "over" state makes the first intermission count down before any enemies

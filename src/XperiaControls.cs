@@ -1130,9 +1130,9 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler {
 		m_leftStickMessage	= "Left stick : " + a_direction.ToString() + " " + touchPhase;
 		m_leftStickDir 		= a_direction;
 		
-		// Only Began and Moved drive movement and Ended resets it. Other phases, such as
-		// Stationary or Canceled, change only the stored direction.
-		if( touchPhase == TouchPhase.Began || touchPhase == TouchPhase.Moved)
+		// Only Began and Moved drive movement, and only with a player; Ended resets it. Other
+		// phases, such as Stationary or Canceled, change only the stored direction.
+		if( m_player && (touchPhase == TouchPhase.Began || touchPhase == TouchPhase.Moved))
 		{
 			m_xperiaLeftStickInUse = true;
 			

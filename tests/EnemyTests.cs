@@ -26,7 +26,8 @@ public class EnemyTests : LevelTestBase
 		AI enemy = Enemies()[0];
 		RunUntil(() => Shown().Contains("[gui DrawTexture] HitIndicator"), 2);
 		Assert.Contains(Seen(Name(enemy)), t_line => t_line.EndsWith(": attack"));
-		Assert.Contains("[bar] HealthBar: 95%", Shown());
+		// one hit of a runner: its 8 and the first wave's 0.25 more
+		Assert.Contains("[bar] HealthBar: 90%", Shown());
 		Assert.Equal(0f, enemy.m_speed);
 		Vector3 toPlayer = ThePlayer.transform.position - enemy.transform.position;
 		Assert.True(Vector3.Dot(enemy.transform.forward, toPlayer.normalized) > 0.99f);
@@ -34,7 +35,8 @@ public class EnemyTests : LevelTestBase
 		// The last of the wave hurts him some more; once it is shot, his health comes back at 1 a
 		// second (a tenth of the bar)
 		Shoot(() => Waves.GetOverallDeadCount() < 11, 150);
-		RunUntil(() => HealthBar() < 9.5f, 30);
+		float hurt = HealthBar();
+		RunUntil(() => HealthBar() < hurt, 30);
 		Shoot(() => !Waves.IsWaveOver(), 30);
 		float health = HealthBar();
 		Run(2);
@@ -49,7 +51,7 @@ public class EnemyTests : LevelTestBase
 		StartLevel();
 		Assert.Contains("[bar] ArmorBar: 100%", Shown());
 		RunUntil(() => Shown().Contains("[gui DrawTexture] HitIndicator"), 60);
-		Assert.Contains("[bar] ArmorBar: 95%", Shown());
+		Assert.Contains("[bar] ArmorBar: 80%", Shown());
 		Assert.Contains("[bar] HealthBar: 100%", Shown());
 
 		// behind the shut door, beside a stronger enemy: his fifth hit is bigger than the armour
@@ -57,7 +59,7 @@ public class EnemyTests : LevelTestBase
 		ThePlayer.transform.position = new Vector3(0, 1, 30);
 		Enemy(1, 30);
 		RunUntil(() => !Shown().Contains("[bar] HealthBar: 100%"), 10);
-		Assert.Contains("[bar] HealthBar: 95%", Shown());
+		Assert.Contains("[bar] HealthBar: 90%", Shown());
 		Assert.Contains("[bar] ArmorBar: 0%", Shown());
 		Assert.Empty(EngineHost.Errors);
 	}

@@ -155,10 +155,11 @@ public abstract class LevelTestBase : GameTestBase
 		{
 			if (frame % 30 == 0 && Shown().Contains("[button] Next"))
 			{
-				// the page hid the sticks: lift the finger, turn the page, put it down again
+				// the page hid the sticks: lift the finger, turn the page, put it down again once
+				// the sticks are back (a few frames after the page closes)
 				Commands.Execute("up 1");
 				Commands.Execute("tap Next");
-				Run(Dt);
+				Run(0.2f);
 				Commands.Execute("touch " + RightStick);
 				Run(Dt);
 			}

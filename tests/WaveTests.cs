@@ -23,7 +23,7 @@ public class WaveTests : LevelTestBase
 		Assert.DoesNotContain(Shown(), t_line => t_line.StartsWith("[button] Wave Starting"));
 		RunUntil(() => Enemies().Count > 0, 30);
 		AI first = Enemies()[0];
-		Assert.Equal(Prefab(first).m_damage * 0.25f, first.m_damage);
+		Assert.Equal(Prefab(first).m_damage + 0.25f, first.m_damage);
 		Assert.InRange(first.m_speed, 2.5f, 6.5f);
 
 		// The player shoots them as they come: the twelfth death ends the wave and pays a Z-Buck
@@ -33,12 +33,12 @@ public class WaveTests : LevelTestBase
 		Assert.Contains("[text] Z-BucksTotal: 16", Shown());
 		Assert.Equal(16f, PlayerPrefs.GetFloat("zBucks"));
 
-		// Wave 2: more health, half damage, faster
+		// Wave 2: more health and damage, faster
 		Run(10);
 		Assert.Contains("[text] WaveIndicator: Wave 2", Shown());
 		RunUntil(() => Enemies().Count > 0, 30);
 		AI second = Enemies()[0];
-		Assert.Equal(Prefab(second).m_damage * 0.5f, second.m_damage);
+		Assert.Equal(Prefab(second).m_damage + 0.5f, second.m_damage);
 		Assert.Equal(Prefab(second).m_health * 1.5f, second.m_health);
 		Assert.InRange(second.m_speed, 3.0f, 7.0f);
 		Assert.Empty(EngineHost.Errors);
