@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,7 @@ public abstract class GameTestBase : IDisposable
 			Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", s_web.BaseUrl);
 		}
 		EngineHost.Reset();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EngineHost.EchoLog = false;
 		EngineHost.Platform = RuntimePlatform.Android;
 		EngineHost.DeviceModel = "Generic Android";

@@ -188,6 +188,47 @@ public class LevelBuyTests : LevelTestBase
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	// Past three live mines the oldest goes off by itself: its blast kills the enemy by it, and
+	// one that comes in is caught by the next blast, half a second later
+	[Fact]
+	public void AFourthMineSetsOffTheOldestWhichBlastsEveryHalfSecond()
+	{
+		EnterLevel(false);
+		ThePlayer.AddCash(1125);
+		Vector3[] spots = { new Vector3(-10, 1, -5), new Vector3(-2, 1, -5), new Vector3(-10, 1, -10), new Vector3(-2, 1, -10) };
+		AI first = null;
+		for (int i = 0; i < 4; i++)
+		{
+			if (i % 3 == 0)
+			{
+				ThePlayer.transform.position = new Vector3(-10, 1, -16);
+				Run(0.2f);
+				Do("tap Buy");
+				Run(0.5f);
+			}
+			ThePlayer.transform.position = spots[i];
+			Run(0.2f);
+			if (i == 3)
+			{
+				first = Enemy(-9, -5);
+				first.m_speed = 0;
+			}
+			Do("tap Drop");
+			Run(i == 3 ? Dt : 0.5f);
+		}
+		while (!first.IsDead())
+		{
+			Run(Dt);
+		}
+		AI next = Enemy(-9, -4);
+		next.m_speed = 0;
+		Run(0.3f);
+		Assert.False(next.IsDead());
+		Run(0.25f);
+		Assert.True(next.IsDead());
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	[Fact]
 	public void KillsAddTheirCashToTheLabel()
 	{

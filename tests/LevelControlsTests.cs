@@ -110,6 +110,25 @@ public class LevelControlsTests : LevelTestBase
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	// Level geometry on the layer the hit casts test (8): the shot is spent on it
+	[Theory]
+	[InlineData(0, "11 / -")]
+	[InlineData(8, "3 / 24")]
+	public void AShotIntoAWallOnTheHitLayerIsSpentOnIt(int a_weapon, string a_ammo)
+	{
+		EnterLevel(true);
+		ThePlayer.SwitchWeapons(a_weapon);
+		Run(0.6f);
+		GameObject wall = new GameObject("Wall");
+		wall.layer = 8;
+		wall.transform.position = new Vector3(5, 1, 0);
+		wall.AddComponent<BoxCollider>().size = new Vector3(1, 4, 10);
+		Do("click 900 595");
+		Run(0.2f);
+		Assert.Equal(a_ammo, Label("AmmoIndicator"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	[Fact]
 	public void ARocketsBlastAlsoKillsTheEnemyBesideTheOneItHits()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -145,6 +146,8 @@ public class LevelTests : LevelTestBase
 	[Fact]
 	public void WhenThePlayerDiesTheScoreCardCountsUpHisGameAndSubmitThenTryAgainPlaysAgain()
 	{
+		// on a phone whose language writes decimals with a comma
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Buy("Double Z-Bucks");
 		StartLevel();
 		// Wave 1 shot down (2 Z-Bucks), wave 2 reached (an achievement, 1 Z-Buck), then overrun

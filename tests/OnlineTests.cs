@@ -64,10 +64,9 @@ public class OnlineTests : GameTestBase
 	[Fact]
 	public void OfflineLeaderboardsAndFreeZBucksAskForAConnection()
 	{
-		EngineHost.Reachability = iPhoneNetworkReachability.NotReachable;
-		EngineHost.Reset();
-		Application.LoadLevel(Scenes.First);
+		// the phone started online and loses its connection in the menu
 		Run(5);
+		EngineHost.Reachability = iPhoneNetworkReachability.NotReachable;
 		Commands.Execute("tap Leaderboards");
 		Run(0.5f);
 		Assert.Contains("[notice] Online Leader Boards requires an internet connection", Shown());
