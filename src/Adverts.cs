@@ -492,6 +492,13 @@ public class Adverts : MonoBehaviour
 		m_didAdvertLoad = false;
     }
 
+	// The AdMob events are static, so the handlers added in Start are removed with the component.
+	void OnDestroy()
+	{
+		AdMobAndroidManager.receivedAdEvent -= ReceivedAdEvent;
+		AdMobAndroidManager.failedToReceiveAdEvent -= FailedToReceiveAdEvent;
+	}
+
 	void OnGUI()
 	{
 		if( m_advertShowing )

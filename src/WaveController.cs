@@ -29,6 +29,7 @@ public class WaveController : MonoBehaviour {
 	public Color m_waveDisplayColor = Color.white;
 	private Vector3 m_waveDisplayLargeStartPos = new Vector3(0, 0, 0);
 	private bool m_waveDisplayFade = true;
+	private int m_waveDisplayFadeFrame = -1;
 	
 	private GameObject m_currentEnemySpawnGroupTrigger = null;
 	public GameObject[] m_enemySpawnGroupTriggers;
@@ -549,9 +550,13 @@ public class WaveController : MonoBehaviour {
 		if( !m_waveOver){
 			return;
 		}
+		// OnGUI can run several times per frame; only the first call of a frame moves the alpha.
+		if( m_waveDisplayFadeFrame == Time.frameCount){
+			return;
+		}
+		m_waveDisplayFadeFrame = Time.frameCount;
 		float fadeSpeed = 0.2f;
 		if( m_waveDisplayFade){
-			// OnGUI can run several times per frame, and each call moves the alpha again.
 			m_waveDisplayColor.a -= fadeSpeed*Time.deltaTime;
 			if( m_waveDisplayColor.a < 0){
 				m_waveDisplayColor.a = 0;

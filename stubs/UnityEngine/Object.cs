@@ -290,8 +290,13 @@ namespace UnityEngine
 				DestroyGameObject(child.m_gameObject);
 			}
 			a_go.m_destroyed = true;
-			foreach (Component c in a_go.m_components)
+			foreach (Component c in a_go.m_components.ToArray())
 			{
+				// OnDestroy, for a behaviour that had its Awake
+				if (c is MonoBehaviour && ((MonoBehaviour)c).m_awoken && !c.m_destroyed)
+				{
+					Call((MonoBehaviour)c, "OnDestroy", null);
+				}
 				c.m_destroyed = true;
 				StopCoroutines(c as MonoBehaviour);
 			}
