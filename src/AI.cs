@@ -272,6 +272,13 @@ public class AI : MonoBehaviour
 
 	public void TakeDamage(float a_damageAmount, GameObject a_projectile, string a_hitStatus, int a_gunID = -1)
 	{
+		// A kill is paid once: an enemy killed this frame is only marked dead on its next Update,
+		// so a second hit before then (a blast, a mine, the chainsaw) would die and pay again.
+		if(m_health <= 0 || m_isDead == true)
+		{
+			return;
+		}
+
 		m_health -= a_damageAmount;
 
 		m_lastProjectileThatHit = a_projectile;

@@ -511,8 +511,12 @@ public class NagScreen : MonoBehaviour {
                         }
                         m_nagDisabled = true;
 
-                        // load advert ...
-                        Application.LoadLevel(m_nagSceneName);
+                        // load advert ... only over the scene that asked for it, not over a
+                        // level the player went on to while the image was downloading
+                        if (Application.loadedLevelName == m_lastSceneIndex)
+                        {
+                            Application.LoadLevel(m_nagSceneName);
+                        }
                     }
                 }
             }

@@ -101,6 +101,8 @@ public class ScoreCard : MonoBehaviour
 		ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || 
 		ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS )
 		{
+			// Bullet time may still be running from the game just lost; the reload ends it.
+			Time.timeScale = 1.0f;
 			Application.LoadLevel(Application.loadedLevel);
 		}
 	}

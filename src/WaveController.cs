@@ -323,7 +323,8 @@ public class WaveController : MonoBehaviour {
 			zBucksTotals.GetComponent<SpriteText>().Text = constantObj.GetComponent<ConstantObj>().GetZBucks().ToString();
 		}
 		// On odd waves from 5 upward, a banner may stretch the intermission. The stored max puts
-		// it back when no advert is showing.
+		// it back when no advert is showing, and on the waves between, which show none.
+		m_waveIntermissionMax = m_waveIntermissionMaxStore;
 		if(m_waveNum % 2 == 1 && m_waveNum > 3)
 		{
 			GameObject scripts = GameObject.FindWithTag("Scripts");

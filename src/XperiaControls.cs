@@ -1130,8 +1130,8 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler {
 		m_leftStickMessage	= "Left stick : " + a_direction.ToString() + " " + touchPhase;
 		m_leftStickDir 		= a_direction;
 		
-		// Only Began and Moved drive movement, and only with a player; Ended resets it. Other
-		// phases, such as Stationary or Canceled, change only the stored direction.
+		// Only Began and Moved drive movement, and only with a player; Ended or Canceled, both a
+		// release that frees the pad, resets it. Other phases change only the stored direction.
 		if( m_player && (touchPhase == TouchPhase.Began || touchPhase == TouchPhase.Moved))
 		{
 			m_xperiaLeftStickInUse = true;
@@ -1221,7 +1221,7 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler {
 				}
 			}
 		}
-		else if( touchPhase == TouchPhase.Ended )
+		else if( touchPhase == TouchPhase.Ended || touchPhase == TouchPhase.Canceled )
 		{
 			FinishMoving();
 		}
@@ -1313,7 +1313,7 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler {
 				}
 			}
 		}
-		else if( touchPhase == TouchPhase.Ended )
+		else if( touchPhase == TouchPhase.Ended || touchPhase == TouchPhase.Canceled )
 		{
 			FinishFiring();
 		}

@@ -88,6 +88,25 @@ public class EnemyTests : LevelTestBase
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	// The shotgun's blast also lands on the enemies its pellets have just killed: each kill is
+	// still paid once
+	[Fact]
+	public void ShotgunBlastsOnAGroupPayEachKillOnce()
+	{
+		StartLevel();
+		ThePlayer.SwitchWeapons(9);
+		for (int round = 0; round < 2; round++)
+		{
+			RunUntil(() => Enemies().Count > 1 && Distance(Enemies()[1]) < 15, 60);
+			Shoot(() => Enemies().Count > 0, 10);
+		}
+		int kills = Waves.GetOverallDeadCount();
+		int hits = GameObject.FindWithTag("Scripts").GetComponent<Gameplay>().GetNumberBulletsHit();
+		Assert.InRange(kills, 6, 12);
+		Assert.Contains("[text] CashTotal: $" + (hits + 10 * kills), Shown());
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	// The gun box hands the player the weapon; what kills the enemy decides how it dies (the
 	// chainsaw's cut and the rocket's gibs: LevelBuyTests, LevelControlsTests)
 	[Theory]

@@ -183,6 +183,24 @@ public class LevelTests : LevelTestBase
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	[Fact]
+	public void DyingInBulletTimeThenTryingAgainPlaysTheNewGameAtFullSpeed()
+	{
+		StartLevel();
+		UnityEngine.Object.Instantiate(Drops.m_dropObjects[0], ThePlayer.transform.position + new Vector3(0, 4.5f, 0), Quaternion.identity);
+		Run(0.2f);
+		Assert.Equal(0.4f, Time.timeScale);
+		ThePlayer.TakeDamage(100000);
+		RunUntil(() => Shown().Contains("[button] Ignore"), 10);
+		Commands.Execute("tap Ignore");
+		Run(0.5f);
+		Commands.Execute("tap Try Again");
+		Run(Dt);
+		Assert.Equal("Game", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	static string Lightmap()
 	{
 		return Shown().Find(t_line => t_line.StartsWith("[seen] lightmap "));
