@@ -324,7 +324,6 @@ public class WaveController : MonoBehaviour {
 		}
 		// On odd waves from 5 upward, a banner may stretch the intermission. The stored max puts
 		// it back when no advert is showing, and on the waves between, which show none.
-		m_waveIntermissionMax = m_waveIntermissionMaxStore;
 		if(m_waveNum % 2 == 1 && m_waveNum > 3)
 		{
 			GameObject scripts = GameObject.FindWithTag("Scripts");
@@ -338,6 +337,10 @@ public class WaveController : MonoBehaviour {
 					m_waveIntermissionMax = m_waveIntermissionMaxStore;
 				}
 			}
+		}
+		else
+		{
+			m_waveIntermissionMax = m_waveIntermissionMaxStore;
 		}
 	}
 	private void ClientWaveStart()
