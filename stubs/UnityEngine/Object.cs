@@ -62,12 +62,12 @@ namespace UnityEngine
 			return Engine.Instantiate(a_original, true, a_position, a_rotation);
 		}
 
-		// takes effect at the end of the frame
 		public static Object Instantiate(Object a_original)
 		{
 			return Engine.Instantiate(a_original, false, Vector3.zero, Quaternion.identity);
 		}
 
+		// takes effect at the end of the frame
 		public static void Destroy(Object a_obj)
 		{
 			if (IsNull(a_obj))
