@@ -30,7 +30,10 @@ public class TutorialTests : GameTestBase
 		Play("tap Next");
 		Assert.Contains(Page + "init.2 (touch)", Shown());
 		Assert.Equal(0f, Time.timeScale);
-		Play("tap Next", "wait 0.2");
+		Play("tap Next", "wait " + Dt);
+		// the sticks come back a few frames after the page closes, each time
+		Assert.DoesNotContain("[stick] ThumbLeft", Shown());
+		Play("wait 0.2");
 		Assert.False(PageShown());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("[stick] ThumbLeft", Shown());
