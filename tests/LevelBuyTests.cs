@@ -216,10 +216,11 @@ public class LevelBuyTests : LevelTestBase
 			Do("tap Drop");
 			Run(i == 3 ? Dt : 0.5f);
 		}
-		while (!first.IsDead())
+		for (float t = 0; t < 5 && !first.IsDead(); t += Dt)
 		{
 			Run(Dt);
 		}
+		Assert.True(first.IsDead());
 		AI next = Enemy(-9, -4);
 		next.m_speed = 0;
 		Run(0.3f);
