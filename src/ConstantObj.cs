@@ -262,6 +262,12 @@ public class ConstantObj : MonoBehaviour
         // across scenes.
         DontDestroyOnLoad( this ); // keep this persistent across scenes!
 
+        // Cleared before the balance and tier are restored below, so they start from their defaults.
+        if ( m_clearPlayerPrefs )
+        {
+            PlayerPrefs.DeleteAll();
+        }
+
         RefreshCheckInternetConnection();
 
         if ( m_debug ) { print( "m_uniqueID: " + iPhoneSettings.uniqueIdentifier ); }
@@ -325,13 +331,6 @@ public class ConstantObj : MonoBehaviour
     //***
     void Start()
     {
-        // Runs in Start, after Awake has already restored the balance and tier, so those in-memory
-        // values are kept until they are next saved.
-        if ( m_clearPlayerPrefs )
-        {
-            PlayerPrefs.DeleteAll();
-        }
-
         m_scripts = GameObject.FindWithTag( "Scripts" );
 
         UpdateZBucks();

@@ -463,24 +463,6 @@ public class NagScreen : MonoBehaviour {
                         {
                             print(" -> New advert not displayed yet ...");
                         }
-
-                        // update prefs with new ID ...
-                        PlayerPrefs.SetString("m_nagID", m_nagID);
-
-                        if (m_debug)
-                        {
-                            print("m_nagID STORED: " + m_nagID);
-                        }
-                    }
-                }
-                else
-                {
-                    // create the "key and value" ...
-                    PlayerPrefs.SetString("m_nagID", m_nagID);
-
-                    if (m_debug)
-                    {
-                        print("m_nagID STORED: " + m_nagID);
                     }
                 }
 
@@ -515,6 +497,14 @@ public class NagScreen : MonoBehaviour {
                         // level the player went on to while the image was downloading
                         if (Application.loadedLevelName == m_lastSceneIndex)
                         {
+                            // update prefs with new ID, once its image is loaded and shown ...
+                            PlayerPrefs.SetString("m_nagID", m_nagID);
+
+                            if (m_debug)
+                            {
+                                print("m_nagID STORED: " + m_nagID);
+                            }
+
                             Application.LoadLevel(m_nagSceneName);
                         }
                     }
