@@ -11,9 +11,9 @@ public class PFXController : MonoBehaviour
 {
 	public GameObject m_pfxObject;
 
-	private int m_m_pfxObjectObjectIndex = 0;
-	private int m_m_pfxObjectObjectPoolAmount = 20;
-	private ArrayList m_m_pfxObjectObjectPool = new ArrayList();
+	private int m_pfxObjectIndex = 0;
+	private int m_pfxObjectPoolAmount = 20;
+	private ArrayList m_pfxObjectPool = new ArrayList();
 
 	private Vector3 m_offScreenPos = new Vector3(0,-100,0);
 
@@ -23,10 +23,10 @@ public class PFXController : MonoBehaviour
 	{
 		// Only searches when the index is below the last slot; with the index never changed here,
 		// that means a pool of at least two objects.
-		if( m_m_pfxObjectObjectIndex < m_m_pfxObjectObjectPool.Count - 1)
+		if( m_pfxObjectIndex < m_pfxObjectPool.Count - 1)
 		{
-			for (int i=0; i<m_m_pfxObjectObjectPoolAmount; i++) {
-				GameObject tempObject = m_m_pfxObjectObjectPool[i] as GameObject;
+			for (int i=0; i<m_pfxObjectPoolAmount; i++) {
+				GameObject tempObject = m_pfxObjectPool[i] as GameObject;
 				// Takes the first inactive object; if all twenty are active the request is
 				// dropped.
 				if( tempObject.GetComponent<PFXPool>().IsActive() == false )
@@ -50,10 +50,10 @@ public class PFXController : MonoBehaviour
 
 	void Awake()
 	{
-		for (int i=0; i<m_m_pfxObjectObjectPoolAmount; i++) {
+		for (int i=0; i<m_pfxObjectPoolAmount; i++) {
 			GameObject go = Instantiate( m_pfxObject, m_offScreenPos, transform.rotation ) as GameObject;
 			go.particleEmitter.emit = false;
-			m_m_pfxObjectObjectPool.Add(go);
+			m_pfxObjectPool.Add(go);
 		}
 	}
 
