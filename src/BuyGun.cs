@@ -122,14 +122,14 @@ public class BuyGun : MonoBehaviour
 	/// <summary>
 	/// Applies the tint to this object's GunWall and recursively to every descendant.
 	/// </summary>
-	private void ColorCheck(GameObject a_object, Color a_material)
+	private void ColorCheck(GameObject a_object, Color a_color)
 	{
 		if( a_object == null )
 			return;
 
 		if( a_object.GetComponent<GunWall>() )
 		{
-			a_object.GetComponent<GunWall>().SetColor(a_material);
+			a_object.GetComponent<GunWall>().SetColor(a_color);
 		}
 
 		bool searching = true;
@@ -146,7 +146,7 @@ public class BuyGun : MonoBehaviour
 			}
 			else
 			{
-				ColorCheck(tempObj, a_material);
+				ColorCheck(tempObj, a_color);
 			}
 			
 			++i;

@@ -146,8 +146,8 @@ public class EntryPointRepairRadius : MonoBehaviour
 		
 		Rect rect = new Rect(pos.x , pos.y , m_reviveDisplayWidthStore, 3);
 		GUI.DrawTexture(rect, m_reviveBarOverlay);	
-		float healthPercent =  m_reviveDisplayWidth / m_reviveDisplayWidthStore;
-		rect = new Rect(pos.x , pos.y ,  m_reviveDisplayWidthStore * healthPercent, 3);
+		float revivePercent =  m_reviveDisplayWidth / m_reviveDisplayWidthStore;
+		rect = new Rect(pos.x , pos.y ,  m_reviveDisplayWidthStore * revivePercent, 3);
 		GUI.DrawTexture(rect, m_reviveBar);
 		
 		

@@ -121,9 +121,9 @@ public class Gameplay : MonoBehaviour {
 
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-        // Despite the name, this stays true only when every player is dead; any living player sets
+        // This stays true only when every player is dead; any living player sets
         // it false.
-        bool isAnyInPlayerAlive = true;
+        bool areAllPlayersDead = true;
 
         // With no tagged players the loop never runs, so the flag stays true and the game is over.
         for (int i = 0; i < players.Length; i++)
@@ -133,13 +133,13 @@ public class Gameplay : MonoBehaviour {
             // Every object tagged Player must carry a Player component or this throws.
             if (false == player.GetComponent<Player>().GetIsDead())
             {
-                isAnyInPlayerAlive = false;
+                areAllPlayersDead = false;
                 break;
             }
         }
 
         //no one is alive
-		if (isAnyInPlayerAlive == true)
+		if (areAllPlayersDead == true)
 		{
             SetGameOver(true);
 		}

@@ -340,7 +340,7 @@ public class Gun : MonoBehaviour
                 newBullet.GetComponent<Projectile>().SetGunID(m_indexID);
 
                 //raycast the first possible surface and damage the opponent
-                Vector3 raycastEnd = direction;
+                Vector3 raycastDirection = direction;
                 Vector3 raycastStart = m_player.transform.position;
                 // Only layer 8 is tested by the hit casts.
                 int layerClip = (1 << 8); //player clip, this is map + the opponent the player is going up against
@@ -353,7 +353,7 @@ public class Gun : MonoBehaviour
                     RaycastHit[] hits;
                     // RaycastAll returns hits in no guaranteed order, so the two hits kept are not
                     // necessarily the nearest.
-                    hits = Physics.RaycastAll(raycastStart, raycastEnd, 200f, layerClip); //only a max of 200 meters                    
+                    hits = Physics.RaycastAll(raycastStart, raycastDirection, 200f, layerClip); //only a max of 200 meters                    
 
                     int maxHits = 2;
                     for (int i = 0; i < hits.Length; )
@@ -388,7 +388,7 @@ public class Gun : MonoBehaviour
                 {
                 RaycastHit shot = new RaycastHit();
 
-                    if (Physics.Linecast(raycastStart, raycastStart + raycastEnd, out shot, layerClip) ) //per bullet raycast
+                    if (Physics.Linecast(raycastStart, raycastStart + raycastDirection, out shot, layerClip) ) //per bullet raycast
                     {
                         Vector3 hitPosDirection = shot.point - a_player.transform.position;
 
@@ -468,7 +468,7 @@ public class Gun : MonoBehaviour
 	//------------------------
 	private void Reload()
 	{
-		bool bulletFired = false;
+		bool reloaded = false;
         m_autoReloadHasOccured = true;
 
 		int clip = m_projectileClip;
@@ -484,7 +484,7 @@ public class Gun : MonoBehaviour
 		if (m_projectileAmmo == -1)
 		{
 			m_projectileClip = m_projectile.GetComponent<Projectile>().m_clip;
-			bulletFired = true;
+			reloaded = true;
 		}
 		//clip is empty with ammo of atleast 1
 		//clip could be
@@ -516,7 +516,7 @@ public class Gun : MonoBehaviour
 				m_projectileAmmo = 0;
 			}
 			
-			bulletFired = true; 
+			reloaded = true; 
 		}
 		else
 		{
@@ -534,7 +534,7 @@ public class Gun : MonoBehaviour
 		}
 		
 						
-		if (bulletFired == true)
+		if (reloaded == true)
 		{
 			//reloading
 			m_fireRateReload = m_projectile.GetComponent<Projectile>().m_reloadRate;
@@ -572,7 +572,7 @@ public class Gun : MonoBehaviour
             return;
 
         m_autoReloadHasOccured = true;
-        bool bulletFired = false;
+        bool reloaded = false;
         
         int clip = m_projectileClip;
 
@@ -586,7 +586,7 @@ public class Gun : MonoBehaviour
         if (m_projectileAmmo == -1)
         {
             m_projectileClip = m_projectile.GetComponent<Projectile>().m_clip;
-            bulletFired = true;
+            reloaded = true;
         }
         //clip is empty with ammo of atleast 1
         //clip could be
@@ -614,7 +614,7 @@ public class Gun : MonoBehaviour
                 m_projectileAmmo = 0;
             }
 
-            bulletFired = true;
+            reloaded = true;
         }
         else
         {
@@ -633,7 +633,7 @@ public class Gun : MonoBehaviour
         }
 
 
-        if (bulletFired == true)
+        if (reloaded == true)
         {
             //reloading
             m_fireRateReload = m_projectile.GetComponent<Projectile>().m_reloadRate;

@@ -73,7 +73,7 @@ public class MainMenuCamera : MonoBehaviour
 	/// happens on the 11th Update.
 	/// </summary>
 	private	bool m_registerMainMenuObj	= true;
-	private int	m_registerAtMaxFrameCount = 0;
+	private int	m_registerFrameCount = 0;
 	private int	m_registerMaxFrameCount = 10;
 	
 	public void SetGotoPos(Vector3 a_gotoPos)
@@ -542,9 +542,9 @@ public class MainMenuCamera : MonoBehaviour
 		
 		if (m_registerMainMenuObj)
 		{
-			m_registerAtMaxFrameCount++;
+			m_registerFrameCount++;
 			// Once registered the flag is cleared, so SetMainMenuObj is called only once.
-			if (m_registerAtMaxFrameCount > m_registerMaxFrameCount)
+			if (m_registerFrameCount > m_registerMaxFrameCount)
 			{
 				GameObject constantObj = GameObject.FindWithTag("ConstantObj");
 				if (constantObj)

@@ -31,7 +31,7 @@ public class NagScreen : MonoBehaviour {
     string m_nagAppURLiOS = string.Empty;
     string m_nagAppURLOther = string.Empty;
 
-    string m_lastSceneIndex = string.Empty; // cache last scene before switching to advert screen ...
+    string m_lastSceneName = string.Empty; // cache last scene before switching to advert screen ...
     /// <summary>
     /// NagScene finds this object by the "NagScreen" tag, so this object must carry that tag.
     /// </summary>
@@ -51,7 +51,7 @@ public class NagScreen : MonoBehaviour {
     // return ref
     public string GetLastScene()
     {
-        return m_lastSceneIndex;
+        return m_lastSceneName;
     }
 
     // return ref
@@ -495,7 +495,7 @@ public class NagScreen : MonoBehaviour {
 
                         // load advert ... only over the scene that asked for it, not over a
                         // level the player went on to while the image was downloading
-                        if (Application.loadedLevelName == m_lastSceneIndex)
+                        if (Application.loadedLevelName == m_lastSceneName)
                         {
                             // update prefs with new ID, once its image is loaded and shown ...
                             PlayerPrefs.SetString("m_nagID", m_nagID);
@@ -550,7 +550,7 @@ public class NagScreen : MonoBehaviour {
             }
 
             // store previous scene before switching ...
-            m_lastSceneIndex = Application.loadedLevelName;
+            m_lastSceneName = Application.loadedLevelName;
 
             StartCoroutine(CheckNagData());
 

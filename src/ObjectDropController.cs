@@ -75,24 +75,24 @@ public class ObjectDropController : MonoBehaviour
 			
 			GameObject _drop = m_dropObjects[_dropObjectID];
 
-            bool _check = false;
+            bool _alreadyDropped = false;
 
             if (m_dropObjectBulletTime && m_dropObjectBulletTime.GetComponent<ObjectDropType>().m_dropObjectID == _drop.GetComponent<ObjectDropType>().m_dropObjectID)
             {
-                _check = true;
+                _alreadyDropped = true;
             }
 
             if (m_dropObjectMaxAmmo && m_dropObjectMaxAmmo.GetComponent<ObjectDropType>().m_dropObjectID == _drop.GetComponent<ObjectDropType>().m_dropObjectID)
             {
-                _check = true;
+                _alreadyDropped = true;
             }
 
             if (m_dropObjectInstantKill && m_dropObjectInstantKill.GetComponent<ObjectDropType>().m_dropObjectID == _drop.GetComponent<ObjectDropType>().m_dropObjectID)
             {
-                _check = true;
+                _alreadyDropped = true;
             }
 
-            if (!_check)
+            if (!_alreadyDropped)
             {
                 GameObject _dropObj = Instantiate(_drop, a_dropPosition, _drop.transform.rotation) as GameObject;
                 if (_dropObj.GetComponent<ObjectDropType>().m_dropObjectID == 1)

@@ -94,13 +94,13 @@ public class OpenFeintDOA : MonoBehaviour {
 		{
 			// The key is set only with the Z-Buck, so a reward the scene could not give stays due.
 			GameObject zBuckCount = GameObject.FindWithTag("Z-BucksTotal");
-			GameObject scriptsObject = GameObject.FindWithTag("ConstantObj");
-			if(zBuckCount && scriptsObject)
+			GameObject constantObject = GameObject.FindWithTag("ConstantObj");
+			if(zBuckCount && constantObject)
 			{
 				PlayerPrefs.SetInt(achievementString, 1);
-				scriptsObject.GetComponent<ConstantObj>().AddToZBucks(1);
+				constantObject.GetComponent<ConstantObj>().AddToZBucks(1);
 				zBuckCount.GetComponent<Pulse>().SetPlusEnabled(true, true);
-				zBuckCount.GetComponent<SpriteText>().Text = scriptsObject.GetComponent<ConstantObj>().GetZBucks().ToString();
+				zBuckCount.GetComponent<SpriteText>().Text = constantObject.GetComponent<ConstantObj>().GetZBucks().ToString();
 			}
 		}
 	}

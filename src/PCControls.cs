@@ -113,12 +113,12 @@ public class PCControls : MonoBehaviour
 		// Movement is compared against the facing direction. Any side component beyond 0.6 plays a
 		// strafe animation; otherwise the sign of the forward dot picks forward or backwards.
 		Vector3 targetDir = new Vector3(moveHorizontal, 0.0f, moveVertical).normalized;
-		float strafeLeft = Vector3.Dot(transform.right, targetDir);
+		float strafeRight = Vector3.Dot(transform.right, targetDir);
 		float moveForward = Vector3.Dot(transform.forward, targetDir);
 		
-		if( strafeLeft < -0.6f)
+		if( strafeRight < -0.6f)
 			GetComponent<Player>().SetMovement("left");
-		else if(strafeLeft > 0.6f)
+		else if(strafeRight > 0.6f)
 			GetComponent<Player>().SetMovement("right");
 		else if( moveForward >= 0)
 			GetComponent<Player>().SetMovement("forward");

@@ -15,7 +15,7 @@ public class PFXObjectOneShot : MonoBehaviour
 
 	Vector3 m_scale = new Vector3(0,0,0);
 	float m_scaleVal = 17.5f;
-	float m_posXVal = 7.0f;
+	float m_driftSpeed = 7.0f;
 
 	public void SetFollow(GameObject a_follow)
 	{
@@ -49,7 +49,7 @@ public class PFXObjectOneShot : MonoBehaviour
 		// Requires a parent; the drift direction is away from the parent, then subtracted, pulling
 		// the object inward.
 		Vector3 dir = pos - transform.parent.position;
-		pos = pos - ( dir.normalized * (m_posXVal * Time.deltaTime) );
+		pos = pos - ( dir.normalized * (m_driftSpeed * Time.deltaTime) );
 		transform.position = pos;
 
 

@@ -36,7 +36,7 @@ public class PathController : MonoBehaviour
 	/// <summary>
 	/// Layer index, not a mask; it is shifted into a bit mask before each linecast.
 	/// </summary>
-	private int m_layerMask = 19;
+	private int m_wallLayer = 19;
 
 	public void SetTimeSinceTargetedPlayer(float a_time)
 	{
@@ -157,7 +157,7 @@ public class PathController : MonoBehaviour
 		RaycastHit hit = new RaycastHit();
 		Vector3 start = transform.position;
 		Vector3 end = m_player.transform.position;
-		int l = ( 1 << m_layerMask );
+		int l = ( 1 << m_wallLayer );
 		// A hit on the wall layer means the player is hidden, so a waypoint is used instead.
 		if( Physics.Linecast( start, end, out hit, l) )
 		{
@@ -209,7 +209,7 @@ public class PathController : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			Vector3 start = transform.position;
 			Vector3 end = potentialPathNode.transform.position;
-			int l = ( 1 << m_layerMask );
+			int l = ( 1 << m_wallLayer );
 
 			if( Physics.Linecast( start, end, out hit, l) )
 			{
@@ -239,7 +239,7 @@ public class PathController : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			Vector3 start = transform.position;
 			Vector3 end = pathNode.transform.position;
-			int l = ( 1 << m_layerMask );
+			int l = ( 1 << m_wallLayer );
 
 			if( Physics.Linecast( start, end, out hit, l ) )
 			{

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class PathRadius : MonoBehaviour
 {
-	private float m_thresholdInsideSphere = 0;
-	private float m_thresholdInsideSphereMax = 10;
+	private float m_timeInsideSphere = 0;
+	private float m_timeInsideSphereMax = 10;
 
 	private GameObject m_parent;
 
@@ -18,7 +18,7 @@ public class PathRadius : MonoBehaviour
 	private void RepositionSphere()
 	{
 		transform.position = m_parent.transform.position;
-		m_thresholdInsideSphere = 0;
+		m_timeInsideSphere = 0;
 	}
 
 	void Update()
@@ -26,7 +26,7 @@ public class PathRadius : MonoBehaviour
 		if( m_parent == null )
 			return;
 	
-		if( m_thresholdInsideSphere > m_thresholdInsideSphereMax )
+		if( m_timeInsideSphere > m_timeInsideSphereMax )
 		{
 			GameObject potentialPlayer = m_parent.GetComponent<PathController>().GetPlayer();
 			GameObject gotoObject = m_parent.GetComponent<PathController>().GetGoToObject();
@@ -46,7 +46,7 @@ public class PathRadius : MonoBehaviour
 	/// </summary>
 	void OnTriggerStay(Collider other) 
 	{
-		m_thresholdInsideSphere += 1.0f * Time.deltaTime;
+		m_timeInsideSphere += 1.0f * Time.deltaTime;
 
 	}
 	

@@ -371,13 +371,13 @@ public class ThumbLeft : MonoBehaviour {
 		}
 
 		// get the direction
-		Vector3 imf_forwards = m_directionOfInput.normalized;
+		Vector3 inputDirection = m_directionOfInput.normalized;
 		
 		// check the dot for the values (to decide where the player is is moving to in terms of forwards/backwards)
-		float dot1 = Vector3.Dot(m_player.transform.right, imf_forwards);
+		float dot1 = Vector3.Dot(m_player.transform.right, inputDirection);
 		// Thresholds of ±0.6 pick sideways movement; otherwise the sign of the forward dot picks
 		// forward or backwards, with zero counting as forward.
-		float dot2 = Vector3.Dot(m_player.transform.forward, imf_forwards);
+		float dot2 = Vector3.Dot(m_player.transform.forward, inputDirection);
 		
 		// check left
 		if(dot1 < -0.60f) {

@@ -175,12 +175,12 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler {
 			
 			if ((verticalMovement != 0 || horizontalMovement != 0))
 			{
-				Vector3 leftStickDir = new Vector3(-horizontalMovement * 1000, 0.0f, -verticalMovement * 1000);
+				Vector3 arrowDir = new Vector3(-horizontalMovement * 1000, 0.0f, -verticalMovement * 1000);
 				// This is pos - (pos + v), which equals -v, so the two negations cancel and dir
 				// points the way the arrows point. With speed 10 and deltaTime 0.02, Right gives
 				// horizontal 0.2 and dir (200,0,0). SetSpeed then receives (7200,0,0), so the
 				// speed passed scales with frame time.
-				Vector3 dir = (m_player.transform.position - (m_player.transform.position + leftStickDir)); // update heading
+				Vector3 dir = (m_player.transform.position - (m_player.transform.position + arrowDir)); // update heading
 				m_player.GetComponent<Player>().SetDirection(dir.normalized);
 				m_player.GetComponent<Player>().SetSpeed(dir * 36 * modifier);
 			}

@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Drives menu focus from the slide-out pad: arrows step through the current menu's button array,
 /// cross taps the focused button. Each menu array's order must match the index cases in
-/// UseGUIObject and GetGUIObject.
+/// UseGUIObject and FocusGUIObject.
 /// </summary>
 public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 {
@@ -64,7 +64,7 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 		m_mainMenuCameraScript = GameObject.FindWithTag("MainCamera");
 		
 		m_currentFocusedMenuObject = m_homeMenu;
-		GetGUIObject();
+		FocusGUIObject();
 	}
 	
 	/// <summary>
@@ -104,14 +104,14 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 		{
 			m_GUIObjectIndex = 0;	
 		}
-		GetGUIObject();
+		FocusGUIObject();
 	}
 	
 	/// <summary>
 	/// Moves the highlight to m_GUIObjectIndex of the current menu. It throws if that index is past
 	/// the array's end.
 	/// </summary>
-	void GetGUIObject()
+	void FocusGUIObject()
 	{
 		// Stop the old pulse and restore its scale first, or the previous button stays
 		// mid-animation at an enlarged size.
@@ -211,7 +211,7 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 		{
 			m_GUIObjectIndex = 0;
 		}
-		GetGUIObject();
+		FocusGUIObject();
 	}
 	
 	/// <summary>
@@ -224,7 +224,7 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 		{
 			m_GUIObjectIndex = m_currentFocusedMenuObject.Length-1;
 		}
-		GetGUIObject();
+		FocusGUIObject();
 	}
 
 	/// <summary>
@@ -356,7 +356,7 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 				{
 					m_GUIObjectIndex = 0;
 				}
-				GetGUIObject();
+				FocusGUIObject();
 			}
 			else if( m_currentFocusedGUIObject.GetComponent<UIRadioBtn>() )
 			{
@@ -405,7 +405,7 @@ public class XperiaControlsMenu : MonoBehaviour, XperiaEventHandler
 			if (m_xperiaPlayControlsEnabled && audio && m_sliderInit)
 				audio.PlayOneShot(m_xperiaPlayControlsEnabled);
 			
-			GetGUIObject();
+			FocusGUIObject();
 		}
 		m_sliderInit = true;
 	}

@@ -50,9 +50,9 @@ public class XperiaPlayPad : MonoBehaviour
     {
         if (!a_object ) return;
         
-        bool a = true;
+        bool validObject = true;
         
-        for (int i=0; a; i++)
+        for (int i=0; validObject; i++)
         {
             if ( i >= a_object.transform.childCount)
                 break;
@@ -80,7 +80,7 @@ public class XperiaPlayPad : MonoBehaviour
             }
             else if ( !obj )
             {
-                a = false;
+                validObject = false;
             }
             else
             {
