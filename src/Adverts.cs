@@ -172,7 +172,7 @@ public class Adverts : MonoBehaviour
 		int rnd = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
 		if( m_advertUpsellObj )
 		{
-			m_advertUpsellObj.renderer.material.mainTexture = (Texture)m_advertUpsellAds[rnd];
+			m_advertUpsellObj.renderer.material.mainTexture = m_advertUpsellAds[rnd];
 		}
 	}
 

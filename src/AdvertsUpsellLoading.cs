@@ -26,7 +26,7 @@ public class AdvertsUpsellLoading : MonoBehaviour
 		int rndA = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
 		if( m_advertUpsellObj1 )
 		{
-			m_advertUpsellObj1.renderer.material.mainTexture = (Texture)m_advertUpsellAds[rndA];
+			m_advertUpsellObj1.renderer.material.mainTexture = m_advertUpsellAds[rndA];
 		}
 
 		int rndB = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
@@ -39,7 +39,7 @@ public class AdvertsUpsellLoading : MonoBehaviour
 
 		if( m_advertUpsellObj2 )
 		{
-			m_advertUpsellObj2.renderer.material.mainTexture = (Texture)m_advertUpsellAds[rndB];
+			m_advertUpsellObj2.renderer.material.mainTexture = m_advertUpsellAds[rndB];
 		}
 	}
 }

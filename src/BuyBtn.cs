@@ -81,7 +81,7 @@ public class BuyBtn : MonoBehaviour
 				if( m_object.tag == "Door" )
 				{
 					// Door triggers carry the tag while the Door component sits on their parent.
-					string tempStr = ((Transform)m_object.transform.parent).GetComponent<Door>().GetDescription();
+					string tempStr = m_object.transform.parent.GetComponent<Door>().GetDescription();
 					SetAnnouncementText(tempStr, true);
 				}
 
@@ -375,7 +375,7 @@ public class BuyBtn : MonoBehaviour
 			// Assumes the announcement has at least one child; GetChild(0) throws otherwise.
 			if( m_announcementObj.transform.GetChild(0) )
 			{
-				((Transform)m_announcementObj.transform.GetChild(0)).renderer.enabled = a_enabled;
+				m_announcementObj.transform.GetChild(0).renderer.enabled = a_enabled;
 			}
 		}
 	}
@@ -391,7 +391,7 @@ public class BuyBtn : MonoBehaviour
 			
 			if( m_announcementObj.transform.GetChild(0) )
 			{
-				((Transform)m_announcementObj.transform.GetChild(0)).renderer.enabled = a_enabled;
+				m_announcementObj.transform.GetChild(0).renderer.enabled = a_enabled;
 			}
 		}
 	}

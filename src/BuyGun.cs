@@ -139,7 +139,7 @@ public class BuyGun : MonoBehaviour
 			if(i >= a_object.transform.childCount)
 				break;
 
-			GameObject tempObj = ((Transform)a_object.transform.GetChild(i)).gameObject;
+			GameObject tempObj = a_object.transform.GetChild(i).gameObject;
 			if(tempObj == null )
 			{
 				searching = false;

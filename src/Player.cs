@@ -510,7 +510,7 @@ public class Player : MonoBehaviour
 	public void SetIsDead(bool a_dead)
 	{
 		m_isDead = a_dead;
-		((LineRenderer)m_laserSight.GetComponent<LineRenderer>()).enabled = false;
+		m_laserSight.GetComponent<LineRenderer>().enabled = false;
 		GameObject.FindWithTag("Scripts").GetComponent<WaveController>().AllEnemiesFindNewTarget();
 	}
 	
@@ -1498,11 +1498,11 @@ public class Player : MonoBehaviour
 		// and drop weapons.
 		if(m_laserSight && m_gunsHolder[0].GetComponent<Gun>())
 		{
-			((LineRenderer)(m_laserSight.GetComponent<LineRenderer>())).enabled = m_gunsHolder[0].GetComponent<Gun>().RequiresLaserSight();
+			m_laserSight.GetComponent<LineRenderer>().enabled = m_gunsHolder[0].GetComponent<Gun>().RequiresLaserSight();
 		}
 		else if(m_laserSight)
 		{
-			((LineRenderer)(m_laserSight.GetComponent<LineRenderer>())).enabled = false;
+			m_laserSight.GetComponent<LineRenderer>().enabled = false;
 		}
 		
 		WeaponsStatsDisplay();
@@ -1534,11 +1534,11 @@ public class Player : MonoBehaviour
 		
 		if(m_laserSight && m_gunsHolder[0].GetComponent<Gun>())
 		{
-			((LineRenderer)(m_laserSight.GetComponent<LineRenderer>())).enabled = m_gunsHolder[0].GetComponent<Gun>().RequiresLaserSight();
+			m_laserSight.GetComponent<LineRenderer>().enabled = m_gunsHolder[0].GetComponent<Gun>().RequiresLaserSight();
 		}
 		else if(m_laserSight)
 		{
-			((LineRenderer)(m_laserSight.GetComponent<LineRenderer>())).enabled = false;
+			m_laserSight.GetComponent<LineRenderer>().enabled = false;
 		}
 		
 		WeaponsStatsDisplay();
