@@ -83,11 +83,10 @@ public class Adverts : MonoBehaviour
 
 		// The text set through SetAdvertText is used as the prefix; ShowBanner and HideBanner
 		// reset it to the text captured in Start.
-		string tempText = m_advertTextStrTmp;
 		GameObject obj = GameObject.FindWithTag("AdvertText");
 		if( obj )
 		{
-			obj.GetComponent<SpriteText>().Text = tempText + " Next wave starting in: " + Mathf.Ceil(m_waveIntermissionMax - m_waveIntermissionTimer);
+			obj.GetComponent<SpriteText>().Text = m_advertTextStrTmp + " Next wave starting in: " + Mathf.Ceil(m_waveIntermissionMax - m_waveIntermissionTimer);
 		}
 	}
 

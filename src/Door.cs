@@ -45,8 +45,7 @@ public class Door : MonoBehaviour
     {
         if ( m_constantObj && m_constantObj.GetComponent<ConstantObj>().PlatformIs() == "Other" )
         {
-            string temp = m_description + " (Press \"E\")";
-            return temp;
+            return m_description + " (Press \"E\")";
         }
         else
         {

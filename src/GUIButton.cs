@@ -66,12 +66,10 @@ public class GUIButton : MonoBehaviour {
 	}
 	
 	void FingerEnd ( EndTouchInfo touch ) {
-		Touch evt = touch.touch;
 		OnUp();
 	}
 	
 	void FingerCancel ( EndTouchInfo touch ) {
-		Touch evt = touch.touch;
 		FingerEnd(touch);
 	}
 	

@@ -471,10 +471,9 @@ public class Gun : MonoBehaviour
 		bool reloaded = false;
         m_autoReloadHasOccured = true;
 
-		int clip = m_projectileClip;
 		// A full clip returns early, so WindDown, the reload sound and the reload timer are
 		// skipped.
-		if (clip == m_projectile.GetComponent<Projectile>().m_clip)
+		if (m_projectileClip == m_projectile.GetComponent<Projectile>().m_clip)
         {
             //its full
             return;
@@ -574,9 +573,7 @@ public class Gun : MonoBehaviour
         m_autoReloadHasOccured = true;
         bool reloaded = false;
         
-        int clip = m_projectileClip;
-
-        if (clip == m_projectile.GetComponent<Projectile>().m_clip)
+        if (m_projectileClip == m_projectile.GetComponent<Projectile>().m_clip)
         {
             //its full
             return;

@@ -50,8 +50,7 @@ public class GunBox : MonoBehaviour {
         if (m_constantObj && m_constantObj.GetComponent<ConstantObj>().PlatformIs() == "Other")
         {
             // The key hint is shown only when the platform reports "Other".
-            string tempStorage = m_description + " (Press \"E\")";
-            return tempStorage;
+            return m_description + " (Press \"E\")";
         }
         else
         {                   

@@ -19,7 +19,6 @@ public class ListPurchases : MonoBehaviour {
 		// Check if m_listItem is valid
 		if(m_listItem && constantObj)
 		{
-			UIScrollList scrollList = GetComponent<UIScrollList>();
 					
 			// One list entry is made per element of m_itemsPurchases, in array order, so the order
 			// in ConstantObj is the order shown.

@@ -17,7 +17,6 @@ public class ListUpgrades : MonoBehaviour {
 		// Check if m_listItem is valid
 		if(m_listItem && constantObj)
 		{
-			UIScrollList scrollList = GetComponent<UIScrollList>();
 					
 			// Same layout as ListPurchases, but it reads m_items and registers buttons in the
 			// Z-BUCKs menu.

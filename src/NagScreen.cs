@@ -171,8 +171,6 @@ public class NagScreen : MonoBehaviour {
                     {
                         // NOTE$ won't display adverts on differing resolution devices
                         // UNLESS they are designed for the correct screen resolution ...
-                        string idCheck = string.Empty;
-                        int currencyCheck = 0;
 
                         // split by '^' value, in-order to process all values ...
                         string[] strings = textBody.Split('^');

@@ -1432,9 +1432,8 @@ public class Player : MonoBehaviour
 			bool useThumbStick = true;
 
 			GameObject temp_gun = m_gunsHolder[0];
-			GameObject temp_melee = m_gunsHolder[1];
 			
-			m_gunsHolder[0] = temp_melee;
+			m_gunsHolder[0] = m_gunsHolder[1];
 			m_gunsHolder[1] = temp_gun;
 			
 			

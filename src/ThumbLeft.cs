@@ -250,7 +250,6 @@ public class ThumbLeft : MonoBehaviour {
 	/// <param name="touch"></param>
 	void FingerEnd(EndTouchInfo touch) {
 		// directs to OnUp
-		Touch unusedTouch = touch.touch;
 		// Releasing ends movement; the touch data is not used.
 		OnUp(); 
 	}   
@@ -261,7 +260,6 @@ public class ThumbLeft : MonoBehaviour {
 	/// <param name="touch"></param>
 	void FingerCancel(EndTouchInfo touch) {
 		// directs to FingerEnd
-		Touch unusedTouch = touch.touch;
 		// A cancelled touch is handled as a release.
 		FingerEnd(touch); 
 	}
@@ -324,15 +322,6 @@ public class ThumbLeft : MonoBehaviour {
 		// Screen up becomes world forward; for a drag 30 right and 40 up this gives (30, 0, 40).
 		m_directionOfInput.z = -m_directionOfInput.y;
 		m_directionOfInput.y = 0.0f;
-
-		// calculate thumb magnitude vector
-		Vector2 thumbMagnitudeCentre = new Vector2(m_thumbStickCenter.x, m_thumbStickCenter.y);
-		Vector2 dragInputProj = new Vector2(m_dragInputPos.x, m_dragInputPos.y);
-		// scaledMagnitude is computed but not used afterwards.
-		Vector2 magnitudeVector = thumbMagnitudeCentre - dragInputProj;
-		Vector2 displacement = new Vector2(0.85f, 0.2f);
-		Vector2 scaledMagnitude = magnitudeVector.normalized * 0.2f + displacement;
-		scaledMagnitude -= magnitudeVector.normalized * 0.4f;
 
 		// check for player script
 		if(m_player) {

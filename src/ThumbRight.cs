@@ -389,7 +389,6 @@ public class ThumbRight : MonoBehaviour {
 	/// <param name="touch"></param>
 	void FingerEnd(EndTouchInfo touch) {
 		// directs to OnUp
-		Touch unusedTouch = touch.touch;
 		// Release stops firing; the touch data is not used.
 		OnUp();
 	}    
@@ -400,7 +399,6 @@ public class ThumbRight : MonoBehaviour {
 	/// <param name="touch"></param>
 	void FingerCancel(EndTouchInfo touch) {
 		// directs to FingerEnd
-		Touch unusedTouch = touch.touch;
 		// A cancelled touch is treated as a release.
 		FingerEnd(touch);
 	}

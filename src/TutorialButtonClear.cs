@@ -112,7 +112,6 @@ public class TutorialButtonClear : MonoBehaviour {
 	/// <param name="touch"></param>
 	void FingerEnd(EndTouchInfo touch) {
 		// directs to OnUp
-		Touch unusedTouch = touch.touch;
 		// The touch data is not used.
 		OnUp();
 	}    
@@ -123,7 +122,6 @@ public class TutorialButtonClear : MonoBehaviour {
 	/// <param name="touch"></param>
 	void FingerCancel(EndTouchInfo touch) {
 		// directs to FingerEnd
-		Touch unusedTouch = touch.touch;
 		// A cancelled touch is treated as a release, so it also clears the tutorial.
 		FingerEnd(touch);
 	}
