@@ -112,26 +112,26 @@ public static class Commands
 			Control(a_rest, c => c.HostRelease());
 			break;
 		case "touch":
-			Touch(Finger(a_args, 2), Point(a_args), true);
+			Touch(OptionalInt(a_args, 2), Point(a_args), true);
 			break;
 		case "drag":
-			Touch(Finger(a_args, 2), Point(a_args), false);
+			Touch(OptionalInt(a_args, 2), Point(a_args), false);
 			break;
 		case "up":
-			EngineHost.TouchUp(Finger(a_args, 0));
+			EngineHost.TouchUp(OptionalInt(a_args, 0));
 			break;
 		case "pad":
-			EngineHost.SecondaryTouchDown(Finger(a_args, 2), Point(a_args));
+			EngineHost.SecondaryTouchDown(OptionalInt(a_args, 2), Point(a_args));
 			break;
 		case "paddrag":
-			EngineHost.SecondaryTouchMove(Finger(a_args, 2), Point(a_args));
+			EngineHost.SecondaryTouchMove(OptionalInt(a_args, 2), Point(a_args));
 			break;
 		case "padup":
-			EngineHost.SecondaryTouchUp(Finger(a_args, 0));
+			EngineHost.SecondaryTouchUp(OptionalInt(a_args, 0));
 			break;
 		case "click":
 			Vector2 point = Point(a_args);
-			int button = Finger(a_args, 2);
+			int button = OptionalInt(a_args, 2);
 			EngineHost.MouseMove(point);
 			EngineHost.MouseDown(button);
 			EngineHost.ClickGUI(new Vector2(point.x, Screen.height - point.y));
@@ -142,10 +142,10 @@ public static class Commands
 			EngineHost.MouseMove(Point(a_args));
 			break;
 		case "mousedown":
-			EngineHost.MouseDown(Finger(a_args, 0));
+			EngineHost.MouseDown(OptionalInt(a_args, 0));
 			break;
 		case "mouseup":
-			EngineHost.MouseUp(Finger(a_args, 0));
+			EngineHost.MouseUp(OptionalInt(a_args, 0));
 			break;
 		case "key":
 			KeyCode key = Key(a_args);
@@ -348,7 +348,7 @@ public static class Commands
 		return new Vector2(Number(a_args[0]), Number(a_args[1]));
 	}
 
-	static int Finger(string[] a_args, int a_index)
+	static int OptionalInt(string[] a_args, int a_index)
 	{
 		return a_args.Length > a_index ? int.Parse(a_args[a_index], CultureInfo.InvariantCulture) : 0;
 	}

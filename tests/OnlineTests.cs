@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The online jobs against the web stand-in: a high score submitted from the score card and listed
+/// The online features against the web stand-in: a high score submitted from the score card and listed
 /// on the main menu's leaderboards, the activation-code scene, TapJoy's free Z-Bucks, the upsell
 /// screen and the trailer.
 /// </summary>

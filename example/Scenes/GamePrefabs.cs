@@ -16,8 +16,8 @@ internal sealed class GamePrefabs
 	// (Melee, cut in half), 11 freeze ray, 12 proximity mine and 13 chemical bomb (Drop).
 	public const int WeaponCount = 14;
 
-	// Layers the scripts test: 8 gun and melee hits (enemies only: a wall there would break
-	// Gun.Fire), 9 sight blockers, 19 walls (enemy pathing, projectiles, laser), 12 the HUD.
+	// Layers the scripts test: 8 gun and melee hits (enemies, and geometry that stops a shot),
+	// 9 sight blockers, 19 walls (enemy pathing, projectiles, laser), 12 the HUD.
 	public const int LayerEnemy = 8;
 	public const int LayerSight = 9;
 	public const int LayerWall = 19;

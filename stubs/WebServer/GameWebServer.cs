@@ -129,9 +129,9 @@ public class GameWebServer
 	{
 		if (a_url == null)
 			return null;
-		int query = a_url.IndexOf('?');
-		if (query >= 0)
-			a_url = a_url.Substring(0, query);
+		int queryStart = a_url.IndexOf('?');
+		if (queryStart >= 0)
+			a_url = a_url.Substring(0, queryStart);
 		return a_url.Substring(a_url.LastIndexOf('/') + 1);
 	}
 
